@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class AvatarTap : MonoBehaviour {
+
+	void Start () 
+    {
+        // Requires a TapReceiver on the same object.
+        GetComponent<TapReceiver>().tapAction = Click;
+	}
+	
+	private bool ConditionsForAvatar(Vector2 pos) {
+            return Utility.gm == GameMode.Common && Utility.MCObjName(pos) == name && GS.Player != null;
+    }
+	
+	private void Click(Vector2 pos){
+		if (ConditionsForAvatar(pos)){
+			GameObject AvatrsPrefab = (GameObject)Resources.Load("Social/Avatrs", typeof(GameObject));
+			// The avatar picker comes from Resources; z -55 places it in front.
+			GameObject instance = (GameObject)Instantiate(AvatrsPrefab, new Vector3(0f, 0f, -55f), Quaternion.identity);
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+using System.Collections;
+using Framework;
+
+public class FriendsListPanel : Singleton<FriendsListPanel> {
+    public UIScrollList friendScroll;	
+	
+	public bool removeFriendFlag = false;
+	
+	private bool updateServer = true;
+	
+	public IEnumerator InitFriends() {
+		StartCoroutine(ClearLists());
+		Debug.Log("friend count = " + GS.Player.FriendsList.Count);
+		foreach (string friend in GS.Player.FriendsList) {
+			Debug.Log("friend = " + friend);
+			yield return StartCoroutine(DbHandler.GetSingleton().getPlayerOnSmallIdCor(friend));
+			AddFriendToList(DbHandler.GetSingleton().getPlayer);
+		}
+	}
+	
+	public IEnumerator ClearLists() {
+		friendScroll.ClearList(true);
+		yield return new WaitForSeconds(0.2f);		
+	}
+	
+	public void AddFriendToList(PlayerData friendData) {
+		if (friendData != null) {
+			GameObject SingleObject = (GameObject)Resources.Load ("Social/Friend");
+			GameObject FriendList_object = (GameObject)Instantiate(SingleObject);
+			FriendList_object.GetComponent<FriendInit>().Setup(friendData);
+			if(!DeviceManager.isScreenHD()){
+				FriendList_object.transform.localScale = Vector3.one * 0.5f;
+			}else{
+				FriendList_object.transform.localScale = Vector3.one;
+			}
+			friendScroll.AddItem(FriendList_object);	
+			friendScroll.PositionItems();
+		}	
+	}
+	
+	public void UpdateFriendsList()
+	{
+		StartCoroutine(ClearLists());
+		friendScroll.PositionItems();
+	}
+	
+	public void RemoveFriend(int index, string small_id)
+	{
+		GS.Player.RemoveFriend(small_id);
+		friendScroll.RemoveItem(friendScroll.GetItem(index), true);	
+	}
+	
+}

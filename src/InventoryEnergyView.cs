@@ -1,0 +1,135 @@
+using UnityEngine;
+
+[AddComponentMenu("FC/Views/Inventory Energy View")]
+public class InventoryEnergyView : MonoBehaviour
+{
+	public SpriteText itemName, itemCount;
+	
+	[HideInInspector]
+	public GameObject itemView;
+	[HideInInspector]
+	public GameObject useButtonInstance;
+	
+	public InventoryObjectInfo objectInfo;
+	
+	private Vector3 localViewPosition = new Vector3(0f, 0f, -0.4f);
+	private Vector3 localUseButtonPosition = new Vector3(0f, -130, -0.2f);
+	
+	/// <summary>
+	/// Fills one energy slot. Reset runs first; objectInfo must be set before UpdateButton and
+	/// CreateEnergyView use it.
+	/// </summary>
+	public void Init (InventoryObjectInfo info)
+	{
+		Reset();
+		
+		objectInfo = info;
+		itemName.Text = info.getNameLoc();
+		
+		// The count label shows the energy one item gives, not how many are held.
+		float nd = GS.resourceParser.getEnergyForItem(info);
+		itemCount.Text = nd.ToString();
+		
+		UpdateButton();
+		
+		itemView    = CreateEnergyView();
+
+		GetComponent<TapReceiver>().tapAction = Tap;
+	}
+	
+	public void Reset ()
+	{
+		itemName.Text = string.Empty;
+		itemCount.Text = string.Empty;
+		
+		if (itemView) {
+			Destroy(itemView); itemView = null;
+		}
+
+		if (useButtonInstance) {
+			Destroy(useButtonInstance);
+			useButtonInstance = null;
+		}
+		
+		objectInfo = null;
+		
+		// Unhooked so an empty slot ignores taps.
+		GetComponent<TapReceiver>().tapAction = null;
+	}
+	
+	private void Tap (Vector2 pos) 
+	{
+		if (Utility.MCObjName(pos) == name && objectInfo != null && !Utility.ExistModalDialog)
+		{
+			float width  = transform.position.x;
+			// Hint y is 89 above the sprite's top edge, e.g. y 0 with height 100 gives 139.
+			float height = transform.position.y + (GetComponent<SpriteBase>().height * 0.5f ) + 89;
+			float y      = - 50;
+
+			Vector3 hintPos = new Vector3(width, height, y);
+
+			HintWindow.Show(objectInfo.getNameLoc(), string.Empty, hintPos);
+		}
+	}
+	
+	private void UpdateButton ()
+	{
+		if (GS.Player != null)
+			if (GS.Player.GetItemsCount(objectInfo.PrefabId) > 0) {
+				useButtonInstance = CreateUseButton();
+				useButtonInstance.GetComponent<UIButton>().SetValueChangedDelegate( o1 => {
+					// Strips the 7-character "(Clone)" suffix Unity adds to instances; itemView
+					// exists by the time this runs.
+					Singleton<GS>.GetSingleton().SendStatisticInfo("use_item_energy_"+itemView.name.ToString().Substring(0,itemView.name.ToString().Length - 7));
+                    // The page is not rebuilt after use here, so this check is what stops clicks
+                    // once the item is no longer in the inventory.
+                    if (GS.Player.ContainsInventoryItem (objectInfo.PrefabId))
+                    {
+
+                        float numDrops = GS.resourceParser.getEnergyForItem ((objectInfo));
+                        // Energy is truncated to int (2.7 becomes 2) while the particle effect
+                        // gets the unrounded value.
+                        PlayerEnergyAPI.addEnergy ((int)numDrops);
+                        ItemParticleEffectManager.Instance.UseItem (gameObject, GetComponent<TapReceiver> ().collider, numDrops);
+                        GS.Player.ModifyInventoryItemCount (objectInfo.PrefabId, -1);
+                        
+                        // Using an item on this tutorial step moves the tutorial on to closing the
+                        // inventory.
+                        if (Singleton<TutorialController>.GetSingleton ().GetStage () == TutorialStages.USE_ON_GLOVE)
+                            Singleton<TutorialController>.GetSingleton ().SetStage (TutorialStages.CLOSE_INVENTORY);
+                    }
+				});
+			}
+	}
+
+	private GameObject CreateEnergyView ()
+	{
+		if (objectInfo != null)
+		{
+			GameObject prefab = objectInfo.GetGamePrefab();
+			GameObject view   = Instantiate(prefab) as GameObject;
+			view.transform.parent = transform;
+			view.GetComponent<SpriteBase>().setMaxSize(128);
+			view.transform.localPosition = localViewPosition;
+			view.transform.localScale = Vector3.one;
+			
+			return view;
+		}
+		
+		return null;
+	}
+
+	private GameObject CreateUseButton ()
+	{
+		GameObject useButtonPrefab = (GameObject)Resources.Load("Buttons/UniversalInventoryButton", typeof(GameObject));
+		GameObject useButton = Utility.CreateObject(useButtonPrefab);
+		useButton.transform.parent = transform;
+		
+		localUseButtonPosition = new Vector3(0f, -130, -0.2f);
+		
+		useButton.transform.localPosition = localUseButtonPosition;
+		useButton.transform.localScale = Vector3.one * 2f;
+		useButton.GetComponent<UIButton>().Text = Localizator.getText ("all_use_button");
+		return useButton;
+	}
+}

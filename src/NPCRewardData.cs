@@ -1,0 +1,8 @@
+/// <summary>
+/// One possible NPC drop: item id and its drop probability.
+/// </summary>
+public class NPCRewardData
+{
+	public string itemId;
+	public float prob;
+}

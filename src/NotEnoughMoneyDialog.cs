@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class NotEnoughMoneyDialog : MonoBehaviour {
+
+	public UIButton bankButton;
+	public UIButton cancelButton;
+
+	/// <summary>
+	/// Both buttons clear the modal state before destroying the dialog, so input is never left
+	/// blocked.
+	/// </summary>
+	private void OnEnable(){
+		Utility.SetModalDialog();
+		bankButton.SetValueChangedDelegate(delegate(IUIObject obj1){
+			Utility.DisableModalDialog();
+			print("go to bank");
+			Destroy(gameObject);
+		});
+		cancelButton.SetValueChangedDelegate(delegate(IUIObject obj2){
+			Utility.DisableModalDialog();
+			print("cancel not enough money dialog");
+			Destroy(gameObject);
+		});
+	}
+}

@@ -1,0 +1,200 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using Framework;
+
+public class SocialGift : MonoBehaviour
+{	
+	public UIScrollList GiftsScrollList;
+	public SpriteText titleText;
+	public UIButton updateButton;
+	public UIButton takeBtn;
+	public UIButton nextButton;
+	public UIButton prevButton;
+	
+	private bool flag = false;
+	private float scrollPos = 0.0f;
+	private bool updateServer = true;
+	
+	List<GiftData> giftlist = new List<GiftData>();
+	
+	public IEnumerator UpdateGifts() 
+	{
+		if(updateServer)
+		{						
+			updateServer = false;
+			WWW www = new WWW("http://game-server.example/phpmyadmin/index.php");
+	        yield return www; 		
+	        if (www.error == null)
+			{
+				ClearGifts();
+				yield return StartCoroutine(DbHandler.GetSingleton().getGiftsCor(LocalSaver.GetPlayerSmallId()));
+				giftlist = DbHandler.GetSingleton().giftList;
+				foreach(var gift in giftlist)
+				{
+					Debug.Log("small_id = " + gift.getSmall_id() + " gift = " + gift.getItem());
+				}
+				yield return new WaitForSeconds(1);
+				updateServer = true;
+	        } else {
+				showFailWindow();				
+	        }
+			
+			if(giftlist.Count > 0) {
+				titleText.Text = Localizator.getText("Social_give_true_text");				
+				InitGiftList();				
+			}
+			else
+			{
+				titleText.Text = Localizator.getText("Social_give_false_text");
+			}
+			
+			if(giftlist.Count <= 4)
+			{
+				prevButton.gameObject.SetActiveRecursively(false);
+				nextButton.gameObject.SetActiveRecursively(false);
+			}
+			else
+			{
+				prevButton.gameObject.SetActiveRecursively(true);
+				nextButton.gameObject.SetActiveRecursively(true);
+			}
+			
+		}
+	}
+	
+	public void ClearGifts()
+	{
+		GiftsScrollList.ClearList(true);
+		giftlist.Clear();
+	}	
+	
+	public void UpdateGift()
+	{
+		GiftsScrollList.ClearList(true);
+		giftlist.Clear();
+		StartCoroutine( UpdateGifts());
+		
+	}
+	
+	void InitGiftList()
+	{
+		if(giftlist != null) {
+			foreach(GiftData giftData in giftlist) {
+	            GameObject SingleObject = (GameObject)Resources.Load("Items/CollectionItems/" + giftData.getItem(), typeof(GameObject));
+				GameObject Gifts_object = (GameObject)Instantiate(SingleObject);
+				Gifts_object.GetComponent<UIListItem>().SetSize(228,228);
+				if(!DeviceManager.isScreenHD()){
+					Gifts_object.transform.localScale = Vector3.one * 0.5f;
+				}else{
+					Gifts_object.transform.localScale = Vector3.one;
+				}	
+				GiftsScrollList.AddItem(Gifts_object);
+				GiftsScrollList.PositionItems();
+			}	
+		}	
+
+		GiftsScrollList.ScrollListTo(0);
+		GiftsScrollList.RepositionItems();
+		if(GiftsScrollList && GiftsScrollList.Count > 0)
+		{
+			nextButton.SetValueChangedDelegate((IUIObject nb) => 
+			                                   {
+				scrollPos += 0.2f;
+				Debug.Log("scrollPos = " + scrollPos);
+				if(scrollPos > 1.0f)
+				{
+					scrollPos = 1.0f;
+				}
+				
+				GiftsScrollList.ScrollListTo(scrollPos);
+				GiftsScrollList.RepositionItems();
+			});
+			prevButton.SetValueChangedDelegate((IUIObject pv) => 
+			                                   {
+				scrollPos -= 0.2f;
+				Debug.Log("scrollPos = " + scrollPos);
+				if(scrollPos < 0.0f)
+				{
+					scrollPos = 0.0f;
+				}
+				GiftsScrollList.ScrollListTo(scrollPos);
+				GiftsScrollList.RepositionItems();
+			});
+		}
+		StartCoroutine(updateScrollPos());
+	}
+	
+	IEnumerator updateScrollPos()
+	{
+		yield return new WaitForSeconds(0.5f);
+		
+		scrollPos -= 0.2f;
+		if(scrollPos < 0.0f)
+		{
+			scrollPos = 0.0f;
+		}
+		GiftsScrollList.ScrollListTo(scrollPos);
+		GiftsScrollList.RepositionItems();
+	}
+	
+	void OnEnable()
+	{
+		takeBtn.SetValueChangedDelegate((IUIObject Btn) => {
+                                 StartCoroutine(takeGifts());
+                               });
+		updateButton.SetValueChangedDelegate((IUIObject btn) => {
+                                               StartCoroutine( UpdateGifts());
+                                              });
+	}
+
+	IEnumerator takeGifts( ) 
+	{
+		if(updateServer)
+		{
+			Utility.CreateWaitTexture();
+			updateServer = false;
+			WWW www = new WWW("http://game-server.example/phpmyadmin/index.php");
+			yield return www;
+			if (www.error == null)
+			{
+				yield return StartCoroutine( DbHandler.GetSingleton().getGiftsCor(LocalSaver.GetPlayerSmallId()));
+				giftlist = DbHandler.GetSingleton().giftList;
+
+				foreach(var giftItem in giftlist)
+				{
+					GS.Player.AddInventoryItem(giftItem.getItem());
+				}				
+				DbHandler.GetSingleton().removeGiftsOnSmallId(LocalSaver.GetPlayerSmallId());
+
+
+		        Utility.DestroyWaitTexture();		        
+				updateServer = true;					
+		
+				if(giftlist.Count > 0)
+				{
+					string giftCountText = Localizator.getText("Social_give_count_text");
+					giftCountText = TextUtils.replaceVars(giftCountText, "%count%", giftlist.Count.ToString());
+					titleText.Text = giftCountText;
+				}
+				else
+				{
+					titleText.Text = Localizator.getText("Social_give_false_text");
+				}
+				ClearGifts();				
+	        } else {
+				showFailWindow();				
+	        }
+		}
+	}
+	
+	void showFailWindow() {
+		GameObject popupPrefab = PrefabsHolder.GetTextInfoWindowPrefab();
+		GameObject popup = (GameObject) Instantiate(popupPrefab, new Vector3(0, 0, -420), Quaternion.identity);
+		popup.GetComponent<TextInfoWindow>().initWithText(Localizator.getText("static_need_connection"), delegate {			
+			Utility.DestroyWaitTexture();
+			updateServer = true;
+		});
+		popup.GetComponent<TextInfoWindow>().setButtonText("Ok");	
+	}
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+using Framework;
+
+public class SocialPlayer : Singleton<SocialPlayer> 
+{
+	public GameObject nametext;
+	public GameObject AvatarIcon;
+	
+	[HideInInspector]
+	public bool instpanel = false;
+	
+	public void InitPlayer()
+	{
+		UpdateAvatar();
+		nametext.GetComponent<TapReceiver>().tapAction = Click;
+		AvatarIcon.GetComponent<TapReceiver>().tapAction = Click;
+	}
+	
+	private bool ConditionsForText(Vector2 pos)
+	{	
+		if(Utility.gm != GameMode.Common || Utility.MCObjName(pos) != nametext.name)
+			return false;
+		else
+			return GS.Player != null;
+	}
+	
+	private bool ConditionsForAvatar(Vector2 pos)
+	{
+		if(Utility.gm != GameMode.Common || Utility.MCObjName(pos) != AvatarIcon.name)
+			return false;
+		else
+			return GS.Player != null;
+	}
+	
+	void Click(Vector2 pos)
+	{
+		if(ConditionsForText(pos))
+		{	
+			if(!instpanel)
+			{
+				GameObject prefab = (GameObject) Resources.Load("Social/EnterNameWindow", typeof(GameObject));
+				GameObject popup = (GameObject) Instantiate(prefab, new Vector3(0, 0, -55), Quaternion.identity);
+				if(!DeviceManager.isScreenHD()){
+					popup.transform.localScale = Vector3.one * 0.5f;
+				}else{
+					popup.transform.localScale = Vector3.one;
+				}
+				Singleton<SocialWindowController>.GetSingleton().DarkTextureMove(-10);
+				instpanel = true;
+			}
+		}
+	}	
+	
+	public void UpdateAvatar()
+	{
+		nametext.GetComponent<SpriteText>().Text = GS.Player.getName();
+		
+		Texture2D iconSprite = (Texture2D)Resources.Load("Social/avatars/" + GS.Player.getAvatar(), typeof(Texture2D));
+		
+		Material material = new Material(Shader.Find("Sprite/Vertex Colored, Fast"));
+		AvatarIcon.GetComponent<SpriteBase>().SetMaterial(material);
+		AvatarIcon.GetComponent<SpriteBase>().SetTexture(iconSprite);
+	}
+}

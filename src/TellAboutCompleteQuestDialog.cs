@@ -1,0 +1,68 @@
+using System;
+using Framework;
+using ObjectivityAndroidPluginCsharp;
+using UnityEngine;
+using EventDispatcher = GameEventAggregator.EventDispatcher;
+
+/// <summary>
+/// Post-quest prompt; both buttons destroy the dialog, and mQuest is kept for the tell-friends
+/// message.
+/// </summary>
+public class TellAboutCompleteQuestDialog : MonoBehaviour
+{
+    public SpriteText dialogText;
+    public UIButton tellFriendsButton;
+    public UIButton closeButton;
+    private Quest mQuest;
+
+    public void InitDialog(string pQuestId)
+    {
+        Quest questData = GS.resourceParser.getQuest(pQuestId);
+        this.mQuest = questData;
+        if (questData != null)
+        {
+            // No space is added before the second text, so any separator has to come from the
+            // localized string.
+            var text = "you_have_finished_quest_text".getText().Trim() + " " + questData.getName() + "do_you_want_tell_to_friends_text".getText();
+            this.dialogText.Text = text;
+        }
+        else
+        {
+            // With an unknown quest the text is cleared, but the buttons are still wired.
+            this.dialogText.Text = string.Empty;
+        }
+        this.tellFriendsButton.SetValueChangedDelegate(OnTellFriends);
+        this.closeButton.SetValueChangedDelegate(OnClose);
+    }
+
+    public void InitDialog(PlayerQuests.PlayerQuestInfo info)
+    {
+        Quest questData = info.getQuestData();
+        this.mQuest = questData;
+        if (questData != null)
+        {
+            var text = "you_have_finished_quest_text".getText().Trim() + " " + questData.getName() + "do_you_want_tell_to_friends_text".getText();
+            this.dialogText.Text = text;
+        }
+        else
+        {
+            this.dialogText.Text = string.Empty;
+        }
+        this.tellFriendsButton.SetValueChangedDelegate(OnTellFriends);
+        this.closeButton.SetValueChangedDelegate(OnClose);
+    }
+
+    void OnTellFriends(IUIObject btn)
+    {
+        // Reads mQuest without a null check, so this assumes InitDialog found a quest.
+        var msg = "i_have_finished_quest_text".getText().Trim() + " " + this.mQuest.getName() + " " + "in_mysteryc_castle_link_text".getText();
+        Debug.Log("FacebookHandler: PostMessageOrLogin(msg)");
+        Destroy(this.gameObject);
+    }
+
+    void OnClose(IUIObject btn)
+    {
+        Destroy(this.gameObject);
+
+    }
+}

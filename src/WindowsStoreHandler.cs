@@ -1,0 +1,11 @@
+using UnityEngine;
+using WinControls.Store;
+
+public class WindowsStoreHandler : MonoBehaviour {
+
+    public WindowsStoreHandler()
+    {
+
+    }
+
+}

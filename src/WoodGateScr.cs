@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class WoodGateScr : MonoBehaviour {
+	public UIButton StartGateBtn;
+	
+	void Start()
+	{
+		StartGateBtn.SetValueChangedDelegate(GateBtn);
+	}
+	
+	/// <summary>
+	/// While the tutorial is on, the press only logs and no window opens.
+	/// </summary>
+	void GateBtn(IUIObject btn){
+		
+		Debug.Log("base");
+		if (TutorialController.TutorialEnabled())
+		{
+			Debug.Log("first if");
+			Debug.Log(Singleton<TutorialController>.GetSingleton().GetStage());
+		}
+		else
+		{
+			Utility.SetActiveDialog();
+			
+			GameObject temp = null;
+			temp = (GameObject) Resources.Load("Addons/GateRichardWindow", typeof(GameObject));
+			// The change is made to the loaded prefab asset, so it carries over to every instance
+			// made after it.
+			if (!DeviceManager.isScreenHD())
+			{
+				temp.transform.localScale = Vector3.one/2;
+			}
+			else
+			{
+				temp.transform.localScale = Vector3.one;
+			}
+			// z of -50 keeps the window in front of the scene.
+			GameObject temp1 = (GameObject)GameObject.Instantiate(temp, new Vector3(0.0f, 0.0f, -50.0f), Quaternion.identity);
+			
+			temp1.GetComponent<UIPanel>().StartTransition("Bring In Forward");
+		}
+	}
+}
