@@ -79,7 +79,7 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 					bankPanelInst.GetComponent<BankPanel>().SetupBank();
 				});
 				bankPanelInst.GetComponent<UIPanel>().StartTransition("Bring In Forward");
-				U.AddToStack(bankPanelInst.gameObject);
+				Utility.AddToStack(bankPanelInst.gameObject);
 			}
 		}
 	}
@@ -107,9 +107,9 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 				bankPanelInst = null;
 			});
 			bankPanelInst.GetComponent<UIPanel>().StartTransition("Dismiss Forward");
-			if (Utility.gm == GameMode.Offline)
+			if (Utility.gm == GameMode.Search)
 			{
-				U.RemoveFromStack();
+				Utility.RemoveFromStack();
 			}
 		}
 		else
@@ -121,9 +121,9 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 			destroyDarkTexture();
 			mVisible = false;
 			bankPanelInst = null;
-			if (Utility.gm == GameMode.Offline)
+			if (Utility.gm == GameMode.Search)
 			{
-				U.RemoveFromStack();
+				Utility.RemoveFromStack();
 			}
 		}
 	}

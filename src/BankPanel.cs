@@ -62,7 +62,7 @@ public class BankPanel : MonoBehaviour
 		if (Singleton<BankStockController>.GetSingleton(false).IsActionValid())
 		{
 			GameObject x = null;
-			U.LoadPrefabIfNeeded(ref x, "StockBankView");
+			Utility.LoadPrefabIdNeeded(ref x, "StockBankView");
 			GameObject gameObject = Object.Instantiate(x) as GameObject;
 			gameObject.GetComponent<StockBankView>().SetupView();
 			gameObject.transform.parent = base.transform;

@@ -27,7 +27,7 @@ public class BankPanelNew : MonoBehaviour
 		if (Singleton<BankStockController>.GetSingleton(false).IsActionValid())
 		{
 			GameObject x = null;
-			U.LoadPrefabIfNeeded(ref x, "StockBankView");
+			Utility.LoadPrefabIdNeeded(ref x, "StockBankView");
 			GameObject gameObject = Object.Instantiate(x) as GameObject;
 			gameObject.GetComponent<StockBankView>().SetupView();
 			gameObject.transform.parent = base.transform;

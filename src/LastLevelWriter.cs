@@ -1,5 +1,4 @@
 using UnityEngine;
-using Bravelio.Serialize;
 
 public class LastLevelWriter : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Bravelio.Serialize;
 using System;
 using System.Collections;
 

@@ -61,7 +61,7 @@ public class PauseButton : Singleton<PauseButton>
 				}
 				
 				pauseWindow = Instantiate(pauseWindowPrefab, PAUSE_WINDOW_POSITION, Quaternion.identity) as GameObject;
-                U.AddToStack(pauseWindow);
+                Utility.AddToStack(pauseWindow);
 			}
 		}
 		else

@@ -11,9 +11,9 @@ public class PauseWindow : MonoBehaviour {
 	public void Tap(Vector2 pos){
 		// Only a tap on this window's own object resumes the game; taps elsewhere are ignored.
 		if(Utility.MCObjName(pos) == name){
-			if(Utility.gm == Utility.GameMode.GamePlay)
+			if(Utility.gm == GameMode.Search)
 			{
-				U.RemoveFromStack();
+				Utility.RemoveFromStack();
 			}
 			// The pause button may not exist, so it is resumed only when GetSingleton(false)
 			// returns one.

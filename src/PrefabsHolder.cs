@@ -152,7 +152,7 @@ public static class PrefabsHolder
     private static GameObject getPrefab(string path)
     {
         GameObject newPrefab = null;
-        U.LoadPrefabIfNeeded(ref newPrefab, path);
+        Utility.LoadPrefabIdNeeded(ref newPrefab, path);
         
         if (newPrefab == null)
         {
@@ -361,11 +361,11 @@ public static class PrefabsHolder
     {
         if(!DeviceManager.isScreenHD())
         {
-            U.LoadPrefabIfNeeded(ref mTutorialWindowPrefab, "Tutorial/TutorialWindow");
+            Utility.LoadPrefabIdNeeded(ref mTutorialWindowPrefab, "Tutorial/TutorialWindow");
         }
         else
         {
-            U.LoadPrefabIfNeeded(ref mTutorialWindowPrefab, "Tutorial/TutorialWindowHD");
+            Utility.LoadPrefabIdNeeded(ref mTutorialWindowPrefab, "Tutorial/TutorialWindowHD");
         }
         return mTutorialWindowPrefab;
     }
@@ -406,13 +406,13 @@ public static class PrefabsHolder
     
     public static GameObject GetWaitTexturePrefab()
     {
-        U.LoadPrefabIfNeeded(ref mWaitTexturePrefab, "WaitTexture");
+        Utility.LoadPrefabIdNeeded(ref mWaitTexturePrefab, "WaitTexture");
         return mWaitTexturePrefab;
     }
     
     public static GameObject GetTextInfoWindowPrefab()
     {
-        U.LoadPrefabIfNeeded(ref textInfoWindowPrefab, "Dialogs/TextInfoWindow");
+        Utility.LoadPrefabIdNeeded(ref textInfoWindowPrefab, "Dialogs/TextInfoWindow");
         return textInfoWindowPrefab;
     }
     
@@ -420,18 +420,18 @@ public static class PrefabsHolder
     {
         if(!DeviceManager.isScreenHD())
         {
-            U.LoadPrefabIfNeeded(ref mSearchSpriteTextPrefab, "SearchSpriteText");
+            Utility.LoadPrefabIdNeeded(ref mSearchSpriteTextPrefab, "SearchSpriteText");
         }
         else
         {
-            U.LoadPrefabIfNeeded(ref mSearchSpriteTextPrefab, "SearchSpriteTextHD");
+            Utility.LoadPrefabIdNeeded(ref mSearchSpriteTextPrefab, "SearchSpriteTextHD");
         }
         return mSearchSpriteTextPrefab;
     }
     
     public static GameObject GetMovingFirePrefab()
     {
-        U.LoadPrefabIfNeeded(ref mMovingFirePrefab, "Effects/MovingFire");
+        Utility.LoadPrefabIdNeeded(ref mMovingFirePrefab, "Effects/MovingFire");
         return mMovingFirePrefab;
     }
     

@@ -35,8 +35,8 @@ public class QuestCompletedPanel : MonoBehaviour
         currentQuest = pQuest;
         setupTexts();
         PlayerQuestAPI.setQuestRewarded(currentQuest.getId());
-        // Preset and generic quests build the icon the same way. Other quest types show no icon.
-        if (currentQuest.getQuestType() == Framework.QuestType.preset)
+        // Search and generic quests build the icon the same way. Other quest types show no icon.
+        if (currentQuest.getQuestType() == Framework.QuestType.search)
         {
             GameObject iconPrefab = currentQuest.getQuestData().getIconPrefab();
             if (iconPrefab != null)

@@ -25,7 +25,7 @@ public class QuitRoomButton : MonoBehaviour
 	{
 		// The clicked flag and the modal check keep a second press from opening another confirm
 		// dialog. The cancel path clears clicked again.
-		if (!TutorialController.TutorialEnabled() && !clicked && Utility.gm == GameMode.NONE && !Utility.ExistModalDialog)
+		if (!TutorialController.TutorialEnabled() && !clicked && Utility.gm == GameMode.Search && !Utility.ExistModalDialog)
 		{
 			
 			Utility.SetModalDialog();
@@ -50,7 +50,7 @@ public class QuitRoomButton : MonoBehaviour
 							UnityEngine.Object.Destroy(dt);
 							
 							Singleton<SearchController>.GetSingleton(false).ExitSearchWithFail();
-							U.RemoveFromStack();
+							Utility.RemoveFromStack();
 								},
 					                                  				 delegate() { Utility.DisableModalDialog();
 							
@@ -58,9 +58,9 @@ public class QuitRoomButton : MonoBehaviour
 							UnityEngine.Object.Destroy(dt);
 							clicked = false;
 							
-							U.RemoveFromStack();
+							Utility.RemoveFromStack();
 								});
-					U.AddToStack(confirm);
+					Utility.AddToStack(confirm);
 				}
 			}
 			else

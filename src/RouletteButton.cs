@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using UI.Intefase;
-using DevicesManager;
 using System;
 
 /// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using UI.Intefase;
-using DevicesManager;
 
 /// <summary>
 /// Silver-bet wheel window. Choosing a bet sets the cost and the reward sprites; Start charges

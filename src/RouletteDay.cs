@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using UI.Intefase;
-using DevicesManager;
-using MagicShop;
 
 /// <summary>
 /// Daily wheel. The first spin in a window's life costs nothing; each later spin costs 1 gold.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI.Intefase;
 
 /// <summary>
 /// Only the name is stored; the reward and count arguments are ignored.

@@ -1,13 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MiniJSON;
-using Brimeno.Data;
 
 
 public class SnowballEnter : Singleton<SnowballEnter>
 {    
     public string roomId  = "r19";
-    public static RoomModeState prevRoomMod = RoomModeState.NORMAL;
+    public static RoomModeState prevRoomMod = RoomModeState.DayText;
     private RoomModeState roomMode;
 
     private List<InventoryObjectInfo> droppedItems;

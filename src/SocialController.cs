@@ -1,6 +1,4 @@
 using UnityEngine;
-using MiniJSON;
-using Brimeno.Data;
 
 public class SocialController : Singleton<SocialController>
 {
@@ -102,7 +100,7 @@ public class SocialController : Singleton<SocialController>
 
     void CreateDarkTexture()
     {
-        U.LoadPrefabIfNeeded(ref mDarkTexturePrefab, "DarkTexture");
+        Utility.LoadPrefabIdNeeded(ref mDarkTexturePrefab, "DarkTexture");
 
         mDarkTextureInstance = Instantiate(mDarkTexturePrefab, mDarkTexturePosition, Quaternion.identity) as GameObject;
     }

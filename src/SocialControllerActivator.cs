@@ -12,7 +12,7 @@ public class SocialControllerActivator : Singleton<SocialController>
 	
 	void OnTouch(Vector2 position)
 	{
-		if(U.MainCameraHitName(position) == name && !Utility.ExistActiveDialog && !Utility.ExistModalDialog && Utility.gm == GameMode.Common) {				
+		if(Utility.MCObjName(position) == name && !Utility.ExistActiveDialog && !Utility.ExistModalDialog && Utility.gm == GameMode.Common) {				
 			StartCoroutine(corCheckInternetConnect());
 		}
 	}

@@ -1,7 +1,5 @@
 using System;
-using ObjectivityAndroidPluginCsharp;
 using UnityEngine;
-using EventDispatcher = GameEventAggregator.EventDispatcher;
 
 /// <summary>
 /// Shows one friend's level, name and avatar; the avatar is a child object created per Setup and

@@ -80,8 +80,8 @@ public class StoreInventoryController : MonoBehaviour
 		visible = true;
 		activeWindow = ActiveWindow.Store;
 
-		if (Utility.gm == Utility.GameMode.Play) {
-			U.AddToStack (store.gameObject);
+		if (Utility.gm == GameMode.Search) {
+			Utility.AddToStack (store.gameObject);
 		}
 	}
 
@@ -104,18 +104,18 @@ public class StoreInventoryController : MonoBehaviour
 		visible = true;
 		activeWindow = ActiveWindow.Store;
 
-		if (Utility.gm == Utility.GameMode.Play) {
-			U.AddToStack (store.gameObject);
+		if (Utility.gm == GameMode.Search) {
+			Utility.AddToStack (store.gameObject);
 		}
 	}
 
 	private GameObject mToolSearchPanelPrefab;
 
 	public void ShowToolSearchPanel(){
-		if (U.WindowStackIsEmpty) {
+		if (Utility.WindowStackIsEmpty) {
 			mToolSearchPanelPrefab = PrefabsHolder.GetStoreSearchToolPanelPrefab();
 			GameObject GO = Instantiate (mToolSearchPanelPrefab, new Vector3 (5000f, 5000f, -25f), Quaternion.identity) as GameObject;
-			U.AddToStack (GO);
+			Utility.AddToStack (GO);
 			GO.GetComponent<UIPanel> ().StartTransition ("Bring In Forward");
 			GO.GetComponent<StoreSearchToolPanel> ().SetupPanel ();
 		}
@@ -141,12 +141,12 @@ public class StoreInventoryController : MonoBehaviour
 				Resources.UnloadUnusedAssets();
 			});
 			store.GetComponent<UIPanel>().StartTransition("Dismiss Forward");
-			if (Utility.gm == Utility.GameMode.Play) {
-				U.RemoveFromStack ();
+			if (Utility.gm == GameMode.Search) {
+				Utility.RemoveFromStack ();
 			}
 		} else {
-			if (!U.WindowStackIsEmpty) {
-				U.RemoveFromStack ();
+			if (!Utility.WindowStackIsEmpty) {
+				Utility.RemoveFromStack ();
 			}
 			
 			inventory.transform.position = invisiblePosition;
@@ -175,7 +175,7 @@ public class StoreInventoryController : MonoBehaviour
 	
 	private void OnInventoryButton(IUIObject btn)
 	{
-		if (!visible && !Utility.ExistActiveDialog && !Utility.ExistModalDialog && !Utility.ToolsDialogVisible && Utility.gm != Utility.GameMode.Play)
+		if (!visible && !Utility.ExistActiveDialog && !Utility.ExistModalDialog && !Utility.ToolsDialogVisible && Utility.gm != GameMode.Search)
 		{
 			Utility.SetActiveDialog ();
 			store.GetComponent<MStore>().Fix ();

@@ -150,7 +150,7 @@ public class StoreSearchToolPanel : Singleton<StoreSearchToolPanel>
         // Closing is ignored while any modal dialog is open.
         if (!Utility.ExistModalDialog)
         {
-            U.RemoveFromStack();
+            Utility.RemoveFromStack();
             GetComponent<UIPanel>().AddTempTransitionDelegate((panel, wheel) =>
             {
 				Destroy(gameObject);
@@ -181,7 +181,7 @@ public class StoreSearchToolPanel : Singleton<StoreSearchToolPanel>
     {
         if (!Utility.ExistModalDialog)
         {
-            U.RemoveFromStack();
+            Utility.RemoveFromStack();
             GetComponent<UIPanel>().AddTempTransitionDelegate((panel, wheel) => {
 				if (pAction != null)
                 {

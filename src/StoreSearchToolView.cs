@@ -112,7 +112,7 @@ public class StoreSearchToolView : MonoBehaviour {
     {
         // The hint opens only when this slot itself was hit, it holds a tool, and no modal dialog
         // is open.
-        if (U.MainCameraHitName(position) == name && mObjectInfo != null && !Utility.ExistModalDialog)
+        if (Utility.MCObjName(position) == name && mObjectInfo != null && !Utility.ExistModalDialog)
         {
             float dx            = transform.position.x;
             // The hint is placed above the slot: half of the sprite height plus 178, so a height

@@ -1,8 +1,6 @@
 using System;
 using Framework;
-using ObjectivityAndroidPluginCsharp;
 using UnityEngine;
-using EventDispatcher = GameEventAggregator.EventDispatcher;
 
 /// <summary>
 /// Post-quest prompt; both buttons destroy the dialog, and mQuest is kept for the tell-friends
@@ -35,7 +33,7 @@ public class TellAboutCompleteQuestDialog : MonoBehaviour
         this.closeButton.SetValueChangedDelegate(OnClose);
     }
 
-    public void InitDialog(PlayerQuests.PlayerQuestInfo info)
+    public void InitDialog(Framework.PlayerQuests.PlayerQuestInfo info)
     {
         Quest questData = info.getQuestData();
         this.mQuest = questData;

@@ -1,7 +1,4 @@
-using Holoville.HOTween;
-using ObjectivityAndroidPluginCsharp;
 using UnityEngine;
-using EventDispatcher = GameEventAggregator.EventDispatcher;
 
 [AddComponentMenu("FC/Other/TextInfoWindow")]
 public class TextInfoWindow: MonoBehaviour

@@ -48,7 +48,7 @@ public class TextUtils
 	/// </summary>
 	public static string getTimeModeStringLoc(RoomModeState mode)
 	{
-		if(mode == RoomModeState.day){
+		if(mode == RoomModeState.DayText){
 			return Localizator.getText("static_text");
 		}else if(mode == RoomModeState.NightText){
 			return Localizator.getText("static_night");

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UI.Intefase;
-using DevicesManager;
 
 public enum TimeMachineMod
 {

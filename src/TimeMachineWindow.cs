@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI.Intefase;
 
 public class TimeMachineWindow:MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI.Intefase;
 using Brimeno;
 
 public class TrialWindow:MonoBehaviour 

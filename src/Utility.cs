@@ -475,7 +475,7 @@ public static class Utility
 	public static void EmitCollectionItem (string id, Vector3 position) {
 		
 		InventoryObjectInfo oi = GS.resourceParser.GetObjectInfoForPrefabId(id);
-		if (oi != null && oi.ObjectType == InventoryObjectType.Block) {
+		if (oi != null && oi.ObjectType == InventoryObjectType.CollectionsItem) {
 			GameObject blockPrefab = oi.GetGamePrefab();
 			GameObject block = GameObject.Instantiate(blockPrefab, position, Quaternion.identity) as GameObject;
 			// Dims the block to half brightness.
@@ -654,5 +654,26 @@ public static class Utility
 	public static UnityEngine.Texture2D getDefaultAvatarTexture() {
 		Texture2D res = Resources.Load("Social/avatars/AVA01", typeof(Texture2D)) as Texture2D;
 		return res;
+	}
+
+	static Stack<GameObject> windowStack = new Stack<GameObject>();
+
+	public static void AddToStack(GameObject window)
+	{
+		windowStack.Push(window);
+	}
+
+	/// <summary>
+	/// Takes the last window off the stack; an empty stack stays empty.
+	/// </summary>
+	public static void RemoveFromStack()
+	{
+		if (windowStack.Count > 0)
+			windowStack.Pop();
+	}
+
+	public static bool WindowStackIsEmpty
+	{
+		get { return windowStack.Count == 0; }
 	}
 }

@@ -25,7 +25,7 @@ namespace Brimeno.Commerce
 		/// </summary>
 		public override void showBanner(TYPE_COMMERCE type)
 		{
-			if(type == TYPE_COMMERCE.INTERSTITIAL)
+			if(type == TYPE_COMMERCE.IMAGE)
 				Debug.Log("Chartboost Plugin: Show Interstitial BANNER!!!!!!!!!!!!!!!!");
 		}
 

@@ -34,6 +34,7 @@ namespace Brimeno.Commerce
         IMAGE,
         STATIC,
         VIDEO,
-        OFFER_WALL
+        OFFER_WALL,
+        NONE
     }
 }

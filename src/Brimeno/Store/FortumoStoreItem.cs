@@ -9,7 +9,7 @@ namespace Brimeno.Store
 		string managerID;
 		StoreUtility.TYPE_PURCHARE type;
 		
-		public FortumoStoreItem(string _managerID, string itemName, string itemID, string itemDescription, StoreUtility.TYPE_PURCHARE _type = StoreUtility.TYPE_PURCHARE.NONCONSUMEBLE):base()
+		public FortumoStoreItem(string _managerID, string itemName, string itemID, string itemDescription, StoreUtility.TYPE_PURCHARE _type = StoreUtility.TYPE_PURCHARE.INCONSUMEBLE):base()
 		{
 			managerID = _managerID;
 			name = itemName;

@@ -11,7 +11,7 @@ namespace Brimeno.Store
 		string productID;
 		StoreUtility.TYPE_PURCHARE type;
 		
-		public NookStoreItem(string _managerID, string itemName, string itemID, float itemPrice, string itemDescription, int itemCount, StoreUtility.TYPE_PURCHARE _type = StoreUtility.TYPE_PURCHARE.NONCONSUMEBLE):base()
+		public NookStoreItem(string _managerID, string itemName, string itemID, float itemPrice, string itemDescription, int itemCount, StoreUtility.TYPE_PURCHARE _type = StoreUtility.TYPE_PURCHARE.INCONSUMEBLE):base()
 		{
 			managerID = _managerID;
 			productName = itemName;

@@ -13,7 +13,7 @@ namespace Brimeno.Store
 		string description;
 		StoreUtility.TYPE_PURCHARE type;
 		
-		public OpenIABItem(string _managerID, string _itemName, string store, string _productID, float _price, string _desription, int itemCount, StoreUtility.TYPE_PURCHARE _type = StoreUtility.TYPE_PURCHARE.NONCONSUMEBLE):base()
+		public OpenIABItem(string _managerID, string _itemName, string store, string _productID, float _price, string _desription, int itemCount, StoreUtility.TYPE_PURCHARE _type = StoreUtility.TYPE_PURCHARE.INCONSUMEBLE):base()
 		{
 			managerID = _managerID;
 			productID = _productID;

@@ -16,7 +16,7 @@ namespace Brimeno.Store
 		
 		StoreUtility.ConsumableMoneyType purchase_type;
 
-        public WindowsStoreItem(string _managerID, string itemName, string itemID, int itemCount, StoreUtility.TYPE_PURCHARE _type = StoreUtility.TYPE_PURCHARE.NONCONSUMEBLE)
+        public WindowsStoreItem(string _managerID, string itemName, string itemID, int itemCount, StoreUtility.TYPE_PURCHARE _type = StoreUtility.TYPE_PURCHARE.INCONSUMEBLE)
             : base()
         {
 			managerID = _managerID;
@@ -40,7 +40,7 @@ namespace Brimeno.Store
 			Debug.Log("Product price " + productInfo.Price);
 			
 			Debug.Log("Is " + productInfo.Name + " product active? " +
-									  WinControls.Store.IsProductActive(productInfo.Id, Debug.isDebugBuild));
+									  WinBridge.Store.IsProductActive(productInfo.Id, Debug.isDebugBuild));
 
         }
 

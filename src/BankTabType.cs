@@ -1,0 +1,6 @@
+
+public enum BankTabType
+{
+	GoldTab,
+	SilverTab
+}

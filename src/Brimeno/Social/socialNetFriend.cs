@@ -1,0 +1,7 @@
+
+/// <summary>
+/// A friend on a social network.
+/// </summary>
+public class socialNetFriend
+{
+}

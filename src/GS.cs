@@ -1,0 +1,118 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's shared state: the player, the parsed game data and scene lookups. The object comes with
+/// the main room; the first one stays for the whole run and loads the player, later copies leave.
+/// </summary>
+public class GS : Singleton<GS>
+{
+	public static Player Player;
+	public static ResourceParser resourceParser;
+	public static bool userInitialized;
+	public static System.Random rndGen = new System.Random();
+	static GS kept;
+	static string lastRoom;
+
+	public static EnterWindowInfo currentEnterWindowInfo { get; set; }
+
+	public static string UDID
+	{
+		get { return SystemInfo.deviceUniqueIdentifier; }
+	}
+
+	void Awake()
+	{
+		if (kept != null && kept != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		kept = this;
+		DontDestroyOnLoad(gameObject);
+
+		Player = LocalSaver.load() ?? new Player(new PlayerData());
+		resourceParser = new ResourceParser();
+		resourceParser.ParseAll();
+		userInitialized = true;
+	}
+
+	public static bool existPlayer()
+	{
+		return Player != null;
+	}
+
+	public static T FindObj<T>()
+	{
+		return CollectionsUtils.InstanceOf<T>();
+	}
+
+	public static T[] FindObjs<T>()
+	{
+		return System.Array.ConvertAll(Object.FindObjectsOfType(typeof(T)), o => (T)(object)o);
+	}
+
+	public static void SetLastRoom(string roomId)
+	{
+		lastRoom = roomId;
+	}
+
+	public static void FirstCollectionAchievment()
+	{
+	}
+
+	public static void CollectionsAchivment(int oldCount, int newCount)
+	{
+	}
+
+	public void SendStatisticInfo(string info)
+	{
+		Debug.Log("statistic: " + info);
+	}
+
+	public void SendStatisticTuturial(string stepNo)
+	{
+		SendStatisticInfo("tutorial_" + stepNo);
+	}
+
+	public void SendStatisticQuest(string questId)
+	{
+		SendStatisticInfo("quest_" + questId);
+	}
+
+	public void SendServerRullete(string silver, string lot)
+	{
+		SendStatisticInfo("roulette_" + silver + "_" + lot);
+	}
+
+	public void SendServerDayRullet()
+	{
+		SendStatisticInfo("day_roulette");
+	}
+
+	/// <summary>
+	/// The player has come through the tutorial.
+	/// </summary>
+	public bool PlayerStarted()
+	{
+		return Player != null && Player.FirstTime == 0;
+	}
+
+	public int CurentKillMob()
+	{
+		return PlayerPrefs.GetInt("KILL_MOB");
+	}
+
+	public void GetLvlChest()
+	{
+		if (!PlayerPrefs.HasKey("CHEST_LVL"))
+			PlayerPrefs.SetInt("CHEST_LVL", 0);
+	}
+
+	/// <summary>
+	/// The one-time triple bank bonus stays on until the bank records it as used.
+	/// </summary>
+	public bool GetActionBank
+	{
+		get { return PlayerPrefs.GetInt("PLAYER_ACTION_BANK") != 1; }
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// An object found in a search room.
+/// </summary>
+public class SearchObjectInfo
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// What a stock controller knows of its current sale.
+/// </summary>
+public class StockInfoBase
+{
+}

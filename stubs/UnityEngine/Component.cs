@@ -1,0 +1,172 @@
+// Stand-in for the Unity engine (UnityEngine): Component, Behaviour and MonoBehaviour (coroutines, Invoke).
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+	public partial class Component : Object
+	{
+		internal GameObject go;
+
+		public GameObject gameObject { get { return go; } }
+		public Transform transform { get { return go.transform; } }
+		public Renderer renderer { get { return go.renderer; } }
+		public Collider collider { get { return go.collider; } }
+		public Rigidbody rigidbody { get { return go.rigidbody; } }
+
+		public string tag
+		{
+			get { return go.tag; }
+			set { go.tag = value; }
+		}
+
+		internal override string GetName()
+		{
+			return go != null ? go.objectName : objectName;
+		}
+
+		internal override void SetName(string value)
+		{
+			if (go != null)
+				go.objectName = value;
+			else
+				objectName = value;
+		}
+
+		public bool CompareTag(string tag) { return go.CompareTag(tag); }
+		public Component GetComponent(Type type) { return go.GetComponent(type); }
+		public T GetComponent<T>() { return go.GetComponent<T>(); }
+		public Component GetComponent(string type) { return go.GetComponent(type); }
+		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
+		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
+		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
+		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
+		public Component GetComponentInParent(Type type) { return go.GetComponentInParent(type); }
+		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
+
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			go.SendMessage(methodName, value, options);
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			go.SendMessage(methodName, options);
+		}
+
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			go.BroadcastMessage(methodName, parameter, options);
+		}
+
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
+		{
+			go.BroadcastMessage(methodName, options);
+		}
+
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			go.SendMessageUpwards(methodName, value, options);
+		}
+	}
+
+	public partial class Behaviour : Component
+	{
+		internal bool enabledField = true;
+
+		public bool enabled
+		{
+			get { return enabledField; }
+			set
+			{
+				if (enabledField == value)
+					return;
+				enabledField = value;
+				Engine.Refresh(this);
+			}
+		}
+
+		public bool isActiveAndEnabled { get { return enabledField && go.activeInHierarchy; } }
+	}
+
+	public partial class MonoBehaviour : Behaviour
+	{
+		internal bool awake, live, started;
+
+		public bool useGUILayout = true;
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return Scheduler.Start(this, routine, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName, object value = null)
+		{
+			System.Reflection.MethodInfo m = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1)
+				?? Engine.FindMethod(GetType(), methodName, 1) ?? Engine.FindMethod(GetType(), methodName, 0);
+			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			return Scheduler.Start(this, (IEnumerator)Engine.Call(this, m, value), methodName);
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Scheduler.Stop(this, c => c.routine == routine);
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			Scheduler.Stop(this, c => c == routine);
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			Scheduler.Stop(this, c => c.methodName == methodName);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Scheduler.StopAll(this);
+		}
+
+		public void Invoke(string methodName, float time)
+		{
+			Scheduler.Invoke(this, methodName, time, -1f);
+		}
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			Scheduler.Invoke(this, methodName, time, repeatRate);
+		}
+
+		public void CancelInvoke()
+		{
+			Scheduler.CancelInvokes(this, null);
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			Scheduler.CancelInvokes(this, methodName);
+		}
+
+		public bool IsInvoking()
+		{
+			return Scheduler.IsInvoking(this, null);
+		}
+
+		public bool IsInvoking(string methodName)
+		{
+			return Scheduler.IsInvoking(this, methodName);
+		}
+
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+	}
+}

@@ -1,0 +1,195 @@
+// Stand-in for the Unity engine (UnityEngine): coroutines and their yield instructions, Invoke/InvokeRepeating, on the stand-in clock.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public partial class YieldInstruction
+	{
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+
+		public WaitForSeconds(float seconds)
+		{
+			this.seconds = seconds;
+		}
+	}
+
+	public sealed class WaitForFixedUpdate : YieldInstruction
+	{
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction
+	{
+	}
+
+	public sealed partial class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner;
+		internal IEnumerator routine;
+		internal string methodName;
+		internal object waitFor;
+		internal int yieldFrame;
+		internal double resumeAt;
+		internal bool done;
+	}
+
+	internal static class Scheduler
+	{
+		sealed class Invocation
+		{
+			public MonoBehaviour owner;
+			public string name;
+			public double at;
+			public double repeat;
+			public int frame;
+		}
+
+		static readonly List<Coroutine> running = new List<Coroutine>();
+		static readonly List<Invocation> invokes = new List<Invocation>();
+		const double Epsilon = 1e-5;
+
+		internal static bool Pending(Func<object, bool> waitingOn)
+		{
+			foreach (Coroutine c in running)
+				if (waitingOn(c.waitFor))
+					return true;
+			return false;
+		}
+
+		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			if (routine == null)
+				return null;
+			if (owner.go.isAsset || !owner.go.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+				return null;
+			}
+			Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			running.Add(c);
+			Step(c);
+			return c;
+		}
+
+		static void Step(Coroutine c)
+		{
+			bool more;
+			try
+			{
+				more = c.routine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+				more = false;
+			}
+			if (c.done)
+				return;
+			if (!more)
+			{
+				Finish(c);
+				return;
+			}
+			object y = c.routine.Current;
+			c.yieldFrame = Time.frameCount;
+			c.waitFor = y;
+			WaitForSeconds w = y as WaitForSeconds;
+			if (w != null)
+				c.resumeAt = Time.timeExact + w.seconds;
+			IEnumerator nested = y as IEnumerator;
+			if (nested != null)
+				c.waitFor = Start(c.owner, nested, null);
+		}
+
+		static void Finish(Coroutine c)
+		{
+			c.done = true;
+			running.Remove(c);
+		}
+
+		static bool Ready(Coroutine c)
+		{
+			if (Time.frameCount <= c.yieldFrame)
+				return false;
+			if (c.waitFor is WaitForSeconds)
+				return Time.timeExact + Epsilon >= c.resumeAt;
+			Coroutine inner = c.waitFor as Coroutine;
+			if (inner != null)
+				return inner.done;
+			WWW www = c.waitFor as WWW;
+			if (www != null)
+				return www.isDone;
+			return true;
+		}
+
+		internal static void Tick()
+		{
+			foreach (Coroutine c in running.ToArray())
+			{
+				if (c.done)
+					continue;
+				if (c.owner.destroyed || !c.owner.go.activeInHierarchy)
+					Finish(c);
+				else if (Ready(c))
+					Step(c);
+			}
+			foreach (Invocation i in invokes.ToArray())
+			{
+				if (i.owner.destroyed)
+				{
+					invokes.Remove(i);
+					continue;
+				}
+				if (Time.frameCount <= i.frame || Time.timeExact + Epsilon < i.at || !invokes.Contains(i))
+					continue;
+				if (i.repeat > 0)
+					i.at += i.repeat;
+				else
+					invokes.Remove(i);
+				MethodInfo m = Engine.FindMethod(i.owner.GetType(), i.name, 0);
+				if (m == null)
+					Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.name + " couldn't be called.");
+				Engine.Call(i.owner, m);
+			}
+		}
+
+		internal static void Stop(MonoBehaviour owner, Func<Coroutine, bool> which)
+		{
+			foreach (Coroutine c in running.ToArray())
+				if (c.owner == (object)owner && which(c))
+					Finish(c);
+		}
+
+		internal static void StopAll(MonoBehaviour owner)
+		{
+			Stop(owner, c => true);
+		}
+
+		internal static void Invoke(MonoBehaviour owner, string name, float time, float repeat)
+		{
+			invokes.Add(new Invocation { owner = owner, name = name, at = Time.timeExact + time, repeat = repeat, frame = Time.frameCount });
+		}
+
+		internal static void CancelInvokes(MonoBehaviour owner, string name)
+		{
+			invokes.RemoveAll(i => i.owner == (object)owner && (name == null || i.name == name));
+		}
+
+		internal static bool IsInvoking(MonoBehaviour owner, string name)
+		{
+			return invokes.Exists(i => i.owner == (object)owner && (name == null || i.name == name));
+		}
+
+		internal static void Clear()
+		{
+			running.Clear();
+			invokes.Clear();
+		}
+	}
+}
