@@ -30,6 +30,9 @@ public static class Scenes
 		bar.transform.parent = loader.transform;
 		loader.AddComponent<MainRoomLoader>().progressBar = bar.AddComponent<UIProgressBar>();
 
+		// bank
+		new GameObject("XCODE").AddComponent<XCODE>();
+
 		// ads and promo
 	}
 
@@ -43,6 +46,9 @@ public static class Scenes
 		new GameObject("SoundController").AddComponent<SoundController>();
 
 		// bank
+		new GameObject("BankController").AddComponent<BankController>();
+		new GameObject("EffectsController").AddComponent<EffectsController>();
+		Object.Instantiate(Resources.Load("Scenes/ActionBankButton", typeof(GameObject))).name = "ActionBankButton";
 
 		// store and inventory
 

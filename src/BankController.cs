@@ -157,6 +157,7 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 
 	public void setOfferMonetization()
 	{
+		CommerceController.getInstance().addOfferSubscriber(this);
 	}
 
 	/// <summary>
@@ -202,13 +203,13 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 		else if (productID == "gift_999")
 		{
 			Game.getMonetaryManager().AddGold(80, true);
-			Singleton<EffectsController>.GetSingleton().emitToolObject("T0008", new Vector3(0f, 0f, -20f), 1);
-			Singleton<EffectsController>.GetSingleton().emitConsumableObject("C00002", new Vector3(0f, 0f, -20f), 1);
+			Singleton<EffectsController>.GetSingleton().emitToolObject("T0008", new Vector3(0f, 0f, -20f), 5);
+			Singleton<EffectsController>.GetSingleton().emitConsumableObject("C00002", new Vector3(0f, 0f, -20f), 5);
 		}
 		else if (productID == "gift_099")
 		{
 			Game.getMonetaryManager().AddGold(5, true);
-			Singleton<EffectsController>.GetSingleton().emitToolObject("T0001", new Vector3(0f, 0f, -20f), 1);
+			Singleton<EffectsController>.GetSingleton().emitToolObject("T0001", new Vector3(0f, 0f, -20f), 3);
 		}
 	}
 

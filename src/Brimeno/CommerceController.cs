@@ -143,6 +143,14 @@ namespace Brimeno
             }
         }
 
+        public void addOfferSubscriber(IOfferSubcriber subcriber)
+        {
+            if (manager is IOfferManager)
+            {
+                ((IOfferManager)manager).addOfferSubscriber(subcriber);
+            }
+        }
+
         public void Init()
         {
             if (CrossSettings.CommerceDebug)

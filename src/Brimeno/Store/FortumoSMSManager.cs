@@ -66,12 +66,13 @@ namespace Brimeno.Store
 
             if (broadcastMessageId > 0)
             {
+                StoreItem product = currentProduct;
                 MpUtils.QueryPaymentResponse(broadcastMessageId, (response) =>
                 {
                     if (response != null
                         && response.billingStatus == mp.MessageStatus.Billed)
                     {
-                        StoreController.getInstance().purchaseSucceeded(currentProduct, response.creditAmountAsInt);
+                        StoreController.getInstance().purchaseSucceeded(product, response.creditAmountAsInt);
                     }
                 });
 
