@@ -217,7 +217,7 @@ public class ChargersStoreA : MonoBehaviour {
             
             if(StatisticController.Instance)
             {
-                StatisticController.Instance.PurchaseRequest(product.getStuffId(), 0, product.getPrice(), rmv);
+                StatisticController.Instance.PurchaseRequest(product.getStuffId(), product.getPrice(), 0, rmv);
             }
 
             LocalSaver.save();
@@ -450,7 +450,7 @@ public class ChargersStoreB : MonoBehaviour {
             
             if(StatisticController.Instance)
             {
-                StatisticController.Instance.PurchaseRequest(product.getStuffId(), 0, product.getPrice(), rmv);
+                StatisticController.Instance.PurchaseRequest(product.getStuffId(), product.getPrice(), 0, rmv);
             }
 
             LocalSaver.save();

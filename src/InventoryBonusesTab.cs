@@ -112,7 +112,7 @@ public class InventoryBonusesTab : MonoBehaviour
         ++currentPage;
         
         if (currentPage >= NumberPages) {
-			currentPage = NumberPages + 1;
+			currentPage = 0;
 		}
         
         LoadPage(currentPage);

@@ -113,7 +113,7 @@ public class InventoryEnergyTab : MonoBehaviour
         ++currentPage;
         
         if (currentPage >= NumberPages) {
-            currentPage = NumberPages + 1;
+            currentPage = 0;
         }
 
         LoadPage(currentPage);

@@ -1,7 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Energy slot in the inventory, with a Use button shown while the player holds any of the item.
+/// </summary>
 [AddComponentMenu("FC/Views/Inventory Energy View")]
-public class InventoryEnergyView : MonoBehaviour
+public partial class InventoryEnergyView : MonoBehaviour
 {
 	public SpriteText itemName, itemCount;
 	
@@ -25,10 +28,7 @@ public class InventoryEnergyView : MonoBehaviour
 		
 		objectInfo = info;
 		itemName.Text = info.getNameLoc();
-		
-		// The count label shows the energy one item gives, not how many are held.
-		float nd = GS.resourceParser.getEnergyForItem(info);
-		itemCount.Text = nd.ToString();
+		itemCount.Text = "" + GS.Player.GetItemsCount( info.PrefabId );
 		
 		UpdateButton();
 		
@@ -68,7 +68,7 @@ public class InventoryEnergyView : MonoBehaviour
 
 			Vector3 hintPos = new Vector3(width, height, y);
 
-			HintWindow.Show(objectInfo.getNameLoc(), string.Empty, hintPos);
+			HintWindow.Show(objectInfo.getNameLoc(), objectInfo.getConsumableDescriptionLoc(), hintPos);
 		}
 	}
 	
@@ -81,17 +81,13 @@ public class InventoryEnergyView : MonoBehaviour
 					// Strips the 7-character "(Clone)" suffix Unity adds to instances; itemView
 					// exists by the time this runs.
 					Singleton<GS>.GetSingleton().SendStatisticInfo("use_item_energy_"+itemView.name.ToString().Substring(0,itemView.name.ToString().Length - 7));
-                    // The page is not rebuilt after use here, so this check is what stops clicks
-                    // once the item is no longer in the inventory.
+                    // Checked again because the count may change between the button's creation and the
+                    // click.
                     if (GS.Player.ContainsInventoryItem (objectInfo.PrefabId))
                     {
-
-                        float numDrops = GS.resourceParser.getEnergyForItem ((objectInfo));
-                        // Energy is truncated to int (2.7 becomes 2) while the particle effect
-                        // gets the unrounded value.
-                        PlayerEnergyAPI.addEnergy ((int)numDrops);
-                        ItemParticleEffectManager.Instance.UseItem (gameObject, GetComponent<TapReceiver> ().collider, numDrops);
+                        GS.Player.AddEnergy( objectInfo.ConsumableValue );
                         GS.Player.ModifyInventoryItemCount (objectInfo.PrefabId, -1);
+                        InventoryEnergyTab.Instance.LoadCurrent();
                         
                         // Using an item on this tutorial step moves the tutorial on to closing the
                         // inventory.

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 public static class PlayerBonusAPI
 {
 	private static Dictionary<string, DBBonus> active = new Dictionary<string, DBBonus>();
+	private static bool walking;
 
 	/// <summary>
 	/// Starts the bonus for its BonusTime minutes, or adds them to the time it has left.
@@ -32,21 +33,35 @@ public static class PlayerBonusAPI
 		active.Remove(id);
 	}
 
+	/// <summary>
+	/// A walk started from inside an action (placing the icons) keeps the remainders the outer walk is changing.
+	/// </summary>
 	public static void actionOnEveryBonus(Action<DBBonus> action)
 	{
-		foreach (string id in new List<string>(GS.Player.State.bonuses.Keys))
+		bool outer = !walking;
+		walking = true;
+		try
 		{
-			DBBonus bonus;
-			if (!active.TryGetValue(id, out bonus))
+			foreach (string id in new List<string>(GS.Player.State.bonuses.Keys))
 			{
-				InventoryObjectInfo info = GS.resourceParser.GetObjectInfoForPrefabId(id);
-				bonus = new DBBonus { bonusId = id, objectInfo = info, activeBonusPrefab = info.GetPrefab() };
-				active[id] = bonus;
+				DBBonus bonus;
+				bool fresh = !active.TryGetValue(id, out bonus);
+				if (fresh)
+				{
+					InventoryObjectInfo info = GS.resourceParser.GetObjectInfoForPrefabId(id);
+					bonus = new DBBonus { bonusId = id, objectInfo = info, activeBonusPrefab = info.GetPrefab() };
+					active[id] = bonus;
+				}
+				if (fresh || outer)
+					bonus.remainder = (int)GS.Player.State.bonuses[id];
+				action(bonus);
+				if (GS.Player.State.bonuses.ContainsKey(id))
+					GS.Player.State.bonuses[id] = bonus.remainder;
 			}
-			bonus.remainder = (int)GS.Player.State.bonuses[id];
-			action(bonus);
-			if (GS.Player.State.bonuses.ContainsKey(id))
-				GS.Player.State.bonuses[id] = bonus.remainder;
+		}
+		finally
+		{
+			walking = !outer;
 		}
 	}
 }

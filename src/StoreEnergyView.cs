@@ -107,7 +107,7 @@ public class StoreEnergyView : MonoBehaviour
 						};
 						
 						Action cancel = null;
-						Utility.ShowUniversalDialog (string.Empty, Localizator.getText ("NotEnoughGoldText"), Utility.CreateObject ("Items/GOLD4"), ok, cancel);
+						Utility.ShowUniversalDialog (string.Empty, Localizator.getText ("NotEnoughGoldText"), Utility.CreateObject ("Items/SILVER_SPRITE"), ok, cancel);
 
 
 					} else if (Game.getMonetaryManager ().TotalSilver >= objectInfo.GetPrice ()) {
@@ -119,7 +119,7 @@ public class StoreEnergyView : MonoBehaviour
 								var arr = Game.getMonetaryManager().RemoveSilver(objectInfo.Price1);
 
 								if (StatisticController.Instance) {
-									StatisticController.Instance.PurchaseRequest (objectInfo.PrefabId, 0, objectInfo.GetPrice (), arr);
+									StatisticController.Instance.PurchaseRequest (objectInfo.PrefabId, objectInfo.GetPrice (), 0, arr);
 								}
 								LocalSaver.save ();
 							}
