@@ -45,6 +45,8 @@ public static class Scenes
 		// bank
 
 		// store and inventory
+		Object.Instantiate(Resources.Load("Scenes/StoreInventoryController")).name = "StoreInventoryController";
+		new GameObject("ActiveBonusesController").AddComponent<ActiveBonusesController>();
 
 		// collections, chests, roulette
 
