@@ -129,6 +129,8 @@ public class StoreTests
 		EngineHost.RunFrames(2);
 		MStoreBonusView glove = store.bonusesTab.panel.GetComponent<MStoreBonusTab>().v00;
 		Assert.Equal("5000", Button(glove).Text);
+		Tap(glove);
+		Assert.Equal("B00001_desc\n\nDuration 30 min", Object.FindObjectOfType<HintWindow>().itemDescription.Text);
 		Button(glove).Press();
 		Assert.Equal("BuyAgree".getText(), Dialog().dialogMessageText.Text);
 		Ok();
