@@ -51,6 +51,8 @@ public static class Scenes
 		Object.Instantiate(Resources.Load("Scenes/ActionBankButton", typeof(GameObject))).name = "ActionBankButton";
 
 		// store and inventory
+		Object.Instantiate(Resources.Load("Scenes/StoreInventoryController")).name = "StoreInventoryController";
+		new GameObject("ActiveBonusesController").AddComponent<ActiveBonusesController>();
 
 		// collections, chests, roulette
 
