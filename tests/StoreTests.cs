@@ -389,7 +389,7 @@ public class StoreTests
 		buy.Press();
 		buy.Press();
 
-		Assert.Equal(2, PlayerStuffAPI.getItemCount("CH003"));
+		Assert.Equal(2, PlayerStuffAPI.getItemCount("CH103"));
 		Assert.Equal(2000, Game.getMonetaryManager().TotalSilver);
 		Assert.Equal(new[] { "2/2", "You_have_chargers".getText() }, new[] { a.chargerCount.Text, buy.Text });
 		Assert.False(buy.controlIsEnabled);
