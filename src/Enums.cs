@@ -97,13 +97,6 @@ public enum TYPE_SAVE
     SERIAL
 }
 
-public enum TimeMachineMod
-{
-    OldGame,
-    NewGame,
-    None
-}
-
 public enum ToolsEffect
 {
     Effect1,

@@ -50,7 +50,7 @@ public class PauseButton : Singleton<PauseButton>
 		yield return new WaitForSeconds(0.2f);
 		
 		// Outside the main rooms, the window only opens when a SearchRoomTimer exists, and it is
-		// pushed onto U's stack. In the main rooms it is created but not kept in pauseWindow.
+		// pushed onto U's stack.
 		if(!Utility.StringEqualsAny(Application.loadedLevelName, "MainRoom", "MainRoomHD", "MainRoomHD_OldGame", "MainRoom_OldGame"))
         {
 			if(Singleton<SearchRoomTimer>.GetSingleton(false))
@@ -70,7 +70,7 @@ public class PauseButton : Singleton<PauseButton>
 			{
 				pauseWindowPrefab = PrefabsHolder.getPauseWindowPrefab();
 			}
-			Instantiate(pauseWindowPrefab, PAUSE_WINDOW_POSITION, Quaternion.identity);
+			pauseWindow = (GameObject)Instantiate(pauseWindowPrefab, PAUSE_WINDOW_POSITION, Quaternion.identity);
 		}
 	}
 

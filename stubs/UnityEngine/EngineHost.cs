@@ -70,6 +70,12 @@ namespace UnityEngine
 			Input.Tap(screenPos);
 		}
 
+		/// <summary>The touch goes down at that point in the next frame, moves by delta in the one after and goes up in the third.</summary>
+		public static void Drag(Vector2 screenPos, Vector2 delta)
+		{
+			Input.Drag(screenPos, delta);
+		}
+
 		/// <summary>The key is down (GetKeyDown/GetKey) in the next frame and up (GetKeyUp) in the one after.</summary>
 		public static void PressKey(KeyCode key)
 		{

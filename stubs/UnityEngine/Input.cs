@@ -33,14 +33,15 @@ namespace UnityEngine
 		public static int height { get; set; } = 768;
 	}
 
-	/// <summary>A tap (EngineHost.Tap) goes down in the next frame and up in the one after; a key press (EngineHost.PressKey) likewise.</summary>
+	/// <summary>A tap (EngineHost.Tap) goes down in the next frame and up in the one after; a drag (EngineHost.Drag) moves between the two;
+	/// a key press (EngineHost.PressKey) likewise.</summary>
 	public static partial class Input
 	{
-		static readonly Queue<Vector2> taps = new Queue<Vector2>();
+		static readonly Queue<Vector2[]> taps = new Queue<Vector2[]>();
 		static readonly Queue<KeyCode> keys = new Queue<KeyCode>();
 		static int tapStage, keyStage;
 		static KeyCode key;
-		static Vector2 pointer;
+		static Vector2 pointer, drag;
 
 		public static Vector3 mousePosition { get { return pointer; } }
 		public static int touchCount { get { return tapStage == 0 ? 0 : 1; } }
@@ -51,12 +52,13 @@ namespace UnityEngine
 			{
 				if (tapStage == 0)
 					return new Touch[0];
-				return new[] { new Touch { position = pointer, tapCount = 1, phase = tapStage == 1 ? TouchPhase.Began : TouchPhase.Ended } };
+				return new[] { new Touch { position = pointer, tapCount = 1, deltaPosition = tapStage == 3 ? drag : Vector2.zero,
+					phase = tapStage == 1 ? TouchPhase.Began : tapStage == 3 ? TouchPhase.Moved : TouchPhase.Ended } };
 			}
 		}
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && tapStage == 1; }
-		public static bool GetMouseButton(int button) { return button == 0 && tapStage == 1; }
+		public static bool GetMouseButton(int button) { return button == 0 && (tapStage == 1 || tapStage == 3); }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && tapStage == 2; }
 		public static bool GetKeyDown(KeyCode k) { return keyStage == 1 && key == k; }
 		public static bool GetKey(KeyCode k) { return keyStage == 1 && key == k; }
@@ -64,7 +66,12 @@ namespace UnityEngine
 
 		internal static void Tap(Vector2 position)
 		{
-			taps.Enqueue(position);
+			taps.Enqueue(new[] { position, Vector2.zero });
+		}
+
+		internal static void Drag(Vector2 position, Vector2 delta)
+		{
+			taps.Enqueue(new[] { position, delta });
 		}
 
 		internal static void PressKey(KeyCode k)
@@ -74,11 +81,18 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			if (tapStage == 1)
+			if (tapStage == 1 && drag != Vector2.zero)
+			{
+				pointer += drag;
+				tapStage = 3;
+			}
+			else if (tapStage == 1 || tapStage == 3)
 				tapStage = 2;
 			else if (taps.Count > 0)
 			{
-				pointer = taps.Dequeue();
+				Vector2[] tap = taps.Dequeue();
+				pointer = tap[0];
+				drag = tap[1];
 				tapStage = 1;
 			}
 			else
@@ -100,7 +114,7 @@ namespace UnityEngine
 			keys.Clear();
 			tapStage = keyStage = 0;
 			key = KeyCode.None;
-			pointer = Vector2.zero;
+			pointer = drag = Vector2.zero;
 		}
 	}
 }
