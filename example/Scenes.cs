@@ -14,7 +14,25 @@ public static class Scenes
 				break;
 			case "MainRoom":
 			case "MainRoomHD":
+			case "MainRoom_OldGame":
+			case "MainRoomHD_OldGame":
 				BuildMainRoom();
+				break;
+			case "SorceressRoom":
+			case "SorceressRoomHD":
+				BuildSearchRoom("r8");
+				break;
+			case "Cript":
+			case "CriptHD":
+				BuildSearchRoom("r9");
+				break;
+			case "NorthPole":
+			case "NorthPoleHD":
+				BuildSearchRoom("r19");
+				break;
+			case "EnergyWood":
+			case "EnergyWoodHD":
+				BuildEnergyWood();
 				break;
 		}
 	}
@@ -29,6 +47,9 @@ public static class Scenes
 		GameObject bar = new GameObject("progressBar");
 		bar.transform.parent = loader.transform;
 		loader.AddComponent<MainRoomLoader>().progressBar = bar.AddComponent<UIProgressBar>();
+
+		// map
+		new GameObject("SystemButtonController").AddComponent<SystemButtonController>();
 
 		// ads and promo
 	}
@@ -49,9 +70,53 @@ public static class Scenes
 		// collections, chests, roulette
 
 		// map
+		new GameObject("TutorialController").AddComponent<TutorialController>();
+		Object.Instantiate(Resources.Load("Scenes/Map"));
+		new GameObject("PortalRoomController").AddComponent<PortalRoomController>();
+		new GameObject("CriptEnter").AddComponent<CriptEnter>();
+		new GameObject("SnowballEnter").AddComponent<SnowballEnter>();
+		Object.Instantiate(Resources.Load("Scenes/WoodGate"));
+		Object.Instantiate(Resources.Load("Scenes/TimeMachine"));
+		new GameObject("TimeMachineController").AddComponent<TimeMachineController>();
+		new GameObject("GUIController").AddComponent<GUIController>();
+		new GameObject("CoroutineController").AddComponent<CoroutineController>();
 
 		// energy, quests, tutorial
 
 		// social
+	}
+
+	private static void AddCamera()
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0f, 0f, -1000f);
+		camera.AddComponent<Camera>().orthographic = true;
+	}
+
+	/// <summary>
+	/// A search room: the search itself is not in the game's code, only what runs beside it.
+	/// </summary>
+	private static void BuildSearchRoom(string roomId)
+	{
+		AddCamera();
+		new GameObject("SoundController").AddComponent<SoundController>();
+		new GameObject("SearchRoomInfo").AddComponent<SearchRoomInfo>().id = roomId;
+		new GameObject("LastLevelWriter").AddComponent<LastLevelWriter>();
+		new GameObject("SearchRoomTimer").AddComponent<SearchRoomTimer>().timeLeft = 300f;
+		new GameObject("SearchController").AddComponent<SearchController>();
+		GameObject pause = new GameObject("PauseButton");
+		pause.AddComponent<UIButton>();
+		pause.AddComponent<PauseButton>();
+		GameObject quit = new GameObject("QuitRoomButton");
+		quit.AddComponent<UIButton>();
+		quit.AddComponent<QuitRoomButton>();
+	}
+
+	private static void BuildEnergyWood()
+	{
+		AddCamera();
+		new GameObject("LastLevelWriter").AddComponent<LastLevelWriter>();
+		Object.Instantiate(Resources.Load("Scenes/WoodGate"));
 	}
 }

@@ -11,9 +11,9 @@ public class GS : Singleton<GS>
 	public static bool userInitialized;
 	public static System.Random rndGen = new System.Random();
 	static GS kept;
-	static string lastRoom;
 
 	public static EnterWindowInfo currentEnterWindowInfo { get; set; }
+	public static string LastRoom { get; private set; }
 
 	public static string UDID
 	{
@@ -53,7 +53,7 @@ public class GS : Singleton<GS>
 
 	public static void SetLastRoom(string roomId)
 	{
-		lastRoom = roomId;
+		LastRoom = roomId;
 	}
 
 	public static void FirstCollectionAchievment()
