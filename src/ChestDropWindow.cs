@@ -101,13 +101,13 @@ public class ChestDropWindow : MonoBehaviour
 
         if (this.dropList && this.dropList.Count > 0)
         {
-            // Each press moves the scroll by 2, clamped to the range 0 to 2.
+            // Each press moves the scroll by 2, clamped to the list's range 0 to 1.
             nextButton.SetValueChangedDelegate((nb) =>
             {
                 scrollPos += 2;
-                if(scrollPos > 2)
+                if(scrollPos > 1)
                 {
-                    scrollPos = 2;
+                    scrollPos = 1;
                 }
                 this.dropList.ScrollListTo(scrollPos);
                 this.dropList.RepositionItems();

@@ -104,12 +104,11 @@ public class ProgresChestWindow : MonoBehaviour {
 			
 			// Rewards are granted as soon as this window opens, not when OK is pressed. The first
 			// letter picks the store: W goes to weapons; T, B and C to inventory one at a time; S,
-			// CR and CH to stuff; ch to chests. A code starting CR or CH also matches C and is
-			// added twice.
+			// CR and CH to stuff; ch to chests.
 			if (Singleton<GS>.GetSingleton().CurentKillMob() >= ChestController.GetComponent<ChestController>().inAmountKillMob)
 			{ 
 				if (s.Substring(0,1)!="W"){
-					if (s.Substring(0,1)=="T" ||	s.Substring(0,1)=="B" || s.Substring(0,1)=="C")
+					if (s.Substring(0,1)=="T" ||	s.Substring(0,1)=="B" || s.Substring(0,1)=="C" && !"RH".Contains(s[1]))
 					{
 						for(int i=0;i<amount;i++){
 						GS.Player.AddInventoryItem(s.Substring(0,s.Length-2));

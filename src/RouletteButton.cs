@@ -86,9 +86,9 @@ public class RouletteButton:Singleton<RouletteButton>
 				if(product.Substring(0, 1) != "W")
 				{
 
-					// Routing is by prefix. A leading "C" goes to the inventory, and a "CR" or
-					// "CH" id also goes to PlayerStuffAPI, so those are added twice.
-					if(product.Substring(0, 1) == "T" || product.Substring(0, 1) == "B" || product.Substring(0, 1) == "C")
+					// Routing is by prefix. A leading "C" goes to the inventory, except "CR" and
+					// "CH" ids, which go to PlayerStuffAPI.
+					if(product.Substring(0, 1) == "T" || product.Substring(0, 1) == "B" || product.Substring(0, 1) == "C" && !"RH".Contains(product[1]))
 					{
 						for(int i = 0; i < Count; i++)
 						{
