@@ -47,6 +47,9 @@ public static class Scenes
 		// store and inventory
 
 		// collections, chests, roulette
+		Object.Instantiate(Resources.Load("Scenes/CollectionsPanelController")).name = "CollectionsPanelController";
+		Object.Instantiate(Resources.Load("Scenes/MonsterChestController")).name = "MonsterChestController";
+		Object.Instantiate(Resources.Load("Scenes/RouletteButton")).name = "RouletteButton";
 
 		// map
 
