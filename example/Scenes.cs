@@ -73,6 +73,9 @@ public static class Scenes
 		new GameObject("ActiveBonusesController").AddComponent<ActiveBonusesController>();
 
 		// collections, chests, roulette
+		Object.Instantiate(Resources.Load("Scenes/CollectionsPanelController")).name = "CollectionsPanelController";
+		Object.Instantiate(Resources.Load("Scenes/MonsterChestController")).name = "MonsterChestController";
+		Object.Instantiate(Resources.Load("Scenes/RouletteButton")).name = "RouletteButton";
 
 		// map
 		new GameObject("TutorialController").AddComponent<TutorialController>();
