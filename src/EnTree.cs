@@ -324,6 +324,6 @@ public class EnTree
     private void SetLevel(int lvl)
     {
         PlayerPrefs.SetInt(key, lvl);
-        treeLevel = lvl;
+        treeLevel = lvl; GetMaxEnergy();
     }
 }

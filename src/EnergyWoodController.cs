@@ -206,7 +206,7 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
                 int intpart = (int)(et.TreeEnergy - fractionpart);
                 // The player takes only as much as fits under their maximum; e.g. tree 12, room 5
                 // gives the player 5 and leaves 7 on the tree.
-                int delta = GS.Player.GetMaxEnergy() - GS.Player.GetEnergy();
+                int delta = Mathf.Max(0, GS.Player.GetMaxEnergy() - GS.Player.GetEnergy());
                 if (intpart > delta) {
                     GS.Player.AddEnergy(delta);
                     et.TreeEnergy -= delta;

@@ -387,6 +387,15 @@ public class TutorialController : Singleton<TutorialController>
 
     private static bool created = false;
 
+    /// <summary>
+    /// A player who has not had the tutorial (FirstTime 1, as a new player is made) starts it.
+    /// </summary>
+    void Start()
+    {
+        if (GS.Player.FirstTime == 1)
+            SetStage(TutorialStages.SHOW_TUTORIAL1_WINDOW);
+    }
+
     void OnLevelWasLoaded(int lvl)
     {
     }
@@ -431,9 +440,9 @@ public class TutorialController : Singleton<TutorialController>
     private TutorialStages currentStage = TutorialStages.TUTORIAL_COMPLETED;
 
     /// <summary>
-    /// Skip handler passed to every tutorial window. Outside MainRoomHD it marks the tutorial
+    /// Skip handler passed to the tutorial windows. Outside the main room it marks the tutorial
     /// complete, sets ForceSkipTutorial and loads the main room, and the new controller's Awake
-    /// finishes the work. In MainRoomHD it finishes here directly.
+    /// finishes the work. In the main room it finishes here directly.
     /// </summary>
     public void skipAction()
     {
@@ -446,9 +455,7 @@ public class TutorialController : Singleton<TutorialController>
 						PlayerQuestAPI.resetQuests();
 						PlayerQuestAPI.addQuest("G00-4");
 				}
-				// Only the scene name MainRoomHD is tested, so skipping from the non-HD MainRoom
-				// also takes the reload path.
-				if (Application.loadedLevelName != "MainRoomHD") 
+				if (Application.loadedLevelName != "MainRoomHD" && Application.loadedLevelName != "MainRoom") 
 				{
 						ForceSkipTutorial = true;
 						// Set before LoadLevel because the level only loads at the end of the
@@ -514,8 +521,8 @@ public class TutorialController : Singleton<TutorialController>
     }
 
     /// <summary>
-    /// Replaces any open tutorial window with a new one. isSkip is not read here; every window gets
-    /// the same skipAction.
+    /// Replaces any open tutorial window with a new one; only windows made with isSkip get the
+    /// skipAction.
     /// </summary>
     private void CreateTutorialWindow(string text, System.Action okAction, bool isSkip)
     {
@@ -528,7 +535,7 @@ public class TutorialController : Singleton<TutorialController>
         else
             currentTutorialWindow = Instantiate(tutorialPanelPrefab, new Vector3(0f, 0f, -300f),
                                                     Quaternion.identity) as GameObject;
-        currentTutorialWindow.GetComponent<TutorialWindow>().SetupText(text, okAction, skipAction);
+        currentTutorialWindow.GetComponent<TutorialWindow>().SetupText(text, okAction, isSkip ? skipAction : null);
     }
 
     public TutorialStages GetStage()
@@ -598,6 +605,9 @@ public class TutorialController : Singleton<TutorialController>
                 break;
             case TutorialStages.CLICK_ON_BUTLERS_ROOM:
                 StartCoroutine(cor_CLICK_ON_BUTLERS_ROOM());
+                break;
+            case TutorialStages.SHOW_QUEST_COMPLETED_ICONS:
+                StartCoroutine(cor_SHOW_QUEST_COMPLETED_ICONS());
                 break;
             case TutorialStages.SHOW_TUTORIAL10_WINDOW:
                 StartCoroutine(cor_SHOW_TUTORIAL10_WINDOW());
@@ -762,12 +772,12 @@ public class TutorialController : Singleton<TutorialController>
     }
 
     /// <summary>
-    /// parent is not used. The arrow is created at the root, and the same position is applied as
-    /// its local position.
+    /// The arrow becomes a child of parent, placed at the given local position.
     /// </summary>
     public void CreateVertArrowAsChildrenOfObject(Transform parent, Vector3 pArrowPosition)
     {
         GameObject arrow = Utility.CreateObject("Tutorial/UpDownArrow", pArrowPosition);
+        arrow.transform.parent = parent;
         arrow.transform.localPosition = pArrowPosition;
         if (!DeviceManager.isScreenHD())
         {
