@@ -16,6 +16,10 @@ public static class Scenes
 			case "MainRoomHD":
 				BuildMainRoom();
 				break;
+			case "EnergyWood":
+			case "EnergyWoodHD":
+				BuildEnergyWood();
+				break;
 		}
 	}
 
@@ -35,10 +39,7 @@ public static class Scenes
 
 	private static void BuildMainRoom()
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0f, 0f, -1000f);
-		camera.AddComponent<Camera>().orthographic = true;
+		MainCamera();
 		new GameObject("GS").AddComponent<GS>();
 		new GameObject("SoundController").AddComponent<SoundController>();
 
@@ -51,7 +52,28 @@ public static class Scenes
 		// map
 
 		// energy, quests, tutorial
+		new GameObject("EnergyCounter").AddComponent<EnergyCounter>();
+		GameObject[] lines = { (GameObject)Resources.Load("NPC/Line1", typeof(GameObject)) };
+		new GameObject("MonsterGenerator").AddComponent<MonsterGenerator>().linePrefabs = lines;
+		new GameObject("TutorialMonsterGenerator").AddComponent<TutorialMonsterGenerator>().linePrefabs = lines;
+		Object.Instantiate(Resources.Load("Scenes/GUIController")).name = "GUIController";
+		Object.Instantiate(Resources.Load("Scenes/QuestController")).name = "QuestController";
+		Object.Instantiate(Resources.Load("Scenes/TutorialController")).name = "TutorialController";
 
 		// social
+	}
+
+	private static void MainCamera()
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0f, 0f, -1000f);
+		camera.AddComponent<Camera>().orthographic = true;
+	}
+
+	private static void BuildEnergyWood()
+	{
+		MainCamera();
+		Object.Instantiate(Resources.Load("Scenes/EnergyWood")).name = "EnergyWood";
 	}
 }

@@ -4,14 +4,25 @@ using UnityEngine;
 using Framework.PlayerQuests;
 
 /// <summary>
-/// Shows the quest panels: a QuestCompletedPanel for each completed quest not yet rewarded, and the info panel of
-/// the quest whose icon index is selected. Panels that close themselves run their coroutines here.
+/// The HUD quest icon and the quest panels. The icon stands for the selected one of the player's quests not yet
+/// rewarded; a tap opens its QuestCompletedPanel once it is completed, else its QuestInfoPanel. CheckPassedQuests
+/// shows a QuestCompletedPanel for each completed quest not yet rewarded. Panels that close themselves run their
+/// coroutines here.
 /// </summary>
 public class QuestController : Singleton<QuestController>
 {
 	public GameObject questInfoPanelPrefab;
 	public GameObject questCompletedPanelPrefab;
+	public UIButton questIcon;
+	private List<string> iconQuests = new List<string>();
 	private int iconIndex;
+
+	void Start()
+	{
+		questIcon.SetValueChangedDelegate(OnQuestIcon);
+		GetComponent<QuestStartedHandler>().RegisterAction((id, type) => ForceUpdateIconsAndSetIndex(iconIndex));
+		ForceUpdateIconsAndSetIndex(0);
+	}
 
 	public IEnumerator CheckPassedQuests(float delay)
 	{
@@ -22,15 +33,32 @@ public class QuestController : Singleton<QuestController>
 			if (PlayerQuestAPI.getQuestState(id) == PlayerQuestState.Completed && !GS.Player.State.rewardedQuests.Contains(id))
 				ShowPanel(questCompletedPanelPrefab).GetComponent<QuestCompletedPanel>().Setup(new PlayerQuestInfo(id));
 		}
+		ForceUpdateIconsAndSetIndex(0);
 	}
 
 	public void ForceUpdateIconsAndSetIndex(int index)
 	{
+		iconQuests.Clear();
+		foreach (string id in GS.Player.State.quests.Keys)
+		{
+			if (!GS.Player.State.rewardedQuests.Contains(id))
+				iconQuests.Add(id);
+		}
 		iconIndex = index;
+		questIcon.gameObject.SetActiveRecursively(iconIndex < iconQuests.Count);
+	}
+
+	private void OnQuestIcon(IUIObject btn)
+	{
+		PlayerQuestInfo quest = new PlayerQuestInfo(iconQuests[iconIndex]);
+		if (PlayerQuestAPI.getQuestState(quest.getId()) == PlayerQuestState.Completed)
+			ShowPanel(questCompletedPanelPrefab).GetComponent<QuestCompletedPanel>().Setup(quest);
+		else
+			ShowPanel(questInfoPanelPrefab).GetComponent<QuestInfoPanel>().Setup(quest);
 	}
 
 	private GameObject ShowPanel(GameObject prefab)
 	{
-		return (GameObject)Instantiate(prefab, new Vector3(0f, 0f, -150f), Quaternion.identity);
+		return (GameObject)Instantiate(prefab, new Vector3(0f, 0f, -100f), Quaternion.identity);
 	}
 }
