@@ -78,7 +78,6 @@ public static class Scenes
 		Object.Instantiate(Resources.Load("Scenes/RouletteButton")).name = "RouletteButton";
 
 		// map
-		new GameObject("TutorialController").AddComponent<TutorialController>();
 		Object.Instantiate(Resources.Load("Scenes/Map"));
 		new GameObject("PortalRoomController").AddComponent<PortalRoomController>();
 		new GameObject("CriptEnter").AddComponent<CriptEnter>();
@@ -86,10 +85,16 @@ public static class Scenes
 		Object.Instantiate(Resources.Load("Scenes/WoodGate"));
 		Object.Instantiate(Resources.Load("Scenes/TimeMachine"));
 		new GameObject("TimeMachineController").AddComponent<TimeMachineController>();
-		new GameObject("GUIController").AddComponent<GUIController>();
 		new GameObject("CoroutineController").AddComponent<CoroutineController>();
 
 		// energy, quests, tutorial
+		new GameObject("EnergyCounter").AddComponent<EnergyCounter>();
+		GameObject[] lines = { (GameObject)Resources.Load("NPC/Line1", typeof(GameObject)) };
+		new GameObject("MonsterGenerator").AddComponent<MonsterGenerator>().linePrefabs = lines;
+		new GameObject("TutorialMonsterGenerator").AddComponent<TutorialMonsterGenerator>().linePrefabs = lines;
+		Object.Instantiate(Resources.Load("Scenes/GUIController")).name = "GUIController";
+		Object.Instantiate(Resources.Load("Scenes/QuestController")).name = "QuestController";
+		Object.Instantiate(Resources.Load("Scenes/TutorialController")).name = "TutorialController";
 
 		// social
 	}
@@ -125,6 +130,6 @@ public static class Scenes
 	{
 		AddCamera();
 		new GameObject("LastLevelWriter").AddComponent<LastLevelWriter>();
-		Object.Instantiate(Resources.Load("Scenes/WoodGate"));
+		Object.Instantiate(Resources.Load("Scenes/EnergyWood")).name = "EnergyWood";
 	}
 }

@@ -8,15 +8,8 @@ public class CollectionsTests
 	static void MainRoom(int level = 1)
 	{
 		TestWorld.Fresh();
-		Utility.DisableModalDialog();
-		Utility.DisableActiveDialog();
-		Application.LoadLevel("MainRoom");
+		TestWorld.MainRoom();
 		GS.Player.State.level = level;
-		// Scene objects of the bank and quests areas, when their main room does not bring them yet.
-		if (!Object.FindObjectOfType<EffectsController>())
-			new GameObject("EffectsController").AddComponent<EffectsController>();
-		if (!Object.FindObjectOfType<QuestController>())
-			new GameObject("QuestController").AddComponent<QuestController>();
 		EngineHost.RunFrames(1);
 	}
 

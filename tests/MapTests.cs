@@ -22,24 +22,11 @@ public class MapTests
 	static void MainRoom(int level = 1)
 	{
 		TestWorld.Fresh();
-		// The one-per-run controllers keep a static "started" flag that outlives the test before.
-		ClearFlag(typeof(TutorialController), "created");
-		ClearFlag(typeof(BankController), "mStarted");
-		ClearFlag(typeof(EnergyCounter), "mStarted");
-		ClearFlag(typeof(TimeMachineController), "_started");
-		Utility.DisableModalDialog();
-		Utility.DisableActiveDialog();
-		Utility.DisableActiveDialogWithoutDark();
-		Utility.sm(GameMode.Common);
-		Application.LoadLevel("MainRoom");
+		TestWorld.MainRoom();
 		GS.Player.State.level = level;
 		EngineHost.RunFrames(1);
 	}
 
-	static void ClearFlag(System.Type type, string flag)
-	{
-		type.GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-	}
 
 	static void TapOn(Component target)
 	{
@@ -310,7 +297,7 @@ public class MapTests
 		MainRoom();
 		GS.Player.State.maxEnergy = 50;
 		GS.Player.SetEnergy(5);
-		EnergyCounter counter = new GameObject("EnergyCounter").AddComponent<EnergyCounter>();
+		EnergyCounter counter = Find<EnergyCounter>();
 		EngineHost.RunSeconds(1.1f);
 		counter.DeltaEnergy = 0.995f;
 
