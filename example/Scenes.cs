@@ -53,5 +53,15 @@ public static class Scenes
 		// energy, quests, tutorial
 
 		// social
+		new GameObject("DbHandler").AddComponent<DbHandler>();
+		new GameObject("SocialController").AddComponent<SocialController>();
+		new GameObject("RemoteNotificationHandler").AddComponent<RemoteNotificationHandler>();
+		new GameObject("MusicController").AddComponent<MusicController>();
+		new GameObject("Console").AddComponent<ConsoleGui>().enabled = false;
+		Object.Instantiate(Resources.Load("Scenes/HUDv2")).name = "HUDv2";
+		GameObject social = new GameObject("SocialControllerActivator");
+		social.transform.position = new Vector3(300f, -200f, 0f);
+		social.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
+		social.AddComponent<SocialControllerActivator>();
 	}
 }

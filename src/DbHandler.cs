@@ -42,6 +42,7 @@ public class DbHandler : Singleton<DbHandler>
 				p.GetProperty("silver").GetInt32(), p.GetProperty("gold").GetInt32(), p.GetProperty("time").GetInt64(), p.GetProperty("real_silver").GetInt32(),
 				p.GetProperty("false_silver").GetInt32(), p.GetProperty("real_gold").GetInt32(), p.GetProperty("false_gold").GetInt32());
 			getPlayer.setWishList(new WishlistData(smallId, p.GetProperty("wish_list").GetString()).getWishes());
+			PlayerFriendsAPI.setFriendData(getPlayer);
 		}
 	}
 

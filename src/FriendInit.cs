@@ -81,7 +81,7 @@ public class FriendInit : MonoBehaviour {
 		{
             Utility.CreateWaitTexture();
 			serverFlag = true;
-            WWW www = new WWW("http://server.example/phpmyadmin/index.php");
+            WWW www = new WWW(HelperWWW.ServerUrl + "/phpmyadmin/index.php");
 			yield return www;
 			if (www.error == null)
 			{				

@@ -163,12 +163,12 @@ public class SocialController : Singleton<SocialController>
 
 
     /// <summary>
-    /// Only the message is stored; currentAction is not set here, so it stays empty after
-    /// ClearData.
+    /// Stores the message and its action, then posts them at once.
     /// </summary>
     public void PostMessage(string msg, string action, SocialPlatform type = SocialPlatform.FACEBOOK)
     {        
         this.currentMessage = msg;
+        this.currentAction = action;
         social_platform = type;
         this.socialAction = SocialAction.POST_MESSAGE;
         PostData();

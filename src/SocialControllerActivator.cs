@@ -19,7 +19,7 @@ public class SocialControllerActivator : Singleton<SocialController>
 	
 IEnumerator corCheckInternetConnect() {
 		Utility.CreateWaitTexture();
-		WWW www = new WWW("http://game-server.example/phpmyadmin/index.php");
+		WWW www = new WWW(HelperWWW.ServerUrl + "/phpmyadmin/index.php");
         yield return www; 		
         if (www.error == null)
 		{

@@ -23,7 +23,7 @@ public class SocialGift : MonoBehaviour
 		if(updateServer)
 		{						
 			updateServer = false;
-			WWW www = new WWW("http://game-server.example/phpmyadmin/index.php");
+			WWW www = new WWW(HelperWWW.ServerUrl + "/phpmyadmin/index.php");
 	        yield return www; 		
 	        if (www.error == null)
 			{
@@ -154,7 +154,7 @@ public class SocialGift : MonoBehaviour
 		{
 			Utility.CreateWaitTexture();
 			updateServer = false;
-			WWW www = new WWW("http://game-server.example/phpmyadmin/index.php");
+			WWW www = new WWW(HelperWWW.ServerUrl + "/phpmyadmin/index.php");
 			yield return www;
 			if (www.error == null)
 			{

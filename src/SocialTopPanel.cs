@@ -107,10 +107,10 @@ public class SocialTopPanel : MonoBehaviour
 		get {
 			if(friendDatas.Count <= 3)
 				return 0;
-			if(friendDatas.Count % NUMBER_ITEMS_ON_PAGE == 0)
-				return friendDatas.Count / NUMBER_ITEMS_ON_PAGE;
+			if((friendDatas.Count - 3) % NUMBER_ITEMS_ON_PAGE == 0)
+				return (friendDatas.Count - 3) / NUMBER_ITEMS_ON_PAGE;
 			else
-				return friendDatas.Count / NUMBER_ITEMS_ON_PAGE + 1;
+				return (friendDatas.Count - 3) / NUMBER_ITEMS_ON_PAGE + 1;
 		}
 	}
 	

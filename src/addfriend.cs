@@ -31,7 +31,7 @@ public class AddFriend : MonoBehaviour {
             Utility.CreateWaitTexture();
             SpamFlag = true;
             // This request only checks connectivity; its response body is not used.
-            WWW www = new WWW("http://server.example/phpmyadmin/index.php");
+            WWW www = new WWW(HelperWWW.ServerUrl + "/phpmyadmin/index.php");
 			yield return www;	
 			
 			if (www.error == null)

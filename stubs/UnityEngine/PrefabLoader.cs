@@ -13,7 +13,8 @@ namespace UnityEngine
 	/// Lines: `name: Type, Type < Other/Path` makes an object (two more spaces of indent make a child);
 	/// `.member = value` sets a field or property of the first component that has it (else of the GameObject).
 	/// Values: numbers, true/false, "strings", null, enum names (A | B for flags), (x, y[, z[, w]]) vectors/colours/rects,
-	/// [a, b, ...] arrays or lists, @Other/Path a prefab asset (or art placeholder), &amp;name an object of the same tree.
+	/// [a, b, ...] arrays or lists, {field = value, ...} a [Serializable] class, @Other/Path a prefab asset (or art placeholder),
+	/// &amp;name an object of the same tree.
 	/// </summary>
 	internal static class PrefabLoader
 	{
@@ -260,9 +261,9 @@ namespace UnityEngine
 					i++;
 				else if (ch == '"')
 					quoted = !quoted;
-				else if (!quoted && (ch == '[' || ch == '('))
+				else if (!quoted && (ch == '[' || ch == '(' || ch == '{'))
 					depth++;
-				else if (!quoted && (ch == ']' || ch == ')'))
+				else if (!quoted && (ch == ']' || ch == ')' || ch == '}'))
 					depth--;
 			}
 			return depth;
@@ -337,6 +338,21 @@ namespace UnityEngine
 						list.Add(item);
 				}
 				return list;
+			}
+			if (s.StartsWith("{"))
+			{
+				if (!s.EndsWith("}"))
+					throw new FormatException("unclosed {");
+				object obj = Activator.CreateInstance(under);
+				foreach (string part in SplitTopLevel(s.Substring(1, s.Length - 2)))
+				{
+					int eq = part.IndexOf('=');
+					FieldInfo f = eq < 0 ? null : under.GetField(part.Substring(0, eq).Trim(), Members);
+					if (f == null)
+						throw new FormatException(under.Name + " has no field " + part);
+					f.SetValue(obj, Parse(part.Substring(eq + 1), f.FieldType, root));
+				}
+				return obj;
 			}
 			if (s.StartsWith("("))
 			{
