@@ -68,7 +68,7 @@ public static class Scenes
 		new GameObject("Console").AddComponent<ConsoleGui>().enabled = false;
 		Object.Instantiate(Resources.Load("Scenes/HUDv2")).name = "HUDv2";
 		GameObject social = new GameObject("SocialControllerActivator");
-		social.transform.position = new Vector3(300f, -200f, 0f);
+		social.transform.position = new Vector3(420f, -250f, 0f);
 		social.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
 		social.AddComponent<SocialControllerActivator>();
 	}

@@ -55,7 +55,7 @@ public class SocialTests : IDisposable
 	static SocialWindowController OpenHub(int rows = 0)
 	{
 		EngineHost.RunFrames(1);
-		EngineHost.Tap(new Vector2(812, 184));
+		EngineHost.Tap(new Vector2(932, 134));
 		Assert.True(EngineHost.RunUntil(() =>
 		{
 			SocialWindowController hub = Object.FindObjectOfType<SocialWindowController>();
@@ -107,7 +107,7 @@ public class SocialTests : IDisposable
 	{
 		HelperWWW.ServerUrl = "http://127.0.0.1:1";
 		EngineHost.RunFrames(1);
-		EngineHost.Tap(new Vector2(812, 184));
+		EngineHost.Tap(new Vector2(932, 134));
 		Assert.True(EngineHost.RunUntil(() => Find<TextInfoWindow>() != null, 5f));
 		Assert.Equal("No connection to the server", Find<TextInfoWindow>().sText.Text);
 		Assert.NotNull(GameObject.Find("WaitTexture(Clone)"));
@@ -320,7 +320,7 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
-	public void TheFriendsWishListAndTopPagesPageThroughFriends()
+	public void TheFriendsWishListTopAndGiftPagesPageThroughFriends()
 	{
 		for (int i = 1; i <= 13; i++)
 		{
@@ -345,6 +345,12 @@ public class SocialTests : IDisposable
 		Assert.Equal(Enumerable.Range(1, 10).Reverse().Select(i => "Knight" + i), top.tops.Select(v => v.nameText.Text));
 		top.nextButton.Press();
 		Assert.Equal("Knight10", top.tops[0].nameText.Text);
+
+		FriendsPanel gift = ((GameObject)Object.Instantiate(PrefabsHolder.GetFriendsPanelPrefab())).GetComponent<FriendsPanel>();
+		gift.Setup(GS.resourceParser.GetObjectInfoForPrefabId("I0101"));
+		Assert.Equal("Knight8", gift.friendsViews[5].friendName.Text);
+		gift.prevButton.Press();
+		Assert.Equal(new[] { "Knight1", "" }, gift.friendsViews.Take(2).Select(v => v.friendName.Text));
 	}
 
 	[Fact]
