@@ -34,12 +34,17 @@ public class SocialTests : IDisposable
 		server.Dispose();
 	}
 
-	string Db(params string[] fields)
+	string Post(string path, params string[] fields)
 	{
 		Dictionary<string, string> form = new Dictionary<string, string>();
 		for (int i = 0; i < fields.Length; i += 2)
 			form[fields[i]] = fields[i + 1];
-		return client.PostAsync(server.Url + "/db_handler.php", new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+		return client.PostAsync(server.Url + path, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+	}
+
+	string Db(params string[] fields)
+	{
+		return Post("/db_handler.php", fields);
 	}
 
 	void OtherPlayer(string code, string name, int level, string wishes = "")
@@ -58,11 +63,11 @@ public class SocialTests : IDisposable
 		EngineHost.Tap(new Vector2(932, 134));
 		Assert.True(EngineHost.RunUntil(() =>
 		{
-			SocialWindowController hub = Object.FindObjectOfType<SocialWindowController>();
+			SocialWindowController hub = Find<SocialWindowController>();
 			return hub != null && hub.transform.Find("DarkTexture(Clone)") != null && hub.friendListPanel.friendScroll.Count == rows
 				&& hub.giftsPanel.titleText.Text != "";
 		}, 10f));
-		return Object.FindObjectOfType<SocialWindowController>();
+		return Find<SocialWindowController>();
 	}
 
 	static T Find<T>() where T : Object
@@ -423,8 +428,7 @@ public class SocialTests : IDisposable
 			toggle.Press();
 		Assert.Equal(new[] { false, false, true, false }, new[] { SoundController.soundEnabled, MusicController.musicEnabled, notes.GetEnergyNotificationsEnabled(), notes.GetLeaveNotificationsEnabled() });
 		EngineHost.RunFrames(5);
-		Dictionary<string, string> read = new Dictionary<string, string> { { "action", "read_data" }, { "id", GS.UDID } };
-		Assert.Equal("<notes/>", client.PostAsync(server.Url + "/update_push_notes.php", new FormUrlEncodedContent(read)).Result.Content.ReadAsStringAsync().Result);
+		Assert.Equal("<notes/>", Post("/update_push_notes.php", "action", "read_data", "id", GS.UDID));
 		SoundController.soundEnabled = MusicController.musicEnabled = true;
 	}
 }
