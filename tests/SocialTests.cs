@@ -18,14 +18,8 @@ public class SocialTests : IDisposable
 	{
 		TestWorld.Fresh();
 		HelperWWW.ServerUrl = server.Url;
-		Utility.DisableModalDialog();
-		Utility.DisableActiveDialog();
-		// Each test is a new run of the game: the once-per-run flags start clear.
-		foreach (Type t in new[] { typeof(SocialController), typeof(RemoteNotificationHandler) })
-			t.GetField("mStarted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		typeof(TutorialController).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Application.LoadLevel("MainRoom");
-		new GameObject("TutorialController").AddComponent<TutorialController>();
+		GS.Player.FirstTime = 0;
 	}
 
 	public void Dispose()
@@ -319,6 +313,7 @@ public class SocialTests : IDisposable
 		slots[0].delButton.Press();
 		EngineHost.RunFrames(1);
 		Assert.Equal(new[] { "I0102" }, GS.Player.WishList);
+		slots = CollectionsUtils.InstanceOf<WishlistArea>().wishesObjects;
 		Assert.Equal("I0102(Clone)", slots[0].transform.GetChild(1).name);
 		Assert.Equal(1, slots[1].transform.childCount);
 		Assert.True(EngineHost.RunUntil(() => Db("action", "get_wish_list", "small_id", Me) == "I0102", 5f));
