@@ -13,6 +13,8 @@ public static class Program
 		string data = Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? Path.Combine(Path.GetTempPath(), "game-example");
 		EngineHost.Reset(data);
 		EngineHost.SceneBuilder = Scenes.Build;
+		if (Environment.GetEnvironmentVariable("GAME_SERVER") == null)
+			HelperWWW.ServerUrl = new GameServer.Server().Url;
 		Application.LoadLevel("Loader");
 		UIProgressBar bar = UnityEngine.Object.FindObjectOfType<MainRoomLoader>().progressBar;
 		float shown = 0f;

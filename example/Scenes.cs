@@ -31,6 +31,9 @@ public static class Scenes
 		loader.AddComponent<MainRoomLoader>().progressBar = bar.AddComponent<UIProgressBar>();
 
 		// ads and promo
+		Brimeno.PromoBannerController promo = new GameObject("PromoBannerController").AddComponent<Brimeno.PromoBannerController>();
+		promo.next_room_name = DeviceManager.isScreenHD() ? "MainRoomHD" : "MainRoom";
+		promo.startWindow = (GameObject)Object.Instantiate(Resources.Load("Scenes/StartWindow", typeof(GameObject)));
 	}
 
 	private static void BuildMainRoom()

@@ -2,13 +2,15 @@ using System;
 
 /// <summary>
 /// The build's store, platform, screen and edition. One setting, the environment variable GAME_DEVICE
-/// ("store,platform,HD|SD,prem|free"), overrides the defaults: a GOOGLE free SD build.
+/// ("store,platform,HD|SD,prem|free"), or Override, overrides the defaults: a GOOGLE free SD build.
 /// </summary>
 public static class DeviceManager
 {
+	public static string Override;
+
 	private static string[] Setting()
 	{
-		string[] parts = (Environment.GetEnvironmentVariable("GAME_DEVICE") ?? "").Split(',');
+		string[] parts = (Override ?? Environment.GetEnvironmentVariable("GAME_DEVICE") ?? "").Split(',');
 		string[] values = { "GOOGLE", "ANDROID", "SD", "free" };
 		for (int i = 0; i < values.Length && i < parts.Length; i++)
 			if (parts[i].Trim() != "")

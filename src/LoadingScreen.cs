@@ -11,7 +11,7 @@ public class LoadingScreen : MonoBehaviour {
     {
         curProgress = percent;
 
-        float val = 50 + percent / 50f;
+        float val = percent / 100f;
         progressBar.Value = val;
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
 
@@ -91,17 +92,22 @@ public static class SaveManager
     
     private static void saveFileStorage(Texture2D texture, string saveFileName)
     {
-
+        Directory.CreateDirectory(Application.persistentDataPath + "/banners/");
+        File.WriteAllBytes(Application.persistentDataPath + "/banners/" + createName(saveFileName), getTypeImage(saveFileName) == "png" ? texture.EncodeToPNG() : texture.EncodeToJPG());
     }
 
     private static Texture2D loadFileStorage(string loadFileName)
     {
-        return null;
+        if (!isTextureExistsStorage(loadFileName))
+            return null;
+        Texture2D tex = new Texture2D(2, 2);
+        tex.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/banners/" + createName(loadFileName)));
+        return tex;
     }
 
     private static bool isTextureExistsStorage(string loadFileName)
     {
-        return false;
+        return File.Exists(Application.persistentDataPath + "/banners/" + createName(loadFileName));
     }
 
     private static void saveFileSerial(SavedTexture data, string saveFileName)

@@ -56,7 +56,7 @@ namespace Brimeno
 		
 		public IEnumerable preInit()
         {
-            WWW www = new WWW("google.com");
+            WWW www = new WWW(HelperWWW.ServerUrl);
             yield return www;
            
 

@@ -70,6 +70,12 @@ namespace UnityEngine
 			Input.Tap(screenPos);
 		}
 
+		/// <summary>The mouse/touch goes down at `from` in the next frame, moves evenly to `to` over that many frames held, then goes up there.</summary>
+		public static void Drag(Vector2 from, Vector2 to, int frames)
+		{
+			Input.Drag(from, to, frames);
+		}
+
 		/// <summary>The key is down (GetKeyDown/GetKey) in the next frame and up (GetKeyUp) in the one after.</summary>
 		public static void PressKey(KeyCode key)
 		{

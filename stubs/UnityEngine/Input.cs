@@ -38,6 +38,7 @@ namespace UnityEngine
 	{
 		static readonly Queue<Vector2> taps = new Queue<Vector2>();
 		static readonly Queue<KeyCode> keys = new Queue<KeyCode>();
+		static readonly Queue<Vector2> drags = new Queue<Vector2>();
 		static int tapStage, keyStage;
 		static KeyCode key;
 		static Vector2 pointer;
@@ -67,6 +68,12 @@ namespace UnityEngine
 			taps.Enqueue(position);
 		}
 
+		internal static void Drag(Vector2 from, Vector2 to, int frames)
+		{
+			for (int i = 0; i <= frames; i++)
+				drags.Enqueue(from + (to - from) * ((float)i / frames));
+		}
+
 		internal static void PressKey(KeyCode k)
 		{
 			keys.Enqueue(k);
@@ -74,7 +81,12 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			if (tapStage == 1)
+			if (drags.Count > 0)
+			{
+				pointer = drags.Dequeue();
+				tapStage = drags.Count > 0 ? 1 : 2;
+			}
+			else if (tapStage == 1)
 				tapStage = 2;
 			else if (taps.Count > 0)
 			{
@@ -97,6 +109,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			taps.Clear();
+			drags.Clear();
 			keys.Clear();
 			tapStage = keyStage = 0;
 			key = KeyCode.None;

@@ -16,7 +16,7 @@ namespace Brimeno.Commerce{
 		/// </summary>
 		IEnumerator cor_getConnection(){
 			
-			WWW www = new WWW("http://www.google.com");
+			WWW www = new WWW(HelperWWW.ServerUrl);
 			
 			yield return www;
 			

@@ -128,25 +128,25 @@ namespace Brimeno.Promo{
 				string bugPath = path;
 				
 				//Check: add images to cache
-				if(!SaveManager.isTextureFromCache(path + MODE_NONE)){
+				if(!SaveManager.isTextureFromCache(name + MODE_NONE)){
 					SaveManager.saveTextureInCache(Resources.Load(bugPath, typeof(Texture2D)) as Texture2D, name + MODE_NONE);
 				}
 				
-				item.setTexture(name + MODE_NONE, MODE_NONE);
+				item.setTexture(bugPath, MODE_NONE);
 				
 				bugPath = (path + MODE_1x).Remove((path + MODE_1x).Length - 4);
-				if(!SaveManager.isTextureFromCache(path + MODE_1x)){
+				if(!SaveManager.isTextureFromCache(name + MODE_1x)){
 					SaveManager.saveTextureInCache(Resources.Load(bugPath, typeof(Texture2D)) as Texture2D, name + MODE_1x);
 				}
 				
-				item.setTexture(name + MODE_1x, MODE_1x);
+				item.setTexture(bugPath, MODE_1x);
 				
 				bugPath = (path + MODE_2x).Remove((path + MODE_2x).Length - 4);
-				if(!SaveManager.isTextureFromCache(path + MODE_2x)){
+				if(!SaveManager.isTextureFromCache(name + MODE_2x)){
 					SaveManager.saveTextureInCache(Resources.Load(bugPath, typeof(Texture2D)) as Texture2D, name + MODE_2x);
 				}
 				
-				item.setTexture(name + MODE_2x, MODE_2x);
+				item.setTexture(bugPath, MODE_2x);
 			}
 			
 		}

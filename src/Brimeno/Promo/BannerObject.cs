@@ -66,7 +66,7 @@ namespace Brimeno.Promo{
 			icon.SetMaterial(mat);
 			
 			icon.SetTexture(tBannerTexture);
-			icon.SetUVs(new Rect(0,0,0,1));
+			icon.SetUVs(new Rect(0,0,1,1));
 		}
 		
 		/// <summary>

@@ -42,7 +42,7 @@ namespace Brimeno.Promo
         {
             // Any successful reply counts as online. Without one, the manager gets
             // errorDownload(-1) and there is no retry.
-            WWW connect = new WWW("http://www.google.com");
+            WWW connect = new WWW(HelperWWW.ServerUrl);
             yield return connect;
             if (connect.error != null)
             {
@@ -130,7 +130,8 @@ namespace Brimeno.Promo
             else
             {
                 Debug.LogError("!ERROR Download Image = " + url_image);
-                downloaderManager.errorDownload(i);
+                downloaderManager.errorDownload(listImage.IndexOf(url_image));
+                listImage.Remove(url_image);
             }
             // Also decremented on failure, so the batch still reaches 0 and completes. Failed
             // images are reported separately by their index.

@@ -372,8 +372,8 @@ namespace Brimeno.Promo
 		{
 			timePause = 0;
 			// Index of the slot the item at currentIndex moves to, wrapped so it stays
-			// non-negative.
-			int defaultIndex = currentIndex - direction;
+			// in range.
+			int defaultIndex = (currentIndex - direction) % carusel.Count;
 			if (defaultIndex < 0)
 				defaultIndex = defaultIndex + carusel.Count;
 
