@@ -13,8 +13,7 @@ public static class Program
 		string data = Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? Path.Combine(Path.GetTempPath(), "game-example");
 		EngineHost.Reset(data);
 		EngineHost.SceneBuilder = Scenes.Build;
-		if (Environment.GetEnvironmentVariable("GAME_SERVER") == null)
-			HelperWWW.ServerUrl = new GameServer.Server().Url;
+		new GameServer.Server(new Uri(HelperWWW.ServerUrl).Port);
 		Application.LoadLevel("Loader");
 		UIProgressBar bar = UnityEngine.Object.FindObjectOfType<MainRoomLoader>().progressBar;
 		float shown = 0f;
