@@ -179,7 +179,7 @@ public class PromoTests : IDisposable
 		window.rightButton.Press();
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(text(2), window.promoGameText.Text);
-		EngineHost.Drag(new Vector2(600, 500), new Vector2(900, 500), 10);
+		EngineHost.Drag(new Vector2(600, 500), new Vector2(20, 0));
 		EngineHost.RunSeconds(3f);
 		Assert.NotEqual(text(2), window.promoGameText.Text);
 

@@ -70,10 +70,10 @@ namespace UnityEngine
 			Input.Tap(screenPos);
 		}
 
-		/// <summary>The mouse/touch goes down at `from` in the next frame, moves evenly to `to` over that many frames held, then goes up there.</summary>
-		public static void Drag(Vector2 from, Vector2 to, int frames)
+		/// <summary>The touch goes down at that point in the next frame, moves by delta in the one after and goes up in the third.</summary>
+		public static void Drag(Vector2 screenPos, Vector2 delta)
 		{
-			Input.Drag(from, to, frames);
+			Input.Drag(screenPos, delta);
 		}
 
 		/// <summary>The key is down (GetKeyDown/GetKey) in the next frame and up (GetKeyUp) in the one after.</summary>
