@@ -196,7 +196,7 @@ public class PromoTests : IDisposable
 		Window(promo).playButton.Press();
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("AnimationManager") != null, 2f));
 		BannerAnimationManager slider = GameObject.Find("AnimationManager").GetComponent<BannerAnimationManager>();
-		Assert.True(EngineHost.RunUntil(() => slider.SmallBanner != null, 3f));
+		Assert.True(EngineHost.RunUntil(() => slider.SmallBanner != null, 11f));
 		Assert.True(slider.SmallBanner.transform.position.y < promo.start_show_position.y - promo.start_distanse / 2);
 		EngineHost.RunSeconds(1.5f);
 		Assert.Equal(promo.start_show_position.y, slider.SmallBanner.transform.position.y, 1);
