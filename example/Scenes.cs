@@ -76,9 +76,11 @@ public static class Scenes
 		new GameObject("ActiveBonusesController").AddComponent<ActiveBonusesController>();
 
 		// collections, chests, roulette
+		Object.Instantiate(Resources.Load("Scenes/CollectionsPanelController")).name = "CollectionsPanelController";
+		Object.Instantiate(Resources.Load("Scenes/MonsterChestController")).name = "MonsterChestController";
+		Object.Instantiate(Resources.Load("Scenes/RouletteButton")).name = "RouletteButton";
 
 		// map
-		new GameObject("TutorialController").AddComponent<TutorialController>();
 		Object.Instantiate(Resources.Load("Scenes/Map"));
 		new GameObject("PortalRoomController").AddComponent<PortalRoomController>();
 		new GameObject("CriptEnter").AddComponent<CriptEnter>();
@@ -86,12 +88,28 @@ public static class Scenes
 		Object.Instantiate(Resources.Load("Scenes/WoodGate"));
 		Object.Instantiate(Resources.Load("Scenes/TimeMachine"));
 		new GameObject("TimeMachineController").AddComponent<TimeMachineController>();
-		new GameObject("GUIController").AddComponent<GUIController>();
 		new GameObject("CoroutineController").AddComponent<CoroutineController>();
 
 		// energy, quests, tutorial
+		new GameObject("EnergyCounter").AddComponent<EnergyCounter>();
+		GameObject[] lines = { (GameObject)Resources.Load("NPC/Line1", typeof(GameObject)) };
+		new GameObject("MonsterGenerator").AddComponent<MonsterGenerator>().linePrefabs = lines;
+		new GameObject("TutorialMonsterGenerator").AddComponent<TutorialMonsterGenerator>().linePrefabs = lines;
+		Object.Instantiate(Resources.Load("Scenes/GUIController")).name = "GUIController";
+		Object.Instantiate(Resources.Load("Scenes/QuestController")).name = "QuestController";
+		Object.Instantiate(Resources.Load("Scenes/TutorialController")).name = "TutorialController";
 
 		// social
+		new GameObject("DbHandler").AddComponent<DbHandler>();
+		new GameObject("SocialController").AddComponent<SocialController>();
+		new GameObject("RemoteNotificationHandler").AddComponent<RemoteNotificationHandler>();
+		new GameObject("MusicController").AddComponent<MusicController>();
+		new GameObject("Console").AddComponent<ConsoleGui>().enabled = false;
+		Object.Instantiate(Resources.Load("Scenes/HUDv2")).name = "HUDv2";
+		GameObject social = new GameObject("SocialControllerActivator");
+		social.transform.position = new Vector3(420f, -250f, 0f);
+		social.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
+		social.AddComponent<SocialControllerActivator>();
 	}
 
 	private static void AddCamera()
@@ -125,6 +143,6 @@ public static class Scenes
 	{
 		AddCamera();
 		new GameObject("LastLevelWriter").AddComponent<LastLevelWriter>();
-		Object.Instantiate(Resources.Load("Scenes/WoodGate"));
+		Object.Instantiate(Resources.Load("Scenes/EnergyWood")).name = "EnergyWood";
 	}
 }

@@ -25,16 +25,6 @@ public class BankTests : IDisposable
 		mp.MpUtils.AnswerPaidCredit = 0;
 	}
 
-	// A new process: the first-instance flags of the persistent objects are clear again.
-	static void NewRun()
-	{
-		foreach (var flag in new[] { (typeof(BankController), "mStarted"), (typeof(XCODE), "started"), (typeof(TutorialController), "created") })
-			flag.Item1.GetField(flag.Item2, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-		GS.Player = null;
-		Utility.DisableModalDialog();
-		Utility.DisableActiveDialog();
-	}
-
 	static void ToMainRoom()
 	{
 		Application.LoadLevel("Loader");
@@ -47,7 +37,6 @@ public class BankTests : IDisposable
 	{
 		Environment.SetEnvironmentVariable("GAME_DEVICE", device);
 		TestWorld.Fresh();
-		NewRun();
 		ToMainRoom();
 		return Singleton<BankController>.GetSingleton();
 	}
@@ -294,16 +283,13 @@ public class BankTests : IDisposable
 	public void TheNativeBridgeAddsStoredEnergyAndCountsSessions()
 	{
 		string folder = TestWorld.Fresh();
-		NewRun();
 		ToMainRoom();
 		GS.Player.SetEnergy(10);
 		LocalSaver.save();
 		PlayerPrefs.SetFloat("energy_interval", 560f);
 		PlayerPrefs.Save();
 
-		EngineHost.Reset(folder);
-		EngineHost.SceneBuilder = Scenes.Build;
-		NewRun();
+		TestWorld.Fresh(folder);
 		ToMainRoom();
 
 		Assert.Equal(13, GS.Player.GetEnergy());

@@ -6,18 +6,10 @@ using Xunit;
 
 public class StoreTests
 {
-	static StoreInventoryController MainRoom()
+	static StoreInventoryController MainRoom(bool throughLoader = false)
 	{
 		TestWorld.Fresh();
-		Utility.DisableModalDialog();
-		Utility.DisableActiveDialog();
-		Utility.sm(GameMode.Common);
-		while (!Utility.WindowStackIsEmpty)
-			Utility.RemoveFromStack();
-		typeof(TutorialController).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		Application.LoadLevel("MainRoom");
-		if (Object.FindObjectOfType<TutorialController>() == null)
-			new GameObject("TutorialController").AddComponent<TutorialController>();
+		TestWorld.MainRoom(throughLoader);
 		EngineHost.RunFrames(1);
 		return StoreInventoryController.Instance;
 	}
@@ -182,7 +174,7 @@ public class StoreTests
 	[Fact]
 	public void ShortOfMoneyTheStoreClosesAndTheBankOpens()
 	{
-		StoreInventoryController c = MainRoom();
+		StoreInventoryController c = MainRoom(true);
 		Game.getMonetaryManager().AddSilver(999);
 		c.storeButton.Press();
 		EngineHost.RunFrames(3);
@@ -191,8 +183,7 @@ public class StoreTests
 		Button(energy).Press();
 		Assert.Equal("NotEnoughGoldText".getText(), Dialog().dialogMessageText.Text);
 		Assert.NotNull(Dialog().transform.Find("SILVER_SPRITE(Clone)"));
-		BankController bank = new GameObject("BankController").AddComponent<BankController>();
-		bank.bankPanelPrefab = new GameObject("BankPanel").AddComponent<UIPanel>().gameObject;
+		BankController bank = Object.FindObjectOfType<BankController>();
 		Dialog().positiveButton.Press();
 
 		Assert.False(c.IsVisible);
