@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Brimeno;
 using Brimeno.Commerce;
 using Brimeno.Promo;
@@ -191,9 +190,8 @@ public class PromoTests : IDisposable
 	public void BannerLevelsGetTheSlidingAndTheFullScreenBanners()
 	{
 		PromoBannerController promo = LocalPromo();
-		typeof(TutorialController).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		new GameObject("TutorialController").AddComponent<TutorialController>();
 		Window(promo).playButton.Press();
+		GS.Player.FirstTime = 0;
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("AnimationManager") != null, 2f));
 		BannerAnimationManager slider = GameObject.Find("AnimationManager").GetComponent<BannerAnimationManager>();
 		Assert.True(EngineHost.RunUntil(() => slider.SmallBanner != null, 11f));
