@@ -55,6 +55,9 @@ public static class Scenes
 		new GameObject("SystemButtonController").AddComponent<SystemButtonController>();
 
 		// ads and promo
+		Brimeno.PromoBannerController promo = new GameObject("PromoBannerController").AddComponent<Brimeno.PromoBannerController>();
+		promo.next_room_name = DeviceManager.isScreenHD() ? "MainRoomHD" : "MainRoom";
+		promo.startWindow = (GameObject)Object.Instantiate(Resources.Load("Scenes/StartWindow", typeof(GameObject)));
 	}
 
 	private static void BuildMainRoom()
