@@ -29,6 +29,7 @@ public static class Program
 		}
 		EngineHost.RunSeconds(5f);
 		Console.WriteLine("Scene: " + Application.loadedLevelName + ", LOG_MC kept: " + PlayerPrefs.HasKey("LOG_MC"));
+		Console.WriteLine("Promo banners: " + Brimeno.PromoBannerController.getInstance().Data.getCountBanners());
 		Console.WriteLine("Gold: " + Game.getMonetaryManager().TotalGold + ", silver: " + Game.getMonetaryManager().TotalSilver);
 	}
 }

@@ -30,7 +30,6 @@ public class PromoTests : IDisposable
 	{
 		Application.LoadLevel("Loader");
 		PromoBannerController promo = Object.FindObjectOfType<PromoBannerController>();
-		promo.isServer = false;
 		promo.isSaveLocalInMemory = inMemory;
 		Object.Destroy(Object.FindObjectOfType<MainRoomLoader>().gameObject);
 		EngineHost.RunFrames(1);
@@ -125,8 +124,9 @@ public class PromoTests : IDisposable
 	{
 		server.Images.Remove("game2@1x.png");
 		Application.LoadLevel("Loader");
+		PromoBannerController promo = Object.FindObjectOfType<PromoBannerController>();
+		promo.isServer = true;
 		EngineHost.RunFrames(1);
-		PromoBannerController promo = PromoBannerController.getInstance();
 		Assert.Equal(5, promo.Data.getCountBanners());
 		Assert.NotNull(promo.GetComponent<BannerDownloaderManager>());
 
@@ -145,8 +145,9 @@ public class PromoTests : IDisposable
 	{
 		server.Images.Clear();
 		Application.LoadLevel("Loader");
+		PromoBannerController promo = Object.FindObjectOfType<PromoBannerController>();
+		promo.isServer = true;
 		EngineHost.RunFrames(1);
-		PromoBannerController promo = PromoBannerController.getInstance();
 		Window(promo).playButton.Press();
 
 		Assert.True(EngineHost.RunUntil(() => promo == null, 10f));
