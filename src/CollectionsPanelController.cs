@@ -33,6 +33,7 @@ public class CollectionsPanelController : MonoBehaviour, IPanelController
 
         // createTranz is given the panel's transitions and 4 here.
         PrefabsHolder.createTranz(collectionsPanel.GetComponent<UIPanel>().Transitions, 4);
+        Init();
 
     }
 

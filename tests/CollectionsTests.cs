@@ -68,9 +68,11 @@ public class CollectionsTests
 		CollectionsPanel panel = OpenPanel(controller);
 		Assert.True(controller.IsVisible);
 		Assert.True(Utility.ExistActiveDialog);
+		CollectableObject[] pieces = { panel.v0, panel.v1, panel.v2, panel.v3 };
+		Assert.Equal(new[] { "I0101", "I0102", "I0103", "I0104" }, pieces.Select(p => p.GetObjectInfo().PrefabId));
+		Assert.Equal("Knight's armour", panel.c0.nameText.Text);
 
 		panel.nextButton.Press();
-		CollectableObject[] pieces = { panel.v0, panel.v1, panel.v2, panel.v3 };
 		Assert.Equal(new[] { "I0201", "I0202", "I0203", "I0204" }, pieces.Select(p => p.GetObjectInfo().PrefabId));
 		Assert.Equal(new[] { 1f, 0.5f, 0.5f, 0.5f }, pieces.Select(p => p.getViewObject().renderer.material.color.a));
 		Assert.Equal("Witch's cauldron", panel.c0.nameText.Text);
