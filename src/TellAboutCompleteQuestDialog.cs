@@ -54,7 +54,7 @@ public class TellAboutCompleteQuestDialog : MonoBehaviour
     {
         // Reads mQuest without a null check, so this assumes InitDialog found a quest.
         var msg = "i_have_finished_quest_text".getText().Trim() + " " + this.mQuest.getName() + " " + "in_mysteryc_castle_link_text".getText();
-        Debug.Log("FacebookHandler: PostMessageOrLogin(msg)");
+        Singleton<SocialController>.GetSingleton().PostMessage(msg, "Quest completed");
         Destroy(this.gameObject);
     }
 

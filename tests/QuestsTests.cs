@@ -274,8 +274,15 @@ public class QuestsTests
 		dialog.InitDialog("unknown");
 		Assert.Equal("", dialog.dialogText.Text);
 		dialog.InitDialog(new PlayerQuestInfo("G00-4"));
-		dialog.tellFriendsButton.Press();
+		new GameObject("SocialNetworkingController").AddComponent<Brimeno.SocialNetworkingController>();
 		EngineHost.RunFrames(1);
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.IO.TextWriter console = System.Console.Out;
+		System.Console.SetOut(log);
+		dialog.tellFriendsButton.Press();
+		System.Console.SetOut(console);
+		EngineHost.RunFrames(1);
+		Assert.Contains("not logged in", log.ToString());
 		Assert.True(prompt == null);
 	}
 

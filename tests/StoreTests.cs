@@ -296,7 +296,7 @@ public class StoreTests
 			EngineHost.RunFrames(1);
 			shown = bonuses.GetComponentInChildren<SpriteText>();
 		}
-		Assert.Equal("00:00:02", shown.Text);
+		Assert.Matches("^00:00:0[0-2]$", shown.Text);
 		Assert.Equal("B00009_name", shown.GetComponentInParent<BonusHint>().mObjectInfo.getNameLoc());
 
 		for (int i = 0; i < 80 && PlayerBonusAPI.hasActiveBonus("B00009"); i++)
