@@ -27,11 +27,11 @@ public partial class Player
 	}
 
 	/// <summary>
-	/// A new player from PlayerData's values, with full energy and the tutorial still ahead.
+	/// A new player from PlayerData's values, with full energy, the tutorial still ahead and its first room, r1.
 	/// </summary>
 	public Player(PlayerData data) : this(new PlayerState {
 		name = data.getName(), avatar = data.getAvatar(), smallId = data.getSmallId(), dbId = data.getDbId(), fbId = data.getFbId(),
-		level = data.getLevel(), exp = data.getExp(), energy = 60, maxEnergy = 60,
+		level = data.getLevel(), exp = data.getExp(), energy = 60, maxEnergy = 60, rooms = new List<string> { "r1" },
 		realGold = data.getRealGold(), falseGold = data.getFalseGold(), realSilver = data.getRealSilver(), falseSilver = data.getFalseSilver(),
 		lastAccess = data.getTime() })
 	{

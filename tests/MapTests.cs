@@ -101,11 +101,11 @@ public class MapTests
 	public void RoomsUnlockFromThePlayersRoomsAndTheEntryWindowOpensAndCloses()
 	{
 		MainRoom();
-		PlayerRoomsAPI.addRoom("r1");
+		Assert.Equal(1, RoomsController.Instance.NumberUnlockedRooms);
 		PlayerRoomsAPI.addRoom("r2");
+		Application.LoadLevel("MainRoom");
+		EngineHost.RunFrames(2);
 		RoomsController rooms = RoomsController.Instance;
-
-		rooms.UpdateRoomsStates();
 		Assert.Equal(2, rooms.NumberUnlockedRooms);
 		Assert.False(rooms.lockRooms[1].lockView.activeSelf);
 		Assert.True(rooms.lockRooms[2].lockView.activeSelf);
