@@ -8,6 +8,7 @@ using System.Collections.Generic;
 public static class PlayerBonusAPI
 {
 	private static Dictionary<string, DBBonus> active = new Dictionary<string, DBBonus>();
+	private static Player activeOwner;
 	private static bool walking;
 
 	/// <summary>
@@ -40,6 +41,11 @@ public static class PlayerBonusAPI
 	{
 		bool outer = !walking;
 		walking = true;
+		if (activeOwner != GS.Player)
+		{
+			active.Clear();
+			activeOwner = GS.Player;
+		}
 		try
 		{
 			foreach (string id in new List<string>(GS.Player.State.bonuses.Keys))

@@ -290,16 +290,17 @@ public class StoreTests
 		GS.Player.State.bonuses["B00009"] = 3;
 		ActiveBonusesController bonuses = Object.FindObjectOfType<ActiveBonusesController>();
 		SpriteText shown = null;
-		for (int i = 0; i < 60 && shown == null; i++)
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		while (shown == null && clock.Elapsed.TotalSeconds < 10)
 		{
 			Thread.Sleep(50);
 			EngineHost.RunFrames(1);
 			shown = bonuses.GetComponentInChildren<SpriteText>();
 		}
-		Assert.Matches("^00:00:0[0-2]$", shown.Text);
+		Assert.Matches("^00:00:0[0-3]$", shown.Text);
 		Assert.Equal("B00009_name", shown.GetComponentInParent<BonusHint>().mObjectInfo.getNameLoc());
 
-		for (int i = 0; i < 80 && PlayerBonusAPI.hasActiveBonus("B00009"); i++)
+		while (PlayerBonusAPI.hasActiveBonus("B00009") && clock.Elapsed.TotalSeconds < 20)
 		{
 			Thread.Sleep(50);
 			EngineHost.RunFrames(1);

@@ -36,7 +36,7 @@ namespace UnityEngine
 		public static void RunFrames(int n)
 		{
 			for (int i = 0; i < n; i++)
-				Step(2);
+				Step();
 		}
 
 		public static void RunSeconds(float s)
@@ -52,15 +52,16 @@ namespace UnityEngine
 			{
 				if (Time.realtime + 1e-6 >= end)
 					return false;
-				Step(10);
+				Step();
 			}
 			return true;
 		}
 
-		static void Step(int sleepWhileWaiting)
+		/// <summary>A request on this machine answers within a frame: the frame waits (up to 10 s) for the pending ones.</summary>
+		static void Step()
 		{
-			if (WWW.AnyPending)
-				Thread.Sleep(sleepWhileWaiting);
+			for (int waited = 0; WWW.AnyPending && waited < 10000; waited += 2)
+				Thread.Sleep(2);
 			Engine.Frame();
 		}
 
