@@ -100,10 +100,17 @@ namespace GameServer
 				{
 					response = new Response { Status = 500, Body = Encoding.UTF8.GetBytes(e.Message) };
 				}
-				context.Response.StatusCode = response.Status;
-				context.Response.ContentType = response.ContentType;
-				context.Response.OutputStream.Write(response.Body, 0, response.Body.Length);
-				context.Response.Close();
+				try
+				{
+					context.Response.StatusCode = response.Status;
+					context.Response.ContentType = response.ContentType;
+					context.Response.OutputStream.Write(response.Body, 0, response.Body.Length);
+					context.Response.Close();
+				}
+				catch (Exception)
+				{
+					// The game gave up on the request; the server goes on.
+				}
 			}
 		}
 
