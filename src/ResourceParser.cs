@@ -97,14 +97,6 @@ public partial class ResourceParser
 		return NPCs.Find(npc => npc.PrefabId == id);
 	}
 
-	/// <summary>
-	/// Energy one consumable item gives.
-	/// </summary>
-	public float getEnergyForItem(InventoryObjectInfo info)
-	{
-		return info.ConsumableValue;
-	}
-
 	public StuffData getStuffData(string id)
 	{
 		StuffData data;

@@ -26,7 +26,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; } = -1;
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-		public static bool isEditor { get { return false; } }
 
 		/// <summary>The folder given to EngineHost.Reset; before that GAME_DATA_DIR, else a folder under the temp folder.</summary>
 		public static string persistentDataPath
@@ -72,7 +71,6 @@ namespace UnityEngine
 
 		public static float time { get { return (float)timeExact; } }
 		public static float deltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)realtime; } }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 

@@ -87,15 +87,11 @@ namespace UnityEngine
 				Engine.Refresh(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledField && go.activeInHierarchy; } }
 	}
 
 	public partial class MonoBehaviour : Behaviour
 	{
 		internal bool awake, live, started;
-
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -114,44 +110,14 @@ namespace UnityEngine
 			return Scheduler.Start(this, (IEnumerator)Engine.Call(this, m, value), methodName);
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Scheduler.Stop(this, c => c.routine == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			Scheduler.Stop(this, c => c == routine);
-		}
-
 		public void StopCoroutine(string methodName)
 		{
 			Scheduler.Stop(this, c => c.methodName == methodName);
 		}
 
-		public void StopAllCoroutines()
-		{
-			Scheduler.StopAll(this);
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Scheduler.Invoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Scheduler.Invoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			Scheduler.CancelInvokes(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Scheduler.CancelInvokes(this, methodName);
 		}
 
 		public bool IsInvoking()

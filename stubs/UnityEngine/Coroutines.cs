@@ -54,14 +54,6 @@ namespace UnityEngine
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		const double Epsilon = 1e-5;
 
-		internal static bool Pending(Func<object, bool> waitingOn)
-		{
-			foreach (Coroutine c in running)
-				if (waitingOn(c.waitFor))
-					return true;
-			return false;
-		}
-
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
 			if (routine == null)

@@ -77,7 +77,7 @@ namespace UnityEngine
 			Input.Drag(screenPos, delta);
 		}
 
-		/// <summary>The key is down (GetKeyDown/GetKey) in the next frame and up (GetKeyUp) in the one after.</summary>
+		/// <summary>The key is down (GetKey) in the next frame and up in the one after.</summary>
 		public static void PressKey(KeyCode key)
 		{
 			Input.PressKey(key);

@@ -20,7 +20,6 @@ namespace UnityEngine
 
 	public partial struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public int tapCount;
@@ -60,9 +59,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && tapStage == 1; }
 		public static bool GetMouseButton(int button) { return button == 0 && (tapStage == 1 || tapStage == 3); }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && tapStage == 2; }
-		public static bool GetKeyDown(KeyCode k) { return keyStage == 1 && key == k; }
 		public static bool GetKey(KeyCode k) { return keyStage == 1 && key == k; }
-		public static bool GetKeyUp(KeyCode k) { return keyStage == 2 && key == k; }
 
 		internal static void Tap(Vector2 position)
 		{

@@ -12,7 +12,6 @@ namespace UnityEngine
 	public partial class Camera : Behaviour
 	{
 		public bool orthographic;
-		public float orthographicSize = 5f;
 
 		public static Camera main
 		{
@@ -168,10 +167,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void Apply()
-		{
-		}
-
 		public byte[] EncodeToPNG()
 		{
 			return image != null && Images.IsPng(image) ? image : Images.BlankPng(width, height);
@@ -256,8 +251,6 @@ namespace UnityEngine
 
 		public WrapMode wrapMode;
 		public readonly List<string> played = new List<string>();
-
-		public bool isPlaying { get { return played.Count > 0; } }
 
 		public AnimationClip GetClip(string name)
 		{

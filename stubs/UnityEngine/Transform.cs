@@ -142,11 +142,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform FindChild(string name)
-		{
-			return Find(name);
-		}
-
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 local = lp + lr * Vector3.Scale(ls, p);

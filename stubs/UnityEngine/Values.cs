@@ -258,17 +258,6 @@ namespace UnityEngine
 	public static partial class Random
 	{
 		static System.Random rng = new System.Random();
-		static int seedValue;
-
-		public static int seed
-		{
-			get { return seedValue; }
-			set
-			{
-				seedValue = value;
-				rng = new System.Random(value);
-			}
-		}
 
 		/// <summary>An int in [min, max): the upper bound is excluded.</summary>
 		public static int Range(int min, int max)
