@@ -1,8 +1,7 @@
-// Stand-in for the Unity engine (UnityEngine): coroutines and their yield instructions, Invoke/InvokeRepeating, on the stand-in clock.
+// Stand-in for the Unity engine (UnityEngine): coroutines and their yield instructions, on the stand-in clock.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -41,17 +40,7 @@ namespace UnityEngine
 
 	internal static class Scheduler
 	{
-		sealed class Invocation
-		{
-			public MonoBehaviour owner;
-			public string name;
-			public double at;
-			public double repeat;
-			public int frame;
-		}
-
 		static readonly List<Coroutine> running = new List<Coroutine>();
-		static readonly List<Invocation> invokes = new List<Invocation>();
 		const double Epsilon = 1e-5;
 
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -131,24 +120,6 @@ namespace UnityEngine
 				else if (Ready(c))
 					Step(c);
 			}
-			foreach (Invocation i in invokes.ToArray())
-			{
-				if (i.owner.destroyed)
-				{
-					invokes.Remove(i);
-					continue;
-				}
-				if (Time.frameCount <= i.frame || Time.timeExact + Epsilon < i.at || !invokes.Contains(i))
-					continue;
-				if (i.repeat > 0)
-					i.at += i.repeat;
-				else
-					invokes.Remove(i);
-				MethodInfo m = Engine.FindMethod(i.owner.GetType(), i.name, 0);
-				if (m == null)
-					Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.name + " couldn't be called.");
-				Engine.Call(i.owner, m);
-			}
 		}
 
 		internal static void Stop(MonoBehaviour owner, Func<Coroutine, bool> which)
@@ -163,25 +134,9 @@ namespace UnityEngine
 			Stop(owner, c => true);
 		}
 
-		internal static void Invoke(MonoBehaviour owner, string name, float time, float repeat)
-		{
-			invokes.Add(new Invocation { owner = owner, name = name, at = Time.timeExact + time, repeat = repeat, frame = Time.frameCount });
-		}
-
-		internal static void CancelInvokes(MonoBehaviour owner, string name)
-		{
-			invokes.RemoveAll(i => i.owner == (object)owner && (name == null || i.name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			return invokes.Exists(i => i.owner == (object)owner && (name == null || i.name == name));
-		}
-
 		internal static void Clear()
 		{
 			running.Clear();
-			invokes.Clear();
 		}
 	}
 }

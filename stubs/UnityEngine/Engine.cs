@@ -245,7 +245,6 @@ namespace UnityEngine
 			if (b != null)
 			{
 				Scheduler.StopAll(b);
-				Scheduler.CancelInvokes(b, null);
 				if (b.live)
 				{
 					b.live = false;

@@ -228,17 +228,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (Deliver(methodName, value) == 0 && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			if (BroadcastDown(methodName, parameter) == 0 && options == SendMessageOptions.RequireReceiver)
@@ -258,15 +247,6 @@ namespace UnityEngine
 			foreach (Transform child in tr.children.ToArray())
 				n += child.gameObject.BroadcastDown(methodName, parameter);
 			return n;
-		}
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			int n = 0;
-			for (Transform t = tr; t != null; t = t.parentT)
-				n += t.gameObject.Deliver(methodName, value);
-			if (n == 0 && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
 		}
 
 		/// <summary>Calls the method of that name (with the value as its one parameter, or none) on every script of this object.</summary>
