@@ -77,8 +77,6 @@ public partial class UIButton : AutoSpriteControlBase
 	public enum CONTROL_STATE
 	{
 		NORMAL,
-		OVER,
-		ACTIVE,
 		DISABLED
 	}
 

@@ -5,16 +5,6 @@ public partial class SpriteRoot : MonoBehaviour
 {
 	public enum ANCHOR_METHOD
 	{
-		UPPER_LEFT,
-		UPPER_CENTER,
-		UPPER_RIGHT,
-		MIDDLE_LEFT,
-		MIDDLE_CENTER,
-		MIDDLE_RIGHT,
-		BOTTOM_LEFT,
-		BOTTOM_CENTER,
-		BOTTOM_RIGHT,
-		TEXTURE_OFFSET
 	}
 
 	public float width;
@@ -77,22 +67,12 @@ public partial class SpriteText : MonoBehaviour
 {
 	public enum Alignment_Type
 	{
-		Left,
-		Center,
-		Right
+		Center
 	}
 
 	public enum Anchor_Pos
 	{
-		Upper_Left,
-		Upper_Center,
-		Upper_Right,
-		Middle_Left,
-		Middle_Center,
-		Middle_Right,
-		Lower_Left,
-		Lower_Center,
-		Lower_Right
+		Lower_Center
 	}
 
 	public string text = "";

@@ -23,10 +23,6 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
 	public sealed partial class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;

@@ -145,7 +145,6 @@ namespace UnityEngine
 	public sealed class AddComponentMenuAttribute : Attribute
 	{
 		public AddComponentMenuAttribute(string menuName) { }
-		public AddComponentMenuAttribute(string menuName, int order) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -52,7 +52,6 @@ namespace UnityEngine
 
 	public partial class Renderer : Component
 	{
-		public bool enabled = true;
 		Material shared;
 		[NonSerialized]
 		bool owned;
@@ -189,7 +188,6 @@ namespace UnityEngine
 		}
 
 		public string text { get { return new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF'); } }
-		public byte[] bytes { get { return data; } }
 
 		public override string ToString()
 		{
@@ -199,11 +197,7 @@ namespace UnityEngine
 
 	public enum WrapMode
 	{
-		Default = 0,
-		Once = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		PingPong = 4
 	}
 
 	public partial struct Keyframe

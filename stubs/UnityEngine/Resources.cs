@@ -20,11 +20,6 @@ namespace UnityEngine
 			return Load(path, typeof(Object));
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
-		}
-
 		/// <summary>
 		/// `path.prefab` gives the one template GameObject of that path (or its component of a Component type);
 		/// `path.xml/.txt/.json` a TextAsset; another Object type a blank placeholder named after the path.
