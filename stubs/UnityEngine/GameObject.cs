@@ -39,7 +39,6 @@ namespace UnityEngine
 		public Transform transform { get { return tr; } }
 		public GameObject gameObject { get { return this; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public bool activeSelf { get { return activeSelfField; } }
@@ -109,14 +108,6 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (!c.destroyed && c.GetType().Name == type)
-					return c;
-			return null;
-		}
-
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> list = new List<Component>();
@@ -124,11 +115,6 @@ namespace UnityEngine
 				if (!c.destroyed && type.IsInstanceOfType(c))
 					list.Add(c);
 			return list.ToArray();
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c);
 		}
 
 		public Component GetComponentInChildren(Type type)
