@@ -9,7 +9,6 @@ public partial class Player
 {
 	public class UserCollection
 	{
-		public string Id;
 		public int Count;
 	}
 
@@ -213,7 +212,7 @@ public partial class Player
 	public UserCollection GetCollection(string id)
 	{
 		int count;
-		return State.collections.TryGetValue(id, out count) ? new UserCollection { Id = id, Count = count } : null;
+		return State.collections.TryGetValue(id, out count) ? new UserCollection { Count = count } : null;
 	}
 
 	public void AddCollection(string id)

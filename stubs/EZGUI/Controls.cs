@@ -80,11 +80,9 @@ public partial class UIButton : AutoSpriteControlBase
 		DISABLED
 	}
 
-	public CONTROL_STATE controlState;
 
 	public void SetControlState(CONTROL_STATE s)
 	{
-		controlState = s;
 		controlIsEnabled = s != CONTROL_STATE.DISABLED;
 	}
 }

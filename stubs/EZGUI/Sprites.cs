@@ -11,8 +11,6 @@ public partial class SpriteRoot : MonoBehaviour
 	public float height;
 	public Rect uvRect;
 	public Texture2D texture;
-	public Material material;
-	public bool hidden;
 
 	public void SetSize(float w, float h)
 	{
@@ -32,12 +30,10 @@ public partial class SpriteRoot : MonoBehaviour
 
 	public void SetMaterial(Material mat)
 	{
-		material = mat;
 	}
 
 	public void Hide(bool tf)
 	{
-		hidden = tf;
 	}
 }
 

@@ -19,39 +19,22 @@ namespace Soomla.Store
 
 	public class PurchaseWithMarket : PurchaseType
 	{
-		public readonly string ProductId;
-		public readonly double Price;
-
 		public PurchaseWithMarket(string productId, double price)
 		{
-			ProductId = productId;
-			Price = price;
 		}
 	}
 
 	public class PurchaseWithVirtualItem : PurchaseType
 	{
-		public readonly string TargetItemId;
-		public readonly int Amount;
-
 		public PurchaseWithVirtualItem(string targetItemId, int amount)
 		{
-			TargetItemId = targetItemId;
-			Amount = amount;
 		}
 	}
 
 	public abstract class VirtualItem
 	{
-		public readonly string Name;
-		public readonly string Description;
-		public readonly string ItemId;
-
 		protected VirtualItem(string name, string description, string itemId)
 		{
-			Name = name;
-			Description = description;
-			ItemId = itemId;
 		}
 	}
 
@@ -64,25 +47,15 @@ namespace Soomla.Store
 
 	public class VirtualCurrencyPack : VirtualItem
 	{
-		public readonly int CurrencyAmount;
-		public readonly string CurrencyItemId;
-		public readonly PurchaseType PurchaseType;
-
 		public VirtualCurrencyPack(string name, string description, string itemId, int currencyAmount, string currencyItemId, PurchaseType purchaseType) : base(name, description, itemId)
 		{
-			CurrencyAmount = currencyAmount;
-			CurrencyItemId = currencyItemId;
-			PurchaseType = purchaseType;
 		}
 	}
 
 	public abstract class VirtualGood : VirtualItem
 	{
-		public readonly PurchaseType PurchaseType;
-
 		protected VirtualGood(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId)
 		{
-			PurchaseType = purchaseType;
 		}
 	}
 
@@ -95,13 +68,8 @@ namespace Soomla.Store
 
 	public class VirtualCategory
 	{
-		public readonly string Name;
-		public readonly List<string> GoodItemIds;
-
 		public VirtualCategory(string name, List<string> goodItemIds)
 		{
-			Name = name;
-			GoodItemIds = goodItemIds;
 		}
 	}
 }

@@ -49,7 +49,7 @@ namespace UnityEngine
 			{
 				if (tapStage == 0)
 					return new Touch[0];
-				return new[] { new Touch { position = pointer, tapCount = 1, deltaPosition = tapStage == 3 ? drag : Vector2.zero,
+				return new[] { new Touch { position = pointer, deltaPosition = tapStage == 3 ? drag : Vector2.zero,
 					phase = tapStage == 1 ? TouchPhase.Began : tapStage == 3 ? TouchPhase.Moved : TouchPhase.Ended } };
 			}
 		}

@@ -39,9 +39,6 @@ namespace UnityEngine
 
 	public partial struct RaycastHit
 	{
-		public Vector3 point;
-		public Vector3 normal;
-		public float distance;
 		public Collider collider;
 
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
@@ -69,24 +66,18 @@ namespace UnityEngine
 				Vector3 center = box.transform.position + Vector3.Scale(scale, box.center);
 				Vector3 half = Vector3.Scale(box.size, scale) / 2f;
 				float enter, exit;
-				int axis;
-				if (!Slab(ray, center, half, out enter, out exit, out axis) || enter < 0 || enter >= best)
+				if (!Slab(ray, center, half, out enter, out exit) || enter < 0 || enter >= best)
 					continue;
 				best = enter;
-				Vector3 normal = Vector3.zero;
-				if (axis == 0) normal.x = ray.direction.x > 0 ? -1 : 1;
-				if (axis == 1) normal.y = ray.direction.y > 0 ? -1 : 1;
-				if (axis == 2) normal.z = ray.direction.z > 0 ? -1 : 1;
-				hitInfo = new RaycastHit { point = ray.GetPoint(enter), normal = normal, distance = enter, collider = box };
+				hitInfo = new RaycastHit { collider = box };
 			}
 			return hitInfo.collider != null;
 		}
 
-		static bool Slab(Ray ray, Vector3 center, Vector3 half, out float enter, out float exit, out int axis)
+		static bool Slab(Ray ray, Vector3 center, Vector3 half, out float enter, out float exit)
 		{
 			enter = float.NegativeInfinity;
 			exit = float.PositiveInfinity;
-			axis = 0;
 			for (int i = 0; i < 3; i++)
 			{
 				float o = i == 0 ? ray.origin.x : i == 1 ? ray.origin.y : ray.origin.z;
@@ -109,7 +100,6 @@ namespace UnityEngine
 				if (t1 > enter)
 				{
 					enter = t1;
-					axis = i;
 				}
 				if (t2 < exit)
 					exit = t2;

@@ -58,7 +58,6 @@ namespace UnityEngine
 
 		public Material sharedMaterial
 		{
-			get { return shared; }
 			set
 			{
 				shared = value;
@@ -128,7 +127,6 @@ namespace UnityEngine
 
 		public Texture mainTexture
 		{
-			get { return GetTexture("_MainTex"); }
 			set { SetTexture("_MainTex", value); }
 		}
 
@@ -202,22 +200,15 @@ namespace UnityEngine
 
 	public partial struct Keyframe
 	{
-		public float time, value;
-
 		public Keyframe(float time, float value)
 		{
-			this.time = time;
-			this.value = value;
 		}
 	}
 
 	public partial class AnimationCurve
 	{
-		public Keyframe[] keys;
-
 		public AnimationCurve(params Keyframe[] keys)
 		{
-			this.keys = keys;
 		}
 
 		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
@@ -303,7 +294,7 @@ namespace UnityEngine
 
 	public static partial class Gizmos
 	{
-		public static Color color { get; set; }
+		public static Color color { set { } }
 
 		public static void DrawSphere(Vector3 center, float radius)
 		{

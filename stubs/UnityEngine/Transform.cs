@@ -25,7 +25,6 @@ namespace UnityEngine
 
 		public Quaternion localRotation
 		{
-			get { return lr; }
 			set { lr = value; }
 		}
 
