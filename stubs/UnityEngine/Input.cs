@@ -20,7 +20,6 @@ namespace UnityEngine
 	{
 		public Vector2 position;
 		public Vector2 deltaPosition;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 

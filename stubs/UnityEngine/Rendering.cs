@@ -101,7 +101,6 @@ namespace UnityEngine
 	public partial class Material : Object
 	{
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
 		public Shader shader;
 
@@ -116,7 +115,6 @@ namespace UnityEngine
 			shader = source.shader;
 			objectName = source.objectName;
 			colors = new Dictionary<string, Color>(source.colors);
-			textures = new Dictionary<string, Texture>(source.textures);
 		}
 
 		public Color color
@@ -127,13 +125,11 @@ namespace UnityEngine
 
 		public Texture mainTexture
 		{
-			set { SetTexture("_MainTex", value); }
+			set { }
 		}
 
 		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
-		public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
-		public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
 	}
 
 	public partial class Texture : Object
