@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Component, Behaviour and MonoBehaviour (coroutines, Invoke).
-using System;
+// Stand-in for the Unity engine (UnityEngine): Component, Behaviour and MonoBehaviour (coroutines).
 using System.Collections;
 
 namespace UnityEngine

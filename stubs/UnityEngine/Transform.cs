@@ -63,7 +63,7 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		/// <summary>Moves this under another parent; by default the world position, rotation and scale stay as they were.</summary>
+		/// <summary>Moves this under another parent; with worldPositionStays the world position, rotation and scale stay as they were.</summary>
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			for (Transform t = p; t != null; t = t.parentT)

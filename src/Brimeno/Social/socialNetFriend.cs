@@ -1,7 +1,3 @@
-
-/// <summary>
-/// A friend on a social network.
-/// </summary>
 public class socialNetFriend
 {
 }
