@@ -21,13 +21,6 @@ public class StoreTests
 		EngineHost.RunFrames(3);
 	}
 
-	static T Open<T>(UIButton button) where T : Component
-	{
-		button.Press();
-		EngineHost.RunFrames(3);
-		return Object.FindObjectOfType<T>();
-	}
-
 	static UniversalDialog Dialog()
 	{
 		return Object.FindObjectOfType<UniversalDialog>();
