@@ -74,10 +74,12 @@ public class GS : Singleton<GS>
 
 	public static void FirstCollectionAchievment()
 	{
+		Debug.Log("achievement: first collection");
 	}
 
 	public static void CollectionsAchivment(int oldCount, int newCount)
 	{
+		Debug.Log("achievement: collections " + oldCount + " -> " + newCount);
 	}
 
 	public void SendStatisticInfo(string info)

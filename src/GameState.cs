@@ -4,14 +4,21 @@
 /// </summary>
 public static class GameState
 {
+	private static GameLanguage language;
+	private static string lastChargedCollectionId;
+	private static bool portalOpened;
+	private static bool criptOpened;
+
 	public static string LastUnlockedRoomId { get; private set; }
 
 	public static void setGameLanguage(GameLanguage pLanguage)
 	{
+		language = pLanguage;
 	}
 
 	public static void setLastChargedCollectionId(string pId)
 	{
+		lastChargedCollectionId = pId;
 	}
 
 	public static void setLastUnlockedRoomId(string pId)
@@ -21,9 +28,11 @@ public static class GameState
 
 	public static void setPortalOpened(bool pOpened)
 	{
+		portalOpened = pOpened;
 	}
 
 	public static void setCriptOpened(bool pOpened)
 	{
+		criptOpened = pOpened;
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Purchase statistics. Nothing is sent from here.
+/// Purchase statistics, written to the log like the game's other statistics.
 /// </summary>
 public class StatisticController : Singleton<StatisticController>
 {
@@ -12,5 +12,6 @@ public class StatisticController : Singleton<StatisticController>
 
 	public void PurchaseRequest(string itemId, int silver, int gold, int[] remainder)
 	{
+		Debug.Log("statistic: purchase " + itemId + " silver " + silver + " gold " + gold);
 	}
 }

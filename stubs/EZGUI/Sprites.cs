@@ -11,6 +11,8 @@ public partial class SpriteRoot : MonoBehaviour
 	public float height;
 	public Rect uvRect;
 	public Texture2D texture;
+	public Material material;
+	public bool hidden;
 
 	public void SetSize(float w, float h)
 	{
@@ -30,10 +32,12 @@ public partial class SpriteRoot : MonoBehaviour
 
 	public void SetMaterial(Material mat)
 	{
+		material = mat;
 	}
 
 	public void Hide(bool tf)
 	{
+		hidden = tf;
 	}
 }
 
