@@ -100,6 +100,7 @@ public static class Scenes
 		Object.Instantiate(Resources.Load("Scenes/GUIController")).name = "GUIController";
 		Object.Instantiate(Resources.Load("Scenes/QuestController")).name = "QuestController";
 		Object.Instantiate(Resources.Load("Scenes/TutorialController")).name = "TutorialController";
+		new GameObject("TreeUpdateController").AddComponent<TreeUpdateController>();
 
 		// social
 		new GameObject("DbHandler").AddComponent<DbHandler>();

@@ -117,11 +117,12 @@ public class DailyBonusPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the prefab is instantiated here. Neither day nor actionWhenHided is passed on, so Setup
-    /// must be called separately on the new panel.
+    /// Creates the panel for the screen class and sets it up with the day and the action run once it is accepted.
     /// </summary>
     public static void Show(int day, Action actionWhenHided)
     {
-        Instantiate(Resources.Load("Addons/RouletteDayWindowHD"));
+        Utility.SetActiveDialog();
+        GameObject panel = (GameObject)Instantiate(Resources.Load(DeviceManager.isScreenHD() ? "Addons/DailyBonusPanelHD" : "Addons/DailyBonusPanel"), new Vector3(0, 0, -50), Quaternion.identity);
+        panel.GetComponent<DailyBonusPanel>().Setup(day, actionWhenHided);
     }
 }

@@ -14,7 +14,7 @@ public partial class EffectsController
 				Game.getMonetaryManager().AddSilver(effect.Count);
 				break;
 			case RewardType.Exp:
-				GS.Player.State.exp += effect.Count;
+				GS.Player.AddExp(effect.Count);
 				break;
 			case RewardType.Item:
 				GS.Player.ModifyInventoryItemCount(effect.ItemId, effect.Count);

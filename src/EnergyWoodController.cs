@@ -283,7 +283,8 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
     }
 	
 	/// <summary>
-	/// Polls every 0.05 s until the tree reaches level 3, then fills it to maximum once.
+	/// Polls every 0.05 s until the tree reaches level 3, then fills it to maximum once and the lesson goes on to
+	/// SHOW_TUTORIAL15_WINDOW.
 	/// </summary>
 	IEnumerator cor_WaitForUpdate()
     {
@@ -291,6 +292,7 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
         if (FarmTree1.TreeLevel==3)
         {
             FarmTree1.TreeEnergy = FarmTree1.MaxEnergy;
+            Singleton<TutorialController>.GetSingleton().SetStage(TutorialStages.SHOW_TUTORIAL15_WINDOW);
         }
         else
         {

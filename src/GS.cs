@@ -50,6 +50,28 @@ public class GS : Singleton<GS>
 	{
 		if (RoomsController.Instance)
 			RoomsController.Instance.UpdateRoomsStates();
+		ShowDailyBonus();
+	}
+
+	/// <summary>
+	/// The first main room of a day after the recorded one (save counters "daily_date", a day number, and "daily_day")
+	/// shows the daily bonus once the tutorial is over: the day after the last bonus goes on with the run of days (1-5,
+	/// then 1 again), a later day starts it again. A player with no day recorded yet has today recorded. Its accept
+	/// opens the daily wheel.
+	/// </summary>
+	void ShowDailyBonus()
+	{
+		int today = (int)(Player.CurTime / 86400), last, day;
+		if (!Player.State.counters.TryGetValue("daily_date", out last))
+			Player.State.counters["daily_date"] = today;
+		if (last == 0 || last >= today || !PlayerStarted())
+			return;
+		Player.State.counters.TryGetValue("daily_day", out day);
+		day = last == today - 1 ? day % 5 + 1 : 1;
+		Player.State.counters["daily_date"] = today;
+		Player.State.counters["daily_day"] = day;
+		LocalSaver.save();
+		DailyBonusPanel.Show(day, () => Instantiate(Resources.Load("Addons/RouletteDayWindowHD")));
 	}
 
 	public static bool existPlayer()

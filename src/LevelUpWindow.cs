@@ -20,8 +20,9 @@ public class LevelUpWindow : MonoBehaviour
 	/// </summary>
 	public void OnEnable()
 	{
-		// Loads the energy scene that matches the screen class.
+		// Loads the energy scene that matches the screen class; the energy timer stops there, as at the wood gate.
 		btnPlusEnergy.SetValueChangedDelegate(btn => {
+			Singleton<EnergyCounter>.GetSingleton().StopTimer();
 			if(!DeviceManager.isScreenHD()){
 				Application.LoadLevel("EnergyWood");
 			}else if(DeviceManager.isScreenHD()){

@@ -104,6 +104,22 @@ public partial class Player
 		return State.exp;
 	}
 
+	/// <summary>
+	/// Every exp the player earns comes here: each level threshold of Data/Settings.xml it reaches raises the level,
+	/// gives NumberGoldForLevel gold and shows the level-up window.
+	/// </summary>
+	public void AddExp(int exp)
+	{
+		State.exp += exp;
+		List<int> levelExp = GS.resourceParser.LevelExp;
+		while (State.level - 1 < levelExp.Count && State.exp >= levelExp[State.level - 1])
+		{
+			State.level++;
+			monetaryManager.AddGold(GS.resourceParser.NumberGoldForLevel);
+			Utility.ShowLevelUpWindow();
+		}
+	}
+
 	public int FirstTime
 	{
 		get { return State.firstTime; }

@@ -25,12 +25,14 @@ public class Quest
 	private string iconName;
 	private string target;
 	private int targetCount;
+	private string giver;
 	private List<Reward> rewards = new List<Reward>();
 	private GameObject iconPrefab;
 
 	public Quest(string pId, QuestType pType, string pName, string pTaskText, string pStartText, string pEndText,
-		string pIconName, string pTarget, int pTargetCount)
+		string pIconName, string pTarget, int pTargetCount, string pGiver)
 	{
+		giver = pGiver;
 		id = pId;
 		type = pType;
 		name = pName;
@@ -87,6 +89,11 @@ public class Quest
 		return target;
 	}
 
+	public string getGiver()
+	{
+		return giver;
+	}
+
 	public int getTargetCount()
 	{
 		return targetCount;
@@ -133,7 +140,7 @@ public class Quest
 					Game.getMonetaryManager().AddSilver(reward.count);
 					break;
 				case RewardType.Exp:
-					GS.Player.State.exp += reward.count;
+					GS.Player.AddExp(reward.count);
 					break;
 				case RewardType.Item:
 					for (int i = 0; i < reward.count; i++)

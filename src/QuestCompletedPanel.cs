@@ -92,9 +92,9 @@ public class QuestCompletedPanel : MonoBehaviour
 
     private void onTellFriends(IUIObject btn)
     {
-        string str = Localizator.getText("i_have_finished_quest_text").Trim() + " " + currentQuest.getQuestData().getName() + " " + Localizator.getText("in_mysteryc_castle_link_text");
-        // Sharing also claims the reward, so the panel closes. The composed text is not used
-        // further here.
+        // Sharing also claims the reward, so the panel closes; the tell-friends dialog asks to post.
+        GameObject dialog = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Dialogs/Quest/TellAboutCompleteQuestDialog", typeof(GameObject)), new Vector3(0f, 0f, -160f), Quaternion.identity);
+        dialog.GetComponent<TellAboutCompleteQuestDialog>().InitDialog(currentQuest);
         GetReward(null);
     }
 
@@ -124,6 +124,9 @@ public class QuestCompletedPanel : MonoBehaviour
         {
             this.tapped = true;
             this.currentQuest.getQuestData().processRewards();
+            Quest next = GS.resourceParser.getNextQuest(this.currentQuest.getId());
+            if (next != null)
+                PlayerQuestAPI.addQuest(next.getId());
 
             var firstSubstring = this.currentQuest.getQuestData().getId();
             // Only ids starting with "G" are sent to statistics. The id needs at least four

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,7 +8,8 @@ using Framework.PlayerQuests;
 /// The HUD quest icon and the quest panels. The icon stands for the selected one of the player's quests not yet
 /// rewarded; a tap opens its QuestCompletedPanel once it is completed, else its QuestInfoPanel. CheckPassedQuests
 /// shows a QuestCompletedPanel for each completed quest not yet rewarded. Panels that close themselves run their
-/// coroutines here.
+/// coroutines here. A panel shows its quest's giver: the PrefabsHolder template of that giver (Given for the info
+/// panel, Taken for the completed one).
 /// </summary>
 public class QuestController : Singleton<QuestController>
 {
@@ -16,6 +18,21 @@ public class QuestController : Singleton<QuestController>
 	public UIButton questIcon;
 	private List<string> iconQuests = new List<string>();
 	private int iconIndex;
+	private static readonly Dictionary<string, Func<GameObject>[]> givers = new Dictionary<string, Func<GameObject>[]>
+	{
+		{ "Emma", new Func<GameObject>[] { PrefabsHolder.GetEmmaPrefab, PrefabsHolder.GetEmmaPrefabTaken } },
+		{ "Hacklberry", new Func<GameObject>[] { PrefabsHolder.GetHacklberryPrefab, PrefabsHolder.GetHacklberryPrefabTaken } },
+		{ "LHildegard", new Func<GameObject>[] { PrefabsHolder.GetLHildegardPrefab, PrefabsHolder.GetLHildegardPrefabTaken } },
+		{ "AHildegard", new Func<GameObject>[] { PrefabsHolder.GetAHildegardPrefab, PrefabsHolder.GetAHildegardPrefabTaken } },
+		{ "Librarian", new Func<GameObject>[] { PrefabsHolder.GetLibrarianPrefab, PrefabsHolder.GetLibrarianPrefabTaken } },
+		{ "Richard", new Func<GameObject>[] { PrefabsHolder.GetRichardPrefab, PrefabsHolder.GetRichardPrefabTaken } },
+		{ "James", new Func<GameObject>[] { PrefabsHolder.GetJamesPrefab, PrefabsHolder.GetJamesPrefabTaken } },
+		{ "Sheila", new Func<GameObject>[] { PrefabsHolder.getSheilaPrefab, PrefabsHolder.getSheilaPrefabTaken } },
+		{ "Endy", new Func<GameObject>[] { PrefabsHolder.getEndyPrefab, PrefabsHolder.getEndyPrefabTaken } },
+		{ "DMaster", new Func<GameObject>[] { PrefabsHolder.getDMasterPrefab, PrefabsHolder.getDMasterPrefabTaken } },
+		{ "Agarr", new Func<GameObject>[] { PrefabsHolder.getAgarrPrefab, PrefabsHolder.getAgarrPrefabTaken } },
+		{ "Lori", new Func<GameObject>[] { PrefabsHolder.getLoriPrefab, PrefabsHolder.getLoriPrefabTaken } },
+	};
 
 	void Start()
 	{
@@ -31,7 +48,7 @@ public class QuestController : Singleton<QuestController>
 		foreach (string id in new List<string>(GS.Player.State.quests.Keys))
 		{
 			if (PlayerQuestAPI.getQuestState(id) == PlayerQuestState.Completed && !GS.Player.State.rewardedQuests.Contains(id))
-				ShowPanel(questCompletedPanelPrefab).GetComponent<QuestCompletedPanel>().Setup(new PlayerQuestInfo(id));
+				ShowPanel(id, true).GetComponent<QuestCompletedPanel>().Setup(new PlayerQuestInfo(id));
 		}
 		ForceUpdateIconsAndSetIndex(0);
 	}
@@ -52,13 +69,17 @@ public class QuestController : Singleton<QuestController>
 	{
 		PlayerQuestInfo quest = new PlayerQuestInfo(iconQuests[iconIndex]);
 		if (PlayerQuestAPI.getQuestState(quest.getId()) == PlayerQuestState.Completed)
-			ShowPanel(questCompletedPanelPrefab).GetComponent<QuestCompletedPanel>().Setup(quest);
+			ShowPanel(quest.getId(), true).GetComponent<QuestCompletedPanel>().Setup(quest);
 		else
-			ShowPanel(questInfoPanelPrefab).GetComponent<QuestInfoPanel>().Setup(quest);
+			ShowPanel(quest.getId(), false).GetComponent<QuestInfoPanel>().Setup(quest);
 	}
 
-	private GameObject ShowPanel(GameObject prefab)
+	private GameObject ShowPanel(string questId, bool taken)
 	{
+		Func<GameObject>[] getters;
+		GameObject prefab = taken ? questCompletedPanelPrefab : questInfoPanelPrefab;
+		if (givers.TryGetValue(GS.resourceParser.getQuest(questId).getGiver(), out getters))
+			prefab = getters[taken ? 1 : 0]();
 		return (GameObject)Instantiate(prefab, new Vector3(0f, 0f, -100f), Quaternion.identity);
 	}
 }

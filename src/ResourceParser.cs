@@ -22,6 +22,7 @@ public partial class ResourceParser
 	private List<StuffProduct> stuffProducts;
 	private Dictionary<string, RoomXmlDescription> rooms;
 	private Dictionary<string, Quest> quests;
+	private List<string> questOrder;
 	private Dictionary<string, ChestData> chests;
 	private Dictionary<string, ChestEffect> chestEffects;
 	private List<InventoryObjectInfo> collectionsItems;
@@ -45,6 +46,7 @@ public partial class ResourceParser
 	}
 
 	public int NumberGoldForLevel { get; private set; }
+	public List<int> LevelExp { get; private set; }
 	public int WishlistAvatarWidth { get; private set; }
 	public int WishlistAvatarHeight { get; private set; }
 	public int SocialAvatarWidth { get; private set; }
@@ -63,6 +65,7 @@ public partial class ResourceParser
 		stuffProducts = new List<StuffProduct>();
 		rooms = new Dictionary<string, RoomXmlDescription>();
 		quests = new Dictionary<string, Quest>();
+		questOrder = new List<string>();
 		chests = new Dictionary<string, ChestData>();
 		chestEffects = new Dictionary<string, ChestEffect>();
 		collectionsItems = new List<InventoryObjectInfo>();
@@ -242,6 +245,15 @@ public partial class ResourceParser
 		}
 	}
 
+	/// <summary>
+	/// The quest after this one in Data/Quests.xml, or null for the last one.
+	/// </summary>
+	public Quest getNextQuest(string id)
+	{
+		int index = questOrder.IndexOf(id);
+		return index >= 0 && index + 1 < questOrder.Count ? quests[questOrder[index + 1]] : null;
+	}
+
 	private void ParseRooms(XmlElement root)
 	{
 		foreach (XmlElement e in root.GetElementsByTagName("room"))
@@ -253,10 +265,11 @@ public partial class ResourceParser
 		foreach (XmlElement e in root.GetElementsByTagName("quest"))
 		{
 			Quest quest = new Quest(Text(e, "id"), (QuestType)Enum.Parse(typeof(QuestType), Text(e, "type")), Text(e, "name"),
-				Text(e, "task"), Text(e, "start"), Text(e, "end"), Text(e, "icon"), Text(e, "target"), Int(e, "count"));
+				Text(e, "task"), Text(e, "start"), Text(e, "end"), Text(e, "icon"), Text(e, "target"), Int(e, "count"), Text(e, "giver"));
 			foreach (XmlElement reward in e.GetElementsByTagName("reward"))
 				quest.addReward((RewardType)Enum.Parse(typeof(RewardType), Text(reward, "type")), Text(reward, "item"), Int(reward, "count"));
 			quests[quest.getId()] = quest;
+			questOrder.Add(quest.getId());
 		}
 	}
 
@@ -276,6 +289,9 @@ public partial class ResourceParser
 	private void ParseSettings(XmlElement e)
 	{
 		NumberGoldForLevel = Int(e, "NumberGoldForLevel");
+		LevelExp = new List<int>();
+		foreach (XmlElement level in e.GetElementsByTagName("level"))
+			LevelExp.Add(Int(level, "exp"));
 		WishlistAvatarWidth = Int(e, "WishlistAvatarWidth");
 		WishlistAvatarHeight = Int(e, "WishlistAvatarHeight");
 		SocialAvatarWidth = Int(e, "SocialAvatarWidth");

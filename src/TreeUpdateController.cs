@@ -7,7 +7,7 @@ public class TreeUpdateController : MonoBehaviour {
 	void Awake()
 	{
 		// For players above level 1 with no MC_UPDATE_TREE key, the key is set to 1, which keeps
-		// the tree migration from running.
+		// the tree migration from running, and the tree lesson starts.
 		if (PlayerPrefs.GetInt("MC_PLAYER_LEVEL")>1)
 		{
 			bool temp = PlayerPrefs.HasKey("MC_UPDATE_TREE");
@@ -15,6 +15,7 @@ public class TreeUpdateController : MonoBehaviour {
 			{
 				PlayerPrefs.SetInt("MC_UPDATE_TREE",1);
 				Debug.LogError("NEW ");
+				Singleton<TutorialController>.GetSingleton().SetStage(TutorialStages.SHOW_TUTORIAL14_WINDOW);
 			}
 			else if (PlayerPrefs.GetInt("MC_UPDATE_TREE")==0)
 			{

@@ -9,12 +9,13 @@ public class WoodGateScr : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// While the tutorial is on, the press only logs and no window opens.
+	/// While the tutorial is on, the press only logs and no window opens, except at the tree lesson's
+	/// SHOW_TUTORIAL14_WINDOW, whose arrow points here.
 	/// </summary>
 	void GateBtn(IUIObject btn){
 		
 		Debug.Log("base");
-		if (TutorialController.TutorialEnabled())
+		if (TutorialController.TutorialEnabled() && Singleton<TutorialController>.GetSingleton().GetStage() != TutorialStages.SHOW_TUTORIAL14_WINDOW)
 		{
 			Debug.Log("first if");
 			Debug.Log(Singleton<TutorialController>.GetSingleton().GetStage());

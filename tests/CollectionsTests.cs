@@ -315,7 +315,7 @@ public class CollectionsTests
 	{
 		MainRoom();
 		Money.AddGold(3);
-		DailyBonusPanel.Show(1, null);
+		Object.Instantiate(Resources.Load("Addons/RouletteDayWindowHD"));
 		EngineHost.RunFrames(1);
 		RouletteDay wheel = Object.FindObjectOfType<RouletteDay>();
 		Dictionary<string, int> before = wheel.RewardsList.Skip(1).ToDictionary(c => c, Held);

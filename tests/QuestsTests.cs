@@ -229,7 +229,7 @@ public class QuestsTests
 		Assert.Equal(exp + 20, GS.Player.GetExp());
 		EngineHost.RunFrames(1);
 		Assert.Null(Object.FindObjectOfType<QuestCompletedPanel>());
-		Assert.False(quests.questIcon.gameObject.activeSelf);
+		Assert.Equal(PlayerQuestState.Started, PlayerQuestAPI.getQuestState("G0300"));
 	}
 
 	[Fact]
