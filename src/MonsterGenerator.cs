@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Puts monsters on the main room map: the monster of a started kill_mob quest, else one at random.
-/// ReleaseMonsters takes them away and stops it until onGenerate.
+/// ReleaseMonsters takes them away and stops it until onGenerate. The main room of a player past the tutorial starts with one.
 /// </summary>
 public class MonsterGenerator : MonoBehaviour
 {
@@ -23,6 +23,12 @@ public class MonsterGenerator : MonoBehaviour
 				_inst = GS.FindObj<MonsterGenerator>();
 			return _inst;
 		}
+	}
+
+	void Start()
+	{
+		if (Singleton<GS>.GetSingleton().PlayerStarted())
+			GenerateMonstres();
 	}
 
 	public void onGenerate()

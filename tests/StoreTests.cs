@@ -337,6 +337,7 @@ public class StoreTests
 	public void ADroppedKeyItemCountsAtOnceAndFliesOffOnce()
 	{
 		MainRoom();
+		MonsterGenerator.Instance.ReleaseMonsters();
 		Transform silver = new GameObject("HUDv2").AddComponent<HUDv2>().silverView = new GameObject("silver").transform;
 		silver.position = new Vector3(300, 300, 0);
 		StuffObject drop = new GameObject("CR003").AddComponent<StuffObject>();
