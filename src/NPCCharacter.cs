@@ -54,7 +54,7 @@ public class NPCCharacter : MonoBehaviour
 
 	/// <summary>
 	/// Counts the kill for the kill quests and the monster chest (KILL_MOB), pays the monster's money and exp and drops
-	/// each of its drops by its prob: a stuff id as a StuffObject, a collection item on the map, anything else to the inventory.
+	/// each of its drops by its prob: a stuff id as a StuffObject, anything else to the inventory.
 	/// </summary>
 	private void Kill()
 	{
@@ -66,15 +66,12 @@ public class NPCCharacter : MonoBehaviour
 			if (Random.value >= drop.prob)
 				continue;
 			StuffData stuff = GS.resourceParser.getStuffData(drop.itemId);
-			InventoryObjectInfo item = GS.resourceParser.GetObjectInfoForPrefabId(drop.itemId);
 			if (stuff != null)
 			{
 				GameObject loot = (GameObject)Instantiate(stuff.getIconPrefab(), transform.position, Quaternion.identity);
 				loot.AddComponent<BoxCollider>();
 				loot.AddComponent<StuffObject>().StartObject(stuff);
 			}
-			else if (item != null && item.ObjectType == InventoryObjectType.CollectionsItem)
-				Utility.EmitCollectionItem(drop.itemId, transform.position);
 			else
 				Singleton<EffectsController>.GetSingleton().emitToolObject(drop.itemId, transform.position, 1);
 		}

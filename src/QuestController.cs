@@ -13,8 +13,6 @@ using Framework.PlayerQuests;
 /// </summary>
 public class QuestController : Singleton<QuestController>
 {
-	public GameObject questInfoPanelPrefab;
-	public GameObject questCompletedPanelPrefab;
 	public UIButton questIcon;
 	private List<string> iconQuests = new List<string>();
 	private int iconIndex;
@@ -76,10 +74,7 @@ public class QuestController : Singleton<QuestController>
 
 	private GameObject ShowPanel(string questId, bool taken)
 	{
-		Func<GameObject>[] getters;
-		GameObject prefab = taken ? questCompletedPanelPrefab : questInfoPanelPrefab;
-		if (givers.TryGetValue(GS.resourceParser.getQuest(questId).getGiver(), out getters))
-			prefab = getters[taken ? 1 : 0]();
+		GameObject prefab = givers[GS.resourceParser.getQuest(questId).getGiver()][taken ? 1 : 0]();
 		return (GameObject)Instantiate(prefab, new Vector3(0f, 0f, -100f), Quaternion.identity);
 	}
 }

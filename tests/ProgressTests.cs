@@ -104,6 +104,33 @@ public class ProgressTests
 	}
 
 	/// <summary>
+	/// A drop comes by its prob: a stuff id as a key item that counts at once and flies off, anything else to the inventory.
+	/// </summary>
+	[Fact]
+	public void AKilledMonsterDropsByProb()
+	{
+		TestWorld.Fresh();
+		TestWorld.MainRoom();
+		EngineHost.RunFrames(1);
+		NPCCharacter monster = Monster();
+		GS.Player.AddInventoryItem(monster.Info.npcKillWeaponId);
+		int tools = GS.Player.GetItemsCount("T0001");
+		monster.Info.npcRewardList = new System.Collections.Generic.List<NPCRewardData>
+		{
+			new NPCRewardData { itemId = "S00002713", prob = 1f }, new NPCRewardData { itemId = "T0001", prob = 1f },
+			new NPCRewardData { itemId = "I0101", prob = 0f },
+		};
+
+		TapOn(monster);
+		Assert.Equal(1, PlayerStuffAPI.getItemCount("S00002713"));
+		Assert.Equal(tools + 1, GS.Player.GetItemsCount("T0001"));
+		Assert.Equal(0, GS.Player.GetItemsCount("I0101"));
+		Assert.NotNull(Object.FindObjectOfType<StuffObject>());
+		EngineHost.RunSeconds(6f);
+		Assert.Null(Object.FindObjectOfType<StuffObject>());
+	}
+
+	/// <summary>
 	/// Without its weapon a monster stays and says what it wants; the tutorial's monster needs none and the lesson goes on.
 	/// </summary>
 	[Fact]
