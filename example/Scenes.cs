@@ -112,6 +112,11 @@ public static class Scenes
 		social.transform.position = new Vector3(420f, -250f, 0f);
 		social.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
 		social.AddComponent<SocialControllerActivator>();
+
+		// main room HUD: the bank button opens the run's bank; the tutorial's store button is the store's
+		GameObject gui = GameObject.Find("GUIController");
+		gui.transform.Find("bankButton").GetComponent<UIButton>().scriptWithMethodToInvoke = Singleton<BankController>.GetSingleton();
+		gui.GetComponent<GUIController>().storeButton = GameObject.Find("StoreInventoryController").GetComponent<StoreInventoryController>().storeButton;
 	}
 
 	private static void AddCamera()

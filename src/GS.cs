@@ -36,22 +36,6 @@ public class GS : Singleton<GS>
 		userInitialized = true;
 	}
 
-	/// <summary>
-	/// The game starts on the first main room's map; later main rooms set its locks from the player's rooms again.
-	/// </summary>
-	void Start()
-	{
-		if (RoomsController.Instance)
-			RoomsController.Instance.GameStarted();
-		OnLevelWasLoaded();
-	}
-
-	void OnLevelWasLoaded()
-	{
-		if (RoomsController.Instance)
-			RoomsController.Instance.UpdateRoomsStates();
-	}
-
 	public static bool existPlayer()
 	{
 		return Player != null;

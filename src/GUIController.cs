@@ -14,4 +14,18 @@ public class GUIController : Singleton<GUIController>
 	{
 		storeButton.gameObject.SetActiveRecursively(true);
 	}
+
+	/// <summary>
+	/// The settings button: the settings window as it sets itself up; its close button ends the dialog.
+	/// </summary>
+	public void ShowSettings()
+	{
+		if (!Utility.ExistActiveDialog && !Utility.ExistModalDialog)
+		{
+			Utility.SetActiveDialog();
+			GameObject settings = (GameObject)Instantiate(PrefabsHolder.GetSettingsWindowPrefab());
+			settings.GetComponent<SettingsWindow>().SetupSettingsPanel();
+			settings.GetComponent<UIPanel>().StartTransition("Bring In Forward");
+		}
+	}
 }

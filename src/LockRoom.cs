@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A room on the castle map. Locked it shows lockView; unlocked, a tap on it opens the room's entry window in the
-/// light mode last drawn for it.
+/// A room in the castle's main window. Locked it shows lockView; unlocked, a tap on it opens the room's entry window
+/// over the main window, in the light mode last drawn for it.
 /// </summary>
 public class LockRoom : MonoBehaviour
 {
@@ -49,8 +49,9 @@ public class LockRoom : MonoBehaviour
 
 	void OnTap(Vector2 pos)
 	{
+		MainWindow window = GetComponentInParent<MainWindow>();
 		if (currentState == LockState.Unlocked && Utility.MCObjName(pos) == name && Utility.gm == GameMode.Common
-			&& !Utility.ExistActiveDialog && !Utility.ExistModalDialog && RoomsController.Instance)
+			&& (!Utility.ExistActiveDialog || (window && window.IsOpen())) && !Utility.ExistModalDialog && RoomsController.Instance)
 		{
 			RoomsController.Instance.OpenEnterWindow(GetRoomInfo());
 		}

@@ -5,7 +5,14 @@ using UnityEngine;
 /// </summary>
 public class MusicController : Singleton<MusicController>
 {
-	public static bool musicEnabled = true;
+	/// <summary>
+	/// On until the player turns it off; the choice is kept across runs.
+	/// </summary>
+	public static bool musicEnabled
+	{
+		get { return PlayerPrefs.GetInt("MUSIC_ENABLED", 1) == 1; }
+		set { PlayerPrefs.SetInt("MUSIC_ENABLED", value ? 1 : 0); }
+	}
 
 	public static MusicController Instance
 	{

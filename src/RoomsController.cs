@@ -37,6 +37,8 @@ public class RoomsController : MonoBehaviour
         // The prefab is static, so it is loaded once and shared by every controller instance.
         if (!enterWindowPrefab)
             enterWindowPrefab = PrefabsHolder.GetEntryRoomWindowPrefab();
+        // The rooms come with the castle's main window, made anew in each main room: their locks are set here.
+        UpdateRoomsStates();
     }
 
     public void GameStarted()

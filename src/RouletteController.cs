@@ -11,6 +11,8 @@ public class RouletteController:MonoBehaviour
 {
 	public UIButton startbutton;
 	public UIButton closeButton;
+	public UIButton helpButton;
+	public GameObject helpPrefab;
 
 	public UIButton SmolSilverB;
 	public UIButton MidleSilverB;
@@ -67,6 +69,7 @@ public class RouletteController:MonoBehaviour
 		
 		startbutton.SetValueChangedDelegate(this.OnStartButton);
 		closeButton.SetValueChangedDelegate(this.OnCloseWindow);
+		helpButton.SetValueChangedDelegate(this.OnHelpButton);
 		
 		InstalActionButton(true);
 		// Start stays hidden until a bet is chosen, because SilverCount is 0 until then.
@@ -167,6 +170,14 @@ public class RouletteController:MonoBehaviour
 			MidleSilverB.SetValueChangedDelegate(null);	
 			BigsilverB.SetValueChangedDelegate(null);
 		}
+	}
+
+	/// <summary>
+	/// The help window sits in front of the wheel and closes itself.
+	/// </summary>
+	void OnHelpButton(IUIObject btn)
+	{
+		Instantiate(helpPrefab, transform.position + new Vector3(0f, 0f, -5f), Quaternion.identity);
 	}
 
 	void OnCloseWindow(IUIObject btn)

@@ -5,7 +5,14 @@ using UnityEngine;
 /// </summary>
 public class SoundController : Singleton<SoundController>
 {
-	public static bool soundEnabled = true;
+	/// <summary>
+	/// On until the player turns it off; the choice is kept across runs.
+	/// </summary>
+	public static bool soundEnabled
+	{
+		get { return PlayerPrefs.GetInt("SOUND_ENABLED", 1) == 1; }
+		set { PlayerPrefs.SetInt("SOUND_ENABLED", value ? 1 : 0); }
+	}
 
 	public static SoundController Instance
 	{

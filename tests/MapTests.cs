@@ -110,6 +110,7 @@ public class MapTests
 		Assert.False(rooms.lockRooms[1].lockView.activeSelf);
 		Assert.True(rooms.lockRooms[2].lockView.activeSelf);
 
+		TapOn(Find<CastleTap>());
 		TapOn(rooms.lockRooms[2]);
 		Assert.Null(Find<EnterRoomWindow>());
 		TapOn(rooms.lockRooms[1]);

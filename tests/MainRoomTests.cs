@@ -1,0 +1,152 @@
+using UnityEngine;
+using Xunit;
+
+public class MainRoomTests
+{
+	static void MainRoom(string folder = null, bool throughLoader = false)
+	{
+		TestWorld.Fresh(folder);
+		TestWorld.MainRoom(throughLoader);
+		EngineHost.RunFrames(1);
+	}
+
+	static Vector2 Screen(Vector3 world)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		return new Vector2(p.x, p.y);
+	}
+
+	static void TapOn(Component target)
+	{
+		EngineHost.Tap(Screen(target.transform.position));
+		EngineHost.RunFrames(3);
+	}
+
+	static T Find<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+
+	static UIButton Button(string parent, string name)
+	{
+		return GameObject.Find(parent).transform.Find(name).GetComponent<UIButton>();
+	}
+
+	[Fact]
+	public void TheCastlesRoomsOpenOverItsWindowAndClosingItFreesTheMap()
+	{
+		MainRoom();
+		MainWindow window = Find<MainWindow>();
+		TapOn(Find<CastleTap>());
+		TapOn(RoomsController.Instance.lockRooms[0]);
+		EnterRoomWindow entry = Find<EnterRoomWindow>();
+		Assert.Equal("r1_name", entry.roomNameText.Text);
+
+		entry.GetComponentInChildren<ERWExitButton>().GetComponent<UIButton>().Press();
+		EngineHost.RunFrames(2);
+		Assert.Null(Find<EnterRoomWindow>());
+		Assert.Equal(0f, window.transform.position.y);
+		TapOn(RoomsController.Instance.lockRooms[0]);
+		Assert.NotNull(Find<EnterRoomWindow>());
+		Find<EnterRoomWindow>().GetComponentInChildren<ERWExitButton>().GetComponent<UIButton>().Press();
+		EngineHost.RunFrames(2);
+
+		window.closeButton.Press();
+		Assert.False(Utility.ExistActiveDialog);
+		Find<GUIController>().storeButton.Press();
+		Assert.True(StoreInventoryController.Instance.IsVisible);
+		StoreInventoryController.Instance.store.GetComponent<MStore>().closeButton.Press();
+		EngineHost.RunFrames(2);
+		EngineHost.Drag(new Vector2(412, 384), new Vector2(10, 5));
+		EngineHost.RunFrames(3);
+		Assert.Equal(new Vector3(40, 20, 0), Find<MoveMap>().transform.position);
+		TapOn(Find<CastleTap>());
+		Assert.Equal(0f, window.transform.position.y);
+	}
+
+	[Fact]
+	public void TheHudsBankButtonUnderTheTutorialsArrowOpensTheBank()
+	{
+		MainRoom(throughLoader: true);
+		UIButton bank = Button("GUIController", "bankButton");
+		Vector3 arrow = Find<TutorialController>().vClickOnBankArrowPosition;
+		Assert.Equal(new Vector2(arrow.x, arrow.y), new Vector2(bank.transform.position.x, bank.transform.position.y));
+		bank.Press();
+		EngineHost.RunFrames(1);
+		Assert.True(Singleton<BankController>.GetSingleton().IsVisible);
+		Assert.NotNull(Find<BankPanel>());
+	}
+
+	[Fact]
+	public void SoundTurnedOffInTheSettingsStaysOffInTheNextRun()
+	{
+		string folder = TestWorld.Fresh();
+		MainRoom(folder);
+		Button("GUIController", "settingsButton").Press();
+		EngineHost.RunFrames(1);
+		SettingsWindow settings = Find<SettingsWindow>();
+		Assert.Equal("Pressed", settings.soundToggle.StateName);
+		settings.soundToggle.Press();
+		settings.closeButton.Press();
+		EngineHost.RunFrames(2);
+		Assert.Null(Find<SettingsWindow>());
+		Assert.False(Utility.ExistActiveDialog);
+
+		MainRoom(folder);
+		Button("GUIController", "settingsButton").Press();
+		Assert.Equal("Released", Find<SettingsWindow>().soundToggle.StateName);
+		Assert.Equal("Pressed", Find<SettingsWindow>().musicToggle.StateName);
+	}
+
+	[Fact]
+	public void TheStoresToolsTabOpensTheToolPopup()
+	{
+		MainRoom();
+		StoreInventoryController store = StoreInventoryController.Instance;
+		store.storeButton.Press();
+		EngineHost.RunFrames(2);
+		MStore panel = store.store.GetComponent<MStore>();
+		panel.toolsTab.Press();
+		EngineHost.RunFrames(1);
+		UIButton tools = panel.toolsTab.panel.GetComponentInChildren<UIButton>();
+		Assert.True(tools.gameObject.activeInHierarchy);
+		tools.Press();
+		EngineHost.RunFrames(1);
+		Assert.NotNull(Find<StoreSearchToolPanel>());
+	}
+
+	[Fact]
+	public void TheRoulettesHelpOpensAndCloses()
+	{
+		MainRoom();
+		GameObject.Find("RouletteButton").GetComponent<UIButton>().Press();
+		EngineHost.RunFrames(1);
+		Find<RouletteController>().helpButton.Press();
+		EngineHost.RunFrames(1);
+		HelpRoulette help = Find<HelpRoulette>();
+		help.CloseButton.Press();
+		EngineHost.RunFrames(1);
+		Assert.Null(Find<HelpRoulette>());
+	}
+
+	[Fact]
+	public void ANewPlayerFollowsTheArrowsThroughTheCastleToTheLivingRoom()
+	{
+		TestWorld.Fresh();
+		Application.LoadLevel("MainRoom");
+		EngineHost.RunSeconds(0.6f);
+		Object.FindObjectOfType<TutorialWindow>().okButton.Press();
+		EngineHost.RunSeconds(0.6f);
+		Object.FindObjectOfType<TutorialWindow>().okButton.Press();
+		EngineHost.RunSeconds(0.6f);
+		TutorialController tutorial = Find<TutorialController>();
+		Assert.Equal(TutorialStages.CLICK_ON_CASTLE_1, tutorial.GetStage());
+
+		EngineHost.Tap(Screen(Find<UpDownAnimatedArrow>().transform.position));
+		EngineHost.RunSeconds(0.6f);
+		Assert.Equal(TutorialStages.WAIT_CLICK_ON_LIVING_ROOM, tutorial.GetStage());
+		UpDownAnimatedArrow arrow = Find<UpDownAnimatedArrow>();
+		Assert.Equal("r1", Utility.MCObjName(Screen(arrow.transform.position)));
+		Assert.Equal(LockRoom.LockState.Unlocked, RoomsController.Instance.lockRooms[0].currentState);
+	}
+}
