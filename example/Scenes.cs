@@ -120,6 +120,7 @@ public static class Scenes
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0f, 0f, -1000f);
 		camera.AddComponent<Camera>().orthographic = true;
+		new GameObject("UIManager").AddComponent<UIManager>();
 	}
 
 	/// <summary>

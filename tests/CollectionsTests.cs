@@ -90,7 +90,7 @@ public class CollectionsTests
 		EngineHost.RunFrames(2);
 		Assert.False(controller.IsVisible);
 		Assert.False(Utility.ExistActiveDialog);
-		Assert.False(controller.collectionsPanel.gameObject.activeSelf);
+		Assert.Equal(new Vector3(5000, 5000, 100), controller.collectionsPanel.transform.localPosition);
 	}
 
 	[Fact]

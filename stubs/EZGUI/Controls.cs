@@ -1,4 +1,5 @@
 // Stand-in for the EZ GUI library: the controls (button, state toggle, radio, panel tab, progress bar, text field, list item)
+// and the UI manager that hands taps to them
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -181,5 +182,20 @@ public partial class UIListItem : UIButton, IUIListObject
 	{
 		get { return index; }
 		set { index = value; }
+	}
+}
+
+// A tap that ends on a control's collider (a ray from the main camera) presses that control.
+public partial class UIManager : MonoBehaviour
+{
+	void Update()
+	{
+		RaycastHit hit;
+		if (Input.GetMouseButtonUp(0) && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
+		{
+			AutoSpriteControlBase control = hit.collider.GetComponent<AutoSpriteControlBase>();
+			if (control != null)
+				control.Press();
+		}
 	}
 }

@@ -7,6 +7,14 @@ using UnityEngine;
 public partial class EZTransition
 {
 	public string name;
+	public AnimParams[] animParams = new AnimParams[0];
+}
+
+// An element of a transition: a translation that ends with the panel at vec (its local position).
+[Serializable]
+public partial class AnimParams
+{
+	public Vector3 vec;
 }
 
 [Serializable]
@@ -25,6 +33,7 @@ public partial class UIPanelBase : MonoBehaviour
 	public delegate void TransitionCompleteDelegate(UIPanelBase panel, EZTransition transition);
 
 	public EZTransitionList transitions = new EZTransitionList();
+	public bool deactivateAllOnDismiss;
 	TransitionCompleteDelegate tempTransitionDelegate;
 
 	public EZTransitionList Transitions
@@ -38,7 +47,8 @@ public partial class UIPanelBase : MonoBehaviour
 		tempTransitionDelegate += del;
 	}
 
-	// Any name starts a transition; it ends on the next frame. "Bring In..." shows the panel, "Dismiss..." hides it.
+	// Any name starts a transition; it ends on the next frame, with the panel where its elements bring it.
+	// "Bring In..." activates the panel; "Dismiss..." deactivates it only when the panel asks to be.
 	public void StartTransition(string transName)
 	{
 		EZTransition trans = Array.Find(transitions.list, t => t.name == transName) ?? new EZTransition { name = transName };
@@ -52,7 +62,9 @@ public partial class UIPanelBase : MonoBehaviour
 			yield break;
 		if (trans.name.StartsWith("Bring In"))
 			gameObject.SetActive(true);
-		else if (trans.name.StartsWith("Dismiss"))
+		foreach (AnimParams element in trans.animParams)
+			transform.localPosition = element.vec;
+		if (trans.name.StartsWith("Dismiss") && deactivateAllOnDismiss)
 			gameObject.SetActive(false);
 		TransitionCompleteDelegate del = tempTransitionDelegate;
 		tempTransitionDelegate = null;
