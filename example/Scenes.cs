@@ -57,8 +57,6 @@ public static class Scenes
 		// ads and promo
 		Brimeno.PromoBannerController promo = new GameObject("PromoBannerController").AddComponent<Brimeno.PromoBannerController>();
 		promo.next_room_name = DeviceManager.isScreenHD() ? "MainRoomHD" : "MainRoom";
-		// The server's banners wait for the start window's Play, which the loader chain does not wait for.
-		promo.isServer = false;
 		promo.startWindow = (GameObject)Object.Instantiate(Resources.Load("Scenes/StartWindow", typeof(GameObject)));
 	}
 

@@ -84,14 +84,14 @@ public class ChestDropWindow : MonoBehaviour
                 dropList.CreateItem(chestDropPrefab);
                 dropList.PositionItems();
 
-                // Every drop goes to the inventory; only items that have stuff data are also
-                // counted as collection items.
-                GS.Player.AddInventoryItem(chestDropItem.ToString());
-
+                // A drop with stuff data (S, CR, CH) goes to the stuff only; every other drop
+                // goes to the inventory.
                 if (GS.resourceParser.getStuffData(chestDropItem.ToString()) != null) 
                 {
                     PlayerStuffAPI.addItem(chestDropItem.ToString(), 1);
                 }
+                else
+                    GS.Player.AddInventoryItem(chestDropItem.ToString());
 
             }
         }

@@ -17,6 +17,7 @@ public class MBank : MonoBehaviour
 	public void OnEnable()
 	{
 		closeButton.SetValueChangedDelegate(OnCloseButton);
+		ActivateTab(BankTabType.GoldTab);
 	}
 
 	private void OnCloseButton(IUIObject obj)

@@ -13,7 +13,7 @@ public class NotEnoughMoneyDialog : MonoBehaviour {
 		Utility.SetModalDialog();
 		bankButton.SetValueChangedDelegate(delegate(IUIObject obj1){
 			Utility.DisableModalDialog();
-			print("go to bank");
+			Singleton<BankController>.GetSingleton(false).ShowBank();
 			Destroy(gameObject);
 		});
 		cancelButton.SetValueChangedDelegate(delegate(IUIObject obj2){

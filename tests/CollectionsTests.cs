@@ -220,7 +220,7 @@ public class CollectionsTests
 		Assert.Equal("You found", window.titleText.text);
 		Assert.Equal(3, window.dropList.Count);
 		Assert.Equal("Moon dust", ((Component)window.dropList.GetItem(2)).GetComponent<ChestDropName>().dropNeme.text);
-		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { GS.Player.GetItemsCount("T0001"), GS.Player.GetItemsCount("C00001"), GS.Player.GetItemsCount("CH101"), PlayerStuffAPI.getItemCount("CH101") });
+		Assert.Equal(new[] { 1, 1, 0, 1 }, new[] { GS.Player.GetItemsCount("T0001"), GS.Player.GetItemsCount("C00001"), GS.Player.GetItemsCount("CH101"), PlayerStuffAPI.getItemCount("CH101") });
 		Assert.False(window.nextButton.gameObject.activeSelf);
 
 		window.okButton.Press();

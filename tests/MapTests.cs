@@ -114,7 +114,7 @@ public class MapTests
 		Assert.Null(Find<EnterRoomWindow>());
 		TapOn(rooms.lockRooms[1]);
 		EnterRoomWindow window = Find<EnterRoomWindow>();
-		Assert.Equal("r2_name", window.roomNameText.Text);
+		Assert.Equal("Butler's room", window.roomNameText.Text);
 		Assert.Equal("12", window.rewardRoomExpCountText.Text);
 		Assert.Equal(GameMode.GameMenu, Utility.gm);
 
@@ -193,7 +193,7 @@ public class MapTests
 		TapOn(Find<MapPortal>().openedPortal);
 		EnterPortalRoomPanel panel = Find<EnterPortalRoomPanel>();
 		Assert.True(PlayerRoomsAPI.containRoom("r8"));
-		Assert.Equal("r8_name", panel.roomNameText.Text);
+		Assert.Equal("Sorceress room", panel.roomNameText.Text);
 		Assert.Equal("400", panel.rewardRoomSilverCountText.Text);
 		Assert.Equal("12/10", panel.reqCountText.Text);
 		Assert.Equal("Search", panel.searchButton.Text);
@@ -217,7 +217,7 @@ public class MapTests
 		Assert.Equal("Buy and search", panel.searchButton.Text);
 		panel.searchButton.Press();
 		UniversalDialog offer = Find<UniversalDialog>();
-		Assert.Equal("Buy 50 S00002714_name for 30 gold?", offer.dialogMessageText.Text);
+		Assert.Equal("Buy 50 Ruby for 30 gold?", offer.dialogMessageText.Text);
 		offer.positiveButton.Press();
 		EngineHost.RunFrames(1);
 		Assert.Equal(0, Game.getMonetaryManager().TotalGold);

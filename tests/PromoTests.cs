@@ -31,6 +31,7 @@ public class PromoTests : IDisposable
 		Application.LoadLevel("Loader");
 		PromoBannerController promo = Object.FindObjectOfType<PromoBannerController>();
 		promo.isSaveLocalInMemory = inMemory;
+		promo.isServer = false;
 		Object.Destroy(Object.FindObjectOfType<MainRoomLoader>().gameObject);
 		EngineHost.RunFrames(1);
 		return promo;

@@ -115,7 +115,7 @@ public class StoreTests
 		MStoreBonusView glove = store.bonusesTab.panel.GetComponent<MStoreBonusTab>().v00;
 		Assert.Equal("5000", Button(glove).Text);
 		Tap(glove);
-		Assert.Equal("B00001_desc\n\nDuration 30 min", Object.FindObjectOfType<HintWindow>().itemDescription.Text);
+		Assert.Equal("A charm that helps you in the search.\n\nDuration 30 min", Object.FindObjectOfType<HintWindow>().itemDescription.Text);
 		Button(glove).Press();
 		Assert.Equal("BuyAgree".getText(), Dialog().dialogMessageText.Text);
 		Ok();
@@ -151,7 +151,7 @@ public class StoreTests
 		c.ShowToolSearchPanel();
 		EngineHost.RunFrames(2);
 		StoreSearchToolPanel panel = Object.FindObjectOfType<StoreSearchToolPanel>();
-		Assert.Equal("T0008_name", panel.m_s01.toolName.Text);
+		Assert.Equal("Compass", panel.m_s01.toolName.Text);
 
 		Button(panel.m_s01).Press();
 		Ok();
@@ -199,10 +199,10 @@ public class StoreTests
 		MInventory inventory = c.inventory.GetComponent<MInventory>();
 
 		InventoryEnergyView energy = inventory.energyTab.panel.GetComponent<InventoryEnergyTab>().v00;
-		Assert.Equal(new[] { "C00001_name", "1" }, new[] { energy.itemName.Text, energy.itemCount.Text });
+		Assert.Equal(new[] { "Cup of tea", "1" }, new[] { energy.itemName.Text, energy.itemCount.Text });
 		Tap(energy);
 		HintWindow hint = Object.FindObjectOfType<HintWindow>();
-		Assert.Equal(new[] { "C00001_name", "C00001_desc" }, new[] { hint.itemName.Text, hint.itemDescription.Text });
+		Assert.Equal(new[] { "Cup of tea", "Gives 10 energy." }, new[] { hint.itemName.Text, hint.itemDescription.Text });
 
 		inventory.bonusesTab.Press();
 		inventory.toolsTab.Press();
@@ -210,10 +210,10 @@ public class StoreTests
 		inventory.chestTab.Press();
 		EngineHost.RunFrames(2);
 		Assert.Equal("1", inventory.bonusesTab.panel.GetComponent<InventoryBonusesTab>().v00.itemCount.Text);
-		Assert.Equal("T0001_name", inventory.toolsTab.panel.GetComponent<InventoryItemsTab>().v00.itemName.Text);
+		Assert.Equal("Magnifier", inventory.toolsTab.panel.GetComponent<InventoryItemsTab>().v00.itemName.Text);
 		Assert.Equal("10", inventory.weaponsTab.panel.GetComponent<InventoryWeaponsPanel>().v00.countText.Text);
 		InventoryChestView chest = inventory.chestTab.panel.GetComponent<InventoryChestTab>().views[0];
-		Assert.Equal(new[] { "ch001_name", "2" }, new[] { chest.itemName.Text, chest.itemCount.Text });
+		Assert.Equal(new[] { "Wooden chest", "2" }, new[] { chest.itemName.Text, chest.itemCount.Text });
 		Assert.True(inventory.chestTab.panel.gameObject.activeSelf);
 		Assert.False(inventory.weaponsTab.panel.gameObject.activeSelf);
 	}
@@ -232,11 +232,11 @@ public class StoreTests
 
 		energy.nextButton.Press();
 		Assert.Equal(0, energy.currentPage);
-		Assert.Equal("C00001_name", energy.v00.itemName.Text);
+		Assert.Equal("Cup of tea", energy.v00.itemName.Text);
 		inventory.bonusesTab.Press();
 		EngineHost.RunFrames(2);
 		bonuses.nextButton.Press();
-		Assert.Equal("B00002_name", bonuses.v00.itemName.Text);
+		Assert.Equal("Golden owl charm", bonuses.v00.itemName.Text);
 	}
 
 	[Fact]
@@ -291,7 +291,7 @@ public class StoreTests
 			shown = bonuses.GetComponentInChildren<SpriteText>();
 		}
 		Assert.Matches("^00:00:0[0-3]$", shown.Text);
-		Assert.Equal("B00009_name", shown.GetComponentInParent<BonusHint>().mObjectInfo.getNameLoc());
+		Assert.Equal("Great energy charm", shown.GetComponentInParent<BonusHint>().mObjectInfo.getNameLoc());
 
 		while (PlayerBonusAPI.hasActiveBonus("B00009") && clock.Elapsed.TotalSeconds < 20)
 		{

@@ -120,8 +120,18 @@ namespace Brimeno.Promo
 			
 		}
 		
+		/// <summary>
+		/// Builds the carousel again from the banners now in the data, with the front banner's
+		/// description.
+		/// </summary>
 		public void Refresh()
 		{
+			Destroy(CaruselConteiner);
+			isAnimation = false;
+			createCarusel();
+			promoGameText.Text = carusel[2].GetComponent<BannerObject>().getDescription();
+			carusel[2].GetComponent<BannerObject>().setBannerActive(true);
+			currentIndex = 0;
 		}
 		
 		private void createCarusel()
