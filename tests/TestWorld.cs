@@ -17,6 +17,7 @@ public static class TestWorld
 		(typeof(TutorialController), "created"), (typeof(BankController), "mStarted"), (typeof(XCODE), "started"),
 		(typeof(EnergyCounter), "mStarted"), (typeof(TimeMachineController), "_started"),
 		(typeof(SocialController), "mStarted"), (typeof(RemoteNotificationHandler), "mStarted"),
+		(typeof(Brimeno.Promo.BannerUtility), "downloaderNext"),
 	};
 
 	public static string Fresh(string folder = null)
