@@ -40,7 +40,7 @@ public class MainRoomTests
 		TapOn(Find<CastleTap>());
 		TapOn(RoomsController.Instance.lockRooms[0]);
 		EnterRoomWindow entry = Find<EnterRoomWindow>();
-		Assert.Equal("r1_name", entry.roomNameText.Text);
+		Assert.Equal("Living room", entry.roomNameText.Text);
 
 		entry.GetComponentInChildren<ERWExitButton>().GetComponent<UIButton>().Press();
 		EngineHost.RunFrames(2);

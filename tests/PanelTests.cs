@@ -36,7 +36,7 @@ public class PanelTests
 		EngineHost.RunFrames(3);
 		Assert.Equal(new Vector3(44, -26, -25), c.inventory.transform.position);
 		Tap(c.inventory.GetComponent<MInventory>().energyTab.panel.GetComponent<InventoryEnergyTab>().v00);
-		Assert.Equal("C00001_desc", Object.FindObjectOfType<HintWindow>().itemDescription.Text);
+		Assert.Equal("Gives 10 energy.", Object.FindObjectOfType<HintWindow>().itemDescription.Text);
 	}
 
 	[Fact]
