@@ -18,6 +18,10 @@ public static class Scenes
 			case "MainRoomHD_OldGame":
 				BuildMainRoom();
 				break;
+			case "r1": case "r1HD": case "r2": case "r2HD": case "r3": case "r3HD": case "r4": case "r4HD":
+			case "r5": case "r5HD": case "r6": case "r6HD": case "r7": case "r7HD":
+				BuildSearchRoom(name.Replace("HD", ""));
+				break;
 			case "SorceressRoom":
 			case "SorceressRoomHD":
 				BuildSearchRoom("r8");
@@ -123,7 +127,8 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// A search room: the search itself is not in the game's code, only what runs beside it.
+	/// A search room: its things to find (objects named by the text ids its data lists, with colliders), the list of
+	/// them, the tools panel and what runs beside the search.
 	/// </summary>
 	private static void BuildSearchRoom(string roomId)
 	{
@@ -132,7 +137,30 @@ public static class Scenes
 		new GameObject("SearchRoomInfo").AddComponent<SearchRoomInfo>().id = roomId;
 		new GameObject("LastLevelWriter").AddComponent<LastLevelWriter>();
 		new GameObject("SearchRoomTimer").AddComponent<SearchRoomTimer>().timeLeft = 300f;
-		new GameObject("SearchController").AddComponent<SearchController>();
+		System.Collections.Generic.List<string> things = GS.resourceParser.GetRoomXmlDescription(roomId).getSearchTextIds();
+		for (int i = 0; i < things.Count; i++)
+		{
+			GameObject thing = new GameObject(things[i]);
+			thing.transform.position = new Vector3(-300f + 150f * i, -200f, 0f);
+			thing.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
+		}
+		GameObject list = new GameObject("SearchList");
+		list.transform.position = new Vector3(400f, 200f, -10f);
+		list.AddComponent<SearchList>();
+		GameObject tools = new GameObject("ToolsPanel");
+		tools.transform.position = new Vector3(-450f, -320f, -10f);
+		string[] toolIds = { "T0001", "T0008", "T0009" };
+		UIButton[] toolButtons = new UIButton[toolIds.Length];
+		for (int i = 0; i < toolIds.Length; i++)
+		{
+			toolButtons[i] = new GameObject(toolIds[i]).AddComponent<UIButton>();
+			toolButtons[i].transform.parent = tools.transform;
+			toolButtons[i].transform.localPosition = new Vector3(100f * i, 0f, 0f);
+		}
+		GameObject search = new GameObject("SearchController");
+		search.AddComponent<StrikeLineCompletedHandler>();
+		search.AddComponent<SearchTimerCompletedHandler>();
+		search.AddComponent<SearchController>().toolButtons = toolButtons;
 		GameObject pause = new GameObject("PauseButton");
 		pause.AddComponent<UIButton>();
 		pause.AddComponent<PauseButton>();

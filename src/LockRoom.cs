@@ -64,7 +64,7 @@ public class LockRoom : MonoBehaviour
 			room != null ? room.getRoomLevel() : RoomLevel.Beginner,
 			currentState,
 			room != null ? room.getRoomExp() / 100f : 0f,
-			0,
+			description.getEnergy(),
 			GamePlay.getRewardRoomExp(id),
 			GamePlay.getRewardRoomSilver(id),
 			description.getDescriptionLoc(),

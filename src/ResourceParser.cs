@@ -245,7 +245,12 @@ public partial class ResourceParser
 	private void ParseRooms(XmlElement root)
 	{
 		foreach (XmlElement e in root.GetElementsByTagName("room"))
-			rooms[Text(e, "id")] = new RoomXmlDescription(Text(e, "name"), Text(e, "desc"), Int(e, "exp"), Int(e, "silver"));
+		{
+			List<string> things = new List<string>();
+			foreach (XmlElement find in e.GetElementsByTagName("find"))
+				things.Add(Text(find, "id"));
+			rooms[Text(e, "id")] = new RoomXmlDescription(Text(e, "name"), Text(e, "desc"), Int(e, "exp"), Int(e, "silver"), Int(e, "energy"), things);
+		}
 	}
 
 	private void ParseQuests(XmlElement root)

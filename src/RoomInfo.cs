@@ -1,16 +1,25 @@
+using System;
+
 /// <summary>
-/// A room the player has: level in it and progress to the next level (0..100). Room experience is earned in the
-/// search rooms, which this build does not hold, so every room stays at its first level with no progress.
+/// A room the player has: level in it and progress to the next level (0..100). Each 100 room exp won in the room's
+/// searches raise its level by one, up to Hunter.
 /// </summary>
 public class RoomInfo
 {
+	private int exp;
+
+	public RoomInfo(int pExp)
+	{
+		exp = pExp;
+	}
+
 	public RoomLevel getRoomLevel()
 	{
-		return RoomLevel.Beginner;
+		return (RoomLevel)Math.Min(1 + exp / 100, (int)RoomLevel.Hunter);
 	}
 
 	public int getRoomExp()
 	{
-		return 0;
+		return Math.Min(exp - ((int)getRoomLevel() - 1) * 100, 100);
 	}
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// A room from Data/Rooms.xml: name and description keys and what a search there gives.
+/// A room from Data/Rooms.xml: name and description keys, what a search there gives, the energy entering takes and
+/// the text ids of the things to find there.
 /// </summary>
 public class RoomXmlDescription
 {
@@ -7,13 +10,17 @@ public class RoomXmlDescription
 	private string description;
 	private int rewardExp;
 	private int rewardSilver;
+	private int energy;
+	private List<string> searchTextIds;
 
-	public RoomXmlDescription(string pName, string pDescription, int pRewardExp, int pRewardSilver)
+	public RoomXmlDescription(string pName, string pDescription, int pRewardExp, int pRewardSilver, int pEnergy, List<string> pSearchTextIds)
 	{
 		name = pName;
 		description = pDescription;
 		rewardExp = pRewardExp;
 		rewardSilver = pRewardSilver;
+		energy = pEnergy;
+		searchTextIds = pSearchTextIds;
 	}
 
 	public string getNameLoc()
@@ -34,5 +41,15 @@ public class RoomXmlDescription
 	public int getRewardSilver()
 	{
 		return rewardSilver;
+	}
+
+	public int getEnergy()
+	{
+		return energy;
+	}
+
+	public List<string> getSearchTextIds()
+	{
+		return searchTextIds;
 	}
 }

@@ -127,13 +127,13 @@ public class RoomsController : MonoBehaviour
     /// </summary>
     public void UpdateRoomsStates()
     {
-        // In tutorial mode only room "r1" is open, whatever the player has saved.
+        // In tutorial mode only room "r1" is open, and "r2" while the lesson points at it, whatever the player has saved.
         if (TutorialController.IsTutorialMode)
         {
             LockRoom[] rooms = GS.FindObjs<LockRoom>();
             for (int i = 0; i < rooms.Length; i++)
             {
-                if (rooms[i].id == "r1")
+                if (rooms[i].id == "r1" || rooms[i].id == "r2" && Singleton<TutorialController>.GetSingleton().GetStage() == TutorialStages.CLICK_ON_BUTLERS_ROOM)
                     rooms[i].Unlock();
                 else
                     rooms[i].Lock();

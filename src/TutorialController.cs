@@ -1053,6 +1053,8 @@ public class TutorialController : Singleton<TutorialController>
     {
         yield return new WaitForSeconds(0.3f);
         DestroyAllArrows();
+        if (RoomsController.Instance)
+            RoomsController.Instance.UpdateRoomsStates();
 
         CreateArrow(TutorialArrowType.VerticalTapHere, vButlersRoomMapPosition, ObjectCameraType.Default);
     }
