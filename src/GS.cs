@@ -37,20 +37,17 @@ public class GS : Singleton<GS>
 	}
 
 	/// <summary>
-	/// The game starts on the first main room's map; later main rooms set its locks from the player's rooms again.
+	/// Each main room, the first of the run too, may show the daily bonus.
 	/// </summary>
 	void Start()
 	{
-		if (RoomsController.Instance)
-			RoomsController.Instance.GameStarted();
 		OnLevelWasLoaded();
 	}
 
 	void OnLevelWasLoaded()
 	{
-		if (RoomsController.Instance)
-			RoomsController.Instance.UpdateRoomsStates();
-		ShowDailyBonus();
+		if (Application.loadedLevelName.StartsWith("MainRoom"))
+			ShowDailyBonus();
 	}
 
 	/// <summary>

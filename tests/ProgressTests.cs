@@ -104,7 +104,8 @@ public class ProgressTests
 	}
 
 	/// <summary>
-	/// A drop comes by its prob: a stuff id as a key item that counts at once and flies off, anything else to the inventory.
+	/// A drop comes by its prob: a stuff id as a key item that counts at once and flies off, a collection item on the map,
+	/// anything else to the inventory.
 	/// </summary>
 	[Fact]
 	public void AKilledMonsterDropsByProb()
@@ -118,13 +119,15 @@ public class ProgressTests
 		monster.Info.npcRewardList = new System.Collections.Generic.List<NPCRewardData>
 		{
 			new NPCRewardData { itemId = "S00002713", prob = 1f }, new NPCRewardData { itemId = "T0001", prob = 1f },
-			new NPCRewardData { itemId = "I0101", prob = 0f },
+			new NPCRewardData { itemId = "I0101", prob = 1f }, new NPCRewardData { itemId = "I0102", prob = 0f },
 		};
 
 		TapOn(monster);
 		Assert.Equal(1, PlayerStuffAPI.getItemCount("S00002713"));
 		Assert.Equal(tools + 1, GS.Player.GetItemsCount("T0001"));
-		Assert.Equal(0, GS.Player.GetItemsCount("I0101"));
+		Assert.Equal(1, GS.Player.GetItemsCount("I0101"));
+		Assert.Equal(0, GS.Player.GetItemsCount("I0102"));
+		Assert.NotNull(Object.FindObjectOfType<CollectionObject>());
 		Assert.NotNull(Object.FindObjectOfType<StuffObject>());
 		EngineHost.RunSeconds(6f);
 		Assert.Null(Object.FindObjectOfType<StuffObject>());
