@@ -112,6 +112,9 @@ public static class Scenes
 		social.transform.position = new Vector3(420f, -250f, 0f);
 		social.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
 		social.AddComponent<SocialControllerActivator>();
+		UIButton socialPanel = new GameObject("SocialPanelButton").AddComponent<UIButton>();
+		socialPanel.scriptWithMethodToInvoke = Singleton<SocialController>.GetSingleton();
+		socialPanel.methodToInvoke = "Show";
 	}
 
 	private static void AddCamera()

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -47,5 +48,54 @@ public class CollectableObject : MonoBehaviour
 	public GameObject getViewObject()
 	{
 		return view;
+	}
+
+	bool Ready(bool held)
+	{
+		return objectInfo != null && !Utility.ExistModalDialog && (!held || GS.Player.ContainsInventoryItem(objectInfo.PrefabId));
+	}
+
+	/// <summary>
+	/// The piece's gift button: the friends' gift grid for a held piece, once the friends' rows are in.
+	/// </summary>
+	void ShowFriendsPanel()
+	{
+		if (Ready(true))
+			StartCoroutine(OpenFriendsPanel());
+	}
+
+	IEnumerator OpenFriendsPanel()
+	{
+		Utility.SetModalDialog();
+		yield return StartCoroutine(DbHandler.GetSingleton().getFriendsCor());
+		GameObject panel = (GameObject)Instantiate(PrefabsHolder.GetFriendsPanelPrefab(), new Vector3(0, 0, -60), Quaternion.identity);
+		panel.GetComponent<FriendsPanel>().Setup(objectInfo);
+		panel.GetComponent<UIPanel>().StartTransition("Bring In Forward");
+	}
+
+	/// <summary>
+	/// The piece's send button: the window listing the friends as receivers of a held piece.
+	/// </summary>
+	void ShowSendItemWindow()
+	{
+		if (!Ready(true))
+			return;
+		Utility.SetModalDialog();
+		GameObject window = (GameObject)Instantiate(PrefabsHolder.GetSendItemWindowPrefab(), new Vector3(0, 0, -60), Quaternion.identity);
+		window.GetComponent<SendItemWindow>().Setup(objectInfo);
+		window.GetComponent<UIPanel>().StartTransition("Bring In Forward");
+	}
+
+	/// <summary>
+	/// The piece's wish button: the piece joins the wish list, which the page's wish area shows and the
+	/// server keeps.
+	/// </summary>
+	void AddWish()
+	{
+		if (!Ready(false) || GS.Player.WishList.Contains(objectInfo.PrefabId))
+			return;
+		GS.Player.WishList.Add(objectInfo.PrefabId);
+		transform.parent.GetComponentInChildren<WishlistArea>().LoadPage();
+		Singleton<DbHandler>.GetSingleton().setWishList(LocalSaver.GetPlayerSmallId(), GS.Player.WishList);
 	}
 }

@@ -46,6 +46,15 @@ public class DbHandler : Singleton<DbHandler>
 		}
 	}
 
+	/// <summary>
+	/// The rows of all the player's friends, one after the other (PlayerFriendsAPI keeps them).
+	/// </summary>
+	public IEnumerator getFriendsCor()
+	{
+		foreach (string smallId in new List<string>(GS.Player.FriendsList))
+			yield return StartCoroutine(getPlayerOnSmallIdCor(smallId));
+	}
+
 	public IEnumerator getExistSmallIdCor(string smallId)
 	{
 		playerCountInSmallId = 0;
@@ -70,6 +79,14 @@ public class DbHandler : Singleton<DbHandler>
 		if (www.error == null)
 			foreach (JsonElement gift in JsonDocument.Parse(www.text).RootElement.EnumerateArray())
 				giftList.Add(new GiftData(gift.GetProperty("small_id").GetString(), gift.GetProperty("item").GetString()));
+	}
+
+	public void setGift(string smallId, string item)
+	{
+		WWWForm form = new WWWForm();
+		form.AddField("small_id", smallId);
+		form.AddField("item", item);
+		Post("set_gift", form);
 	}
 
 	public void removeGiftsOnSmallId(string smallId)

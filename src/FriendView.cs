@@ -63,7 +63,7 @@ public class FriendView : MonoBehaviour {
         // and this slot has not already sent a gift.
         if (Utility.MCObjName(pos) == name && !FriendsPanel.Instance.existWarningDialog && !tapped) {
             tapped = true;
-            FriendsPanel.Instance.SendGiftTo(friendData.getDbId());
+            FriendsPanel.Instance.SendGiftTo(friendData.getSmallId());
         }
     }
 

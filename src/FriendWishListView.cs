@@ -197,10 +197,12 @@ public class FriendWishListView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Takes one item from the inventory and saves right away, then refreshes the count shown.
+	/// Sends the item to the friend on the server, takes one from the inventory and saves right away,
+	/// then refreshes the count shown.
 	/// </summary>
 	private void SendGift(WishInfo wi)
 	{
+		Singleton<DbHandler>.GetSingleton().setGift(friendData.getSmallId(), wi.itemId.Trim());
 		GS.Player.ModifyInventoryItemCount(wi.itemId.Trim(), -1);
 		LocalSaver.save();
 		wi.UpdateYouHaveText();

@@ -37,11 +37,12 @@ public class FriendsPanel : MonoBehaviour {
     static FriendsPanel _inst = null;
 
     /// <summary>
-    /// The item count is reduced by exactly one before saving, and the panel then closes. Nothing
-    /// here checks that the count is above zero.
+    /// The gift goes to the receiver's small id on the server; the item count is reduced by exactly
+    /// one before saving, and the panel then closes. Nothing here checks that the count is above zero.
     /// </summary>
     public void SendGiftTo(string receiver) {
         if (Singleton<DbHandler>.GetSingleton()) {
+            Singleton<DbHandler>.GetSingleton().setGift(receiver, this.objectInfo.PrefabId);
             GS.Player.ModifyInventoryItemCount(this.objectInfo.PrefabId, -1);
             CollectionsUtils.InstanceOf<CollectionsPanel>().LoadCurrent();
             LocalSaver.save();

@@ -347,6 +347,16 @@ public static class PrefabsHolder
     {
         return getDialogPrefab(mNotifyGiftDialogPrefab, "NotifyGiftDialog", 1);
     } 
+
+    public static GameObject GetSendItemWindowPrefab()
+    {
+        return getDialogPrefab(null, "SendItemWindow", 2);
+    }
+
+    public static GameObject GetMailWindowPrefab()
+    {
+        return getDialogPrefab(null, "MailWindow", 2);
+    }
     
     public static GameObject GetHelpWindowPrefab()
     {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class SocialController : Singleton<SocialController>
 {
@@ -67,6 +68,21 @@ public class SocialController : Singleton<SocialController>
             Utility.ExistModalDialog)
             return;
         Debug.Log("Facebook Module");
+
+        mVisible = true;
+        Utility.SetActiveDialogWithoutDark();
+        StartCoroutine(ShowPanel());
+    }
+
+    /// <summary>
+    /// The friends' rows come first, so that the top and the wish lists show them.
+    /// </summary>
+    IEnumerator ShowPanel()
+    {
+        yield return StartCoroutine(DbHandler.GetSingleton().getFriendsCor());
+        CreateDarkTexture();
+        mPanelInst = Instantiate(mPanelPrefab) as GameObject;
+        mPanelInst.GetComponent<UIPanel>().StartTransition("Bring In Forward");
     }
 
     public void Hide()

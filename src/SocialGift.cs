@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Framework;
 
 public class SocialGift : MonoBehaviour
@@ -17,6 +18,7 @@ public class SocialGift : MonoBehaviour
 	private bool updateServer = true;
 	
 	List<GiftData> giftlist = new List<GiftData>();
+	List<GiftData> received = new List<GiftData>();
 	
 	public IEnumerator UpdateGifts() 
 	{
@@ -161,10 +163,7 @@ public class SocialGift : MonoBehaviour
 				yield return StartCoroutine( DbHandler.GetSingleton().getGiftsCor(LocalSaver.GetPlayerSmallId()));
 				giftlist = DbHandler.GetSingleton().giftList;
 
-				foreach(var giftItem in giftlist)
-				{
-					GS.Player.AddInventoryItem(giftItem.getItem());
-				}				
+				received.AddRange(giftlist);
 				DbHandler.GetSingleton().removeGiftsOnSmallId(LocalSaver.GetPlayerSmallId());
 
 
@@ -188,6 +187,20 @@ public class SocialGift : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// The gifts taken in this hub reach the player once it has closed: one notice a kind of item,
+	/// whose OK drops them into the room.
+	/// </summary>
+	public void ShowReceivedGifts()
+	{
+		foreach(var kind in received.GroupBy(g => g.getItem()))
+		{
+			GameObject notice = (GameObject)Instantiate(PrefabsHolder.GetNotifyGiftDialogPrefab(), new Vector3(0, 0, -160), Quaternion.identity);
+			notice.GetComponent<NotifyGiftDialog>().Setup(new UserInfo.GiftInfo { prefabId = kind.Key, count = kind.Count() });
+		}
+		received.Clear();
+	}
+
 	void showFailWindow() {
 		GameObject popupPrefab = PrefabsHolder.GetTextInfoWindowPrefab();
 		GameObject popup = (GameObject) Instantiate(popupPrefab, new Vector3(0, 0, -420), Quaternion.identity);

@@ -51,6 +51,15 @@ public class SocialPlayer : Singleton<SocialPlayer>
 		}
 	}	
 	
+	/// <summary>
+	/// The card's mail button: the mail-for-gold window, while the player has given no address.
+	/// </summary>
+	void ShowMailWindow()
+	{
+		if(GS.Player.GetPlayerMail() == 0)
+			Instantiate(PrefabsHolder.GetMailWindowPrefab(), new Vector3(0, 0, -55), Quaternion.identity);
+	}
+
 	public void UpdateAvatar()
 	{
 		nametext.GetComponent<SpriteText>().Text = GS.Player.getName();

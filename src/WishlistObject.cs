@@ -51,7 +51,7 @@ public class WishlistObject : MonoBehaviour
             delButton.SetValueChangedDelegate((db) =>
                                               {
                 GS.Player.RemoveWish(objectInfo.PrefabId);
-                CollectionsUtils.InstanceOf<WishlistArea>().LoadPage();
+                transform.parent.GetComponent<WishlistArea>().LoadPage();
                 Singleton<DbHandler>.GetSingleton().setWishList(LocalSaver.GetPlayerSmallId(), GS.Player.WishList);                
             });
         }

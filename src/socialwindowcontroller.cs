@@ -14,7 +14,7 @@ public class SocialWindowController : Singleton<SocialWindowController> {
     private GameObject darkTexture;
 
 	public void Init(){
-		
+		Utility.SetActiveDialogWithoutDark();
 		StartCoroutine(friendListPanel.InitFriends());
 		StartCoroutine(giftsPanel.UpdateGifts());
 		playerPanel.InitPlayer();
@@ -65,6 +65,7 @@ public class SocialWindowController : Singleton<SocialWindowController> {
                 delegate(UIPanelBase p, EZTransition t) {
                     Utility.DisableModalDialog();
                     Utility.DisableActiveDialog();
+                    giftsPanel.ShowReceivedGifts();
                     Destroy(gameObject);
                 }
             );

@@ -200,7 +200,7 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
-	public void TakingGiftsAddsThemToTheInventoryAndClearsThemOnTheServer()
+	public void TakenGiftsAreClearedOnTheServerAndReachTheInventoryThroughANoticeOnceTheHubCloses()
 	{
 		foreach (string item in new[] { "I0101", "I0101", "I0102" })
 			Db("action", "set_gift", "small_id", Me, "item", item);
@@ -209,9 +209,16 @@ public class SocialTests : IDisposable
 
 		hub.giftsPanel.takeBtn.Press();
 		Assert.True(EngineHost.RunUntil(() => hub.giftsPanel.titleText.Text == "You have 3 gifts", 5f));
-		Assert.Equal(new[] { 2, 1 }, new[] { GS.Player.GetItemsCount("I0101"), GS.Player.GetItemsCount("I0102") });
 		Assert.Equal(0, hub.giftsPanel.GiftsScrollList.Count);
 		Assert.True(EngineHost.RunUntil(() => Db("action", "get_gifts", "small_id", Me) == "[]", 5f));
+
+		hub.closeBtn.Press();
+		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<NotifyGiftDialog>().Length == 2, 5f));
+		foreach (NotifyGiftDialog notice in Object.FindObjectsOfType<NotifyGiftDialog>())
+			notice.okButton.Press();
+		EngineHost.RunFrames(1);
+		Assert.Equal(new[] { 2, 1 }, new[] { GS.Player.GetItemsCount("I0101"), GS.Player.GetItemsCount("I0102") });
+		Assert.False(Utility.ExistActiveDialog || Utility.ExistModalDialog);
 	}
 
 	[Fact]
@@ -313,7 +320,6 @@ public class SocialTests : IDisposable
 		slots[0].delButton.Press();
 		EngineHost.RunFrames(1);
 		Assert.Equal(new[] { "I0102" }, GS.Player.WishList);
-		slots = CollectionsUtils.InstanceOf<WishlistArea>().wishesObjects;
 		Assert.Equal("I0102(Clone)", slots[0].transform.GetChild(1).name);
 		Assert.Equal(1, slots[1].transform.childCount);
 		Assert.True(EngineHost.RunUntil(() => Db("action", "get_wish_list", "small_id", Me) == "I0102", 5f));

@@ -20,6 +20,11 @@ namespace Framework
 			return data.getDbId();
 		}
 
+		public string getSmallId()
+		{
+			return data.getSmallId();
+		}
+
 		public string getFbId()
 		{
 			return data.getFbId();
