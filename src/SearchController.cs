@@ -122,7 +122,7 @@ public class SearchController : Singleton<SearchController>
 		{
 			exp = GamePlay.getRewardRoomExp(roomId);
 			silver = GamePlay.getRewardRoomSilver(roomId);
-			GS.Player.State.exp += exp;
+			GS.Player.AddExp(exp);
 			Game.getMonetaryManager().AddSilver(silver, false, false);
 			PlayerRoomsAPI.addRoomExp(roomId, exp);
 			foreach (InventoryObjectInfo drop in GamePlay.getDropObjectsForRoom(roomId, roomMode))
