@@ -25,7 +25,8 @@ public static class PlayerQuestAPI
 	}
 
 	/// <summary>
-	/// Starts a quest the player does not have yet; a kill_mob quest counts the kills from now on.
+	/// Starts a quest the player does not have yet; a kill_mob quest counts the kills made before it too (the
+	/// tutorial's ghost is killed before its quest G00-4 is given), judged as the next main room opens.
 	/// </summary>
 	public static void addQuest(string id)
 	{
@@ -33,11 +34,6 @@ public static class PlayerQuestAPI
 			return;
 		quests[id] = (int)PlayerQuestState.Started;
 		QuestType type = GS.resourceParser.getQuest(id).getType();
-		if (type == QuestType.kill_mob)
-		{
-			getKilledMobs().resetMobCount(GS.resourceParser.getQuest(id).getIconName());
-			keepKills();
-		}
 		foreach (QuestStartedHandler handler in GS.FindObjs<QuestStartedHandler>())
 			handler.OnQuestStarted(id, type);
 	}

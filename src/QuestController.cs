@@ -36,6 +36,8 @@ public class QuestController : Singleton<QuestController>
 	{
 		questIcon.SetValueChangedDelegate(OnQuestIcon);
 		GetComponent<QuestStartedHandler>().RegisterAction((id, type) => ForceUpdateIconsAndSetIndex(iconIndex));
+		// Each main room first completes the kill quests whose monsters were killed before (the tutorial's ghost).
+		PlayerQuestAPI.setMobsQuestsToComplete();
 		ForceUpdateIconsAndSetIndex(0);
 	}
 

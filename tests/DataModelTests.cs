@@ -54,7 +54,6 @@ public class DataModelTests
 		FreshPlayer();
 		List<string> completed = new List<string>();
 		new GameObject("handler").AddComponent<QuestCompletedHandler>().RegisterAction((id, type) => completed.Add(id + " " + type));
-		PlayerQuestAPI.getKilledMobs().killMob("NPC01");
 		PlayerQuestAPI.addQuest("G00-4");
 
 		PlayerQuestAPI.getKilledMobs().killMob("NPC02");

@@ -287,24 +287,6 @@ public class QuestsTests
 	}
 
 	[Fact]
-	public void KillsCountOnlyOnceAQuestAsksForThem()
-	{
-		NewRun();
-		MainRoom(true);
-		KilledMobsObject kills = PlayerQuestAPI.getKilledMobs();
-		kills.killMob("NPC01");
-		kills.killMob("NPC02");
-		PlayerQuestAPI.addQuest("G00-4");
-		Assert.Equal(0, kills.getMobCount("NPC01"));
-		Assert.Equal(PlayerQuestState.Started, PlayerQuestAPI.getQuestState("G00-4"));
-
-		kills.killMob("NPC01");
-		Assert.Equal(PlayerQuestState.Completed, PlayerQuestAPI.getQuestState("G00-4"));
-		Assert.Equal("NPC01=1|NPC02=1", kills.getMobsString());
-		Assert.Equal(1, LocalSaver.load().State.counters["kill:NPC01"]);
-	}
-
-	[Fact]
 	public void ANewPlayerGoesThroughTheTutorialToItsEnd()
 	{
 		NewRun();
