@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static TestWorld;
 
 public class MainRoomTests
 {
@@ -14,17 +15,6 @@ public class MainRoomTests
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(world);
 		return new Vector2(p.x, p.y);
-	}
-
-	static void TapOn(Component target)
-	{
-		EngineHost.Tap(Screen(target.transform.position));
-		EngineHost.RunFrames(3);
-	}
-
-	static T Find<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
 	}
 
 	static UIButton Button(string parent, string name)

@@ -2,6 +2,7 @@ using System.Reflection;
 using Framework.PlayerQuests;
 using UnityEngine;
 using Xunit;
+using static TestWorld;
 
 public class MapTests
 {
@@ -28,13 +29,6 @@ public class MapTests
 	}
 
 
-	static void TapOn(Component target)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position);
-		EngineHost.Tap(new Vector2(p.x, p.y));
-		EngineHost.RunFrames(3);
-	}
-
 	static void PressDuringFrame(UIButton button)
 	{
 		new GameObject("press").AddComponent<PressInFrame>().button = button;
@@ -48,11 +42,6 @@ public class MapTests
 	{
 		new GameObject("StoreController").AddComponent<Brimeno.StoreController>();
 		new GameObject("BankController").AddComponent<BankController>();
-	}
-
-	static T Find<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
 	}
 
 	[Fact]

@@ -3,6 +3,7 @@ using System.Linq;
 using Framework.PlayerQuests;
 using UnityEngine;
 using Xunit;
+using static TestWorld;
 
 public class ProgressTests
 {
@@ -19,13 +20,6 @@ public class ProgressTests
 	{
 		button.StartCoroutine(PressInFrame(button));
 		EngineHost.RunFrames(2);
-	}
-
-	static void TapOn(Component target)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position);
-		EngineHost.Tap(new Vector2(p.x, p.y));
-		EngineHost.RunFrames(3);
 	}
 
 	static TutorialWindow Window(string text)

@@ -1,21 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestWorld;
 
 public class RoomPlayTests
 {
-	static T Find<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
-	static void TapOn(Component target)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position);
-		EngineHost.Tap(new Vector2(p.x, p.y));
-		EngineHost.RunFrames(3);
-	}
-
 	/// <summary>
 	/// Opens the room's entry window the way the main room offers it: the castle, then the room in its main window.
 	/// </summary>

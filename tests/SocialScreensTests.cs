@@ -5,6 +5,7 @@ using System.Net.Http;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static TestWorld;
 
 public class SocialScreensTests : IDisposable
 {
@@ -41,11 +42,6 @@ public class SocialScreensTests : IDisposable
 		Db("action", "write_player", "small_id", "FRND01", "name", "Arthur", "avatar", "AVA02", "level", "7", "wish_list", wishes);
 		GS.Player.AddFriend("FRND01");
 		GS.Player.AddInventoryItem("I0101");
-	}
-
-	static T Find<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
 	}
 
 	static void Press(Component parent, string button)

@@ -7,6 +7,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static TestWorld;
 
 public class SocialTests : IDisposable
 {
@@ -62,11 +63,6 @@ public class SocialTests : IDisposable
 				&& hub.giftsPanel.titleText.Text != "";
 		}, 10f));
 		return Find<SocialWindowController>();
-	}
-
-	static T Find<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
 	}
 
 	[Fact]

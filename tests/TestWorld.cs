@@ -48,4 +48,19 @@ public static class TestWorld
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainRoom", 30f));
 		GS.Player.FirstTime = 0;
 	}
+
+	public static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	/// <summary>
+	/// A tap at the screen point of the component's position, run until the tap has gone up.
+	/// </summary>
+	public static void TapOn(Component target)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position);
+		EngineHost.Tap(new Vector2(p.x, p.y));
+		EngineHost.RunFrames(3);
+	}
 }

@@ -1,21 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestWorld;
 
 public class TutorialWalkTests
 {
-	static T Find<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
-	static void Tap(Component target)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position);
-		EngineHost.Tap(new Vector2(p.x, p.y));
-		EngineHost.RunFrames(3);
-	}
-
 	static void Press(UIButton button)
 	{
 		button.Press();
@@ -30,7 +19,7 @@ public class TutorialWalkTests
 
 	static void Tap(string textId)
 	{
-		Tap(Object.FindObjectsOfType<BoxCollider>().Single(c => c.name == textId));
+		TapOn(Object.FindObjectsOfType<BoxCollider>().Single(c => c.name == textId));
 	}
 
 	/// <summary>
@@ -38,9 +27,9 @@ public class TutorialWalkTests
 	/// </summary>
 	static void Play(string roomId, params System.Action[] steps)
 	{
-		Tap(Find<CastleTap>());
+		TapOn(Find<CastleTap>());
 		EngineHost.RunSeconds(0.4f);
-		Tap(Object.FindObjectsOfType<LockRoom>().Single(room => room.id == roomId));
+		TapOn(Object.FindObjectsOfType<LockRoom>().Single(room => room.id == roomId));
 		Find<EnterRoomWindow>().playButton.Press();
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == roomId, 3f));
 		EngineHost.RunSeconds(0.6f);
@@ -48,7 +37,7 @@ public class TutorialWalkTests
 			step();
 		string[] rows = Find<SearchList>().rows.Select(row => row.name).ToArray();
 		foreach (BoxCollider thing in Object.FindObjectsOfType<BoxCollider>().Where(c => rows.Contains(c.name)).ToArray())
-			Tap(thing);
+			TapOn(thing);
 		Find<ResultRoomWindow>().okButton.Press();
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainRoom", 3f));
 	}
@@ -62,7 +51,7 @@ public class TutorialWalkTests
 		TutorialController tutorial = Find<TutorialController>();
 		Ok();
 		Ok();
-		Play("r1", () => Tap(Find<FingerWindow>()), () => Ok(), () => Tap("00003047"), () => Ok(2.1f),
+		Play("r1", () => TapOn(Find<FingerWindow>()), () => Ok(), () => Tap("00003047"), () => Ok(2.1f),
 			() => GameObject.Find("T0001").GetComponent<UIButton>().Press(), () => Tap("00003048"), () => Ok(3.1f));
 
 		Ok();
@@ -78,7 +67,7 @@ public class TutorialWalkTests
 		Ok();
 		Ok();
 		EngineHost.RunSeconds(1f);
-		Tap(Find<NPCCharacter>());
+		TapOn(Find<NPCCharacter>());
 		Ok();
 		Ok();
 		Press(Singleton<QuestController>.GetSingleton().questIcon);
