@@ -170,6 +170,8 @@ public static class Scenes
 		search.AddComponent<SearchTimerCompletedHandler>();
 		search.AddComponent<SearchController>().toolButtons = toolButtons;
 		GameObject pause = new GameObject("PauseButton");
+		pause.transform.position = new Vector3(-450f, 330f, -10f);
+		pause.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
 		pause.AddComponent<UIButton>();
 		pause.AddComponent<PauseButton>();
 		GameObject quit = new GameObject("QuitRoomButton");

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The search room's countdown; when it runs out every SearchTimerCompletedHandler is told. Dialogs pause it.
+/// The search room's countdown; when it runs out every SearchTimerCompletedHandler is told. Dialogs and the pause button stop it.
 /// </summary>
 public class SearchRoomTimer : Singleton<SearchRoomTimer>
 {
@@ -21,7 +21,7 @@ public class SearchRoomTimer : Singleton<SearchRoomTimer>
 
 	void Update()
 	{
-		if (!running || timeLeft <= 0)
+		if (!running || timeLeft <= 0 || (Singleton<PauseButton>.GetSingleton(false) && Singleton<PauseButton>.GetSingleton(false).paused))
 			return;
 		timeLeft -= Time.deltaTime;
 		if (timeLeft <= 0)

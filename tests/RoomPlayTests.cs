@@ -130,6 +130,24 @@ public class RoomPlayTests
 	}
 
 	[Fact]
+	public void ThePauseButtonStopsTheTimerUntilThePauseWindowIsTapped()
+	{
+		TestWorld.Fresh();
+		TestWorld.MainRoom();
+		Play("r1");
+		SearchRoomTimer timer = Find<SearchRoomTimer>();
+
+		TapOn(Find<PauseButton>());
+		EngineHost.RunSeconds(0.3f);
+		float left = timer.timeLeft;
+		EngineHost.RunSeconds(10f);
+		Assert.Equal(left, timer.timeLeft);
+		TapOn(Find<PauseWindow>());
+		EngineHost.RunSeconds(1f);
+		Assert.True(timer.timeLeft < left);
+	}
+
+	[Fact]
 	public void WithTooLittleEnergyTheRoomIsRefusedAndTheStoreOffersEnergy()
 	{
 		TestWorld.Fresh();
