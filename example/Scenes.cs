@@ -85,7 +85,7 @@ public static class Scenes
 		Object.Instantiate(Resources.Load("Scenes/RouletteButton")).name = "RouletteButton";
 
 		// map
-		Object.Instantiate(Resources.Load("Scenes/Map"));
+		Object.Instantiate(Resources.Load(Application.loadedLevelName.EndsWith("_OldGame") ? "Scenes/MapOldGame" : "Scenes/Map"));
 		new GameObject("PortalRoomController").AddComponent<PortalRoomController>();
 		new GameObject("CriptEnter").AddComponent<CriptEnter>();
 		new GameObject("SnowballEnter").AddComponent<SnowballEnter>();

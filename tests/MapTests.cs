@@ -336,6 +336,30 @@ public class MapTests
 	}
 
 	[Fact]
+	public void InTheOldGamesMainRoomAnEntryWindowOpensOverTheMapAndClosingItFreesTheMap()
+	{
+		MainRoom();
+		Application.LoadLevel("MainRoom_OldGame");
+		EngineHost.RunFrames(2);
+		Assert.Null(Find<MainWindow>());
+		Transform map = Find<MoveMap>().transform;
+
+		TapOn(RoomsController.Instance.lockRooms[0]);
+		EnterRoomWindow entry = Find<EnterRoomWindow>();
+		Assert.Equal("Living room", entry.roomNameText.Text);
+		EngineHost.Drag(new Vector2(412, 384), new Vector2(10, 5));
+		EngineHost.RunFrames(3);
+		Assert.Equal(Vector3.zero, map.position);
+		entry.GetComponentInChildren<ERWExitButton>().GetComponent<UIButton>().Press();
+		EngineHost.RunFrames(2);
+		Assert.Null(Find<EnterRoomWindow>());
+		Assert.False(Utility.ExistActiveDialog);
+		EngineHost.Drag(new Vector2(412, 384), new Vector2(10, 5));
+		EngineHost.RunFrames(3);
+		Assert.Equal(new Vector3(40, 20, 0), map.position);
+	}
+
+	[Fact]
 	public void InARoomThePauseButtonPausesAndTheQuitButtonAsksThenLeaves()
 	{
 		MainRoom();
