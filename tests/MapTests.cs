@@ -223,16 +223,16 @@ public class MapTests
 		PlayerQuestAPI.addQuest("G0500");
 		foreach (string id in new[] { "CR001", "CR002", "CR003" })
 			PlayerStuffAPI.addItem(id, 1);
-		Game.getMonetaryManager().AddSilver(3500, true, false);
+		Game.getMonetaryManager().AddGold(8, true);
 
 		TapOn(cript.brokenCript);
 		CriptPanel panel = Find<CriptPanel>();
-		Assert.Equal("3000", panel.stuffViews[3].buyStuffButton.Text);
+		Assert.Equal("5", panel.stuffViews[3].buyStuffButton.Text);
 		Assert.False(panel.openCriptButton.controlIsEnabled);
 		panel.stuffViews[3].buyStuffButton.Press();
 		Find<UniversalDialog>().positiveButton.Press();
 		EngineHost.RunFrames(1);
-		Assert.Equal(500, Game.getMonetaryManager().TotalSilver);
+		Assert.Equal(3, Game.getMonetaryManager().TotalGold);
 		Assert.Equal("[#000000]1[#000000]/1", panel.stuffViews[3].stuffCountText.Text);
 		Assert.True(panel.openCriptButton.controlIsEnabled);
 
@@ -251,6 +251,25 @@ public class MapTests
 		enter.searchButton.Press();
 		Assert.Equal(0, PlayerStuffAPI.getItemCount("CR005"));
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Cript", 3f));
+	}
+
+	[Fact]
+	public void TheCryptsBuyAllOffersAndChargesItsMissingItemsInGold()
+	{
+		MainRoom();
+		PlayerQuestAPI.addQuest("G0500");
+		PlayerStuffAPI.addItem("CR001", 1);
+		PlayerStuffAPI.addItem("CR002", 1);
+		Game.getMonetaryManager().AddGold(12, true);
+
+		TapOn(Find<MapCript>().brokenCript);
+		Find<CriptPanel>().buyAllButton.Press();
+		EngineHost.RunFrames(1);
+		Assert.Equal("Buy all for 10 gold?", Find<ActionDialog>().dialogText.Text);
+		Find<ActionDialog>().okButton.Press();
+		EngineHost.RunFrames(1);
+		Assert.Equal(2, Game.getMonetaryManager().TotalGold);
+		Assert.True(Find<CriptPanel>().openCriptButton.controlIsEnabled);
 	}
 
 	[Fact]

@@ -307,7 +307,7 @@ public class StoreTests
 	public void APortalKeyItemIsBoughtFromItsView()
 	{
 		MainRoom();
-		Game.getMonetaryManager().AddSilver(4000);
+		Game.getMonetaryManager().AddGold(8);
 		GameObject panel = new GameObject("PortalPanel");
 		PortalPanel portal = panel.AddComponent<PortalPanel>();
 		portal.openPortalButton = new GameObject("open").AddComponent<UIButton>();
@@ -321,13 +321,13 @@ public class StoreTests
 		view.stuffNameText = new GameObject("name").AddComponent<SpriteText>();
 		portal.stuffViews = new[] { view };
 		EngineHost.RunFrames(1);
-		Assert.Equal(new[] { "[#FF0000]0[#000000]/1", "3000" }, new[] { view.stuffCountText.Text, view.buyStuffButton.Text });
+		Assert.Equal(new[] { "[#FF0000]0[#000000]/1", "5" }, new[] { view.stuffCountText.Text, view.buyStuffButton.Text });
 
 		view.buyStuffButton.Press();
 		Ok();
 
 		Assert.Equal(1, PlayerStuffAPI.getItemCount("S00002712"));
-		Assert.Equal(1000, Game.getMonetaryManager().TotalSilver);
+		Assert.Equal(3, Game.getMonetaryManager().TotalGold);
 		Assert.Equal("[#000000]1[#000000]/1", view.stuffCountText.Text);
 		Assert.False(view.buyStuffButton.gameObject.activeSelf);
 		Assert.True(portal.openPortalButton.controlIsEnabled);
