@@ -85,7 +85,7 @@ public static class Scenes
 		Object.Instantiate(Resources.Load("Scenes/RouletteButton")).name = "RouletteButton";
 
 		// map
-		Object.Instantiate(Resources.Load("Scenes/Map"));
+		Object.Instantiate(Resources.Load(Application.loadedLevelName.EndsWith("_OldGame") ? "Scenes/MapOldGame" : "Scenes/Map"));
 		new GameObject("PortalRoomController").AddComponent<PortalRoomController>();
 		new GameObject("CriptEnter").AddComponent<CriptEnter>();
 		new GameObject("SnowballEnter").AddComponent<SnowballEnter>();
@@ -170,6 +170,8 @@ public static class Scenes
 		search.AddComponent<SearchTimerCompletedHandler>();
 		search.AddComponent<SearchController>().toolButtons = toolButtons;
 		GameObject pause = new GameObject("PauseButton");
+		pause.transform.position = new Vector3(-450f, 330f, -10f);
+		pause.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
 		pause.AddComponent<UIButton>();
 		pause.AddComponent<PauseButton>();
 		GameObject quit = new GameObject("QuitRoomButton");
