@@ -31,6 +31,7 @@ public class GS : Singleton<GS>
 		DontDestroyOnLoad(gameObject);
 
 		Player = LocalSaver.load() ?? new Player(new PlayerData());
+		Player.setAvatarTex((Texture2D)Resources.Load("Social/avatars/" + Player.getAvatar(), typeof(Texture2D)));
 		resourceParser = new ResourceParser();
 		resourceParser.ParseAll();
 		userInitialized = true;

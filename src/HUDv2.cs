@@ -8,6 +8,11 @@ public class HUDv2 : Singleton<HUDv2>
 	public Transform silverView;
 	public SpriteRoot avatarView;
 
+	void Start()
+	{
+		UpdateViews();
+	}
+
 	public Vector3 GetSilverViewPosition()
 	{
 		return silverView.position;

@@ -108,6 +108,8 @@ public class MailWindow : MonoBehaviour
 	
 	public void close()
 	{
+		Singleton<SocialPlayer>.GetSingleton().instpanel = false;
+		Singleton<SocialWindowController>.GetSingleton().DarkTextureMove(10);
 		if (darkTexture) {
 			darkTexture.transform.parent = null;
 			GetComponent<UIPanel>().AddTempTransitionDelegate(

@@ -189,16 +189,21 @@ public class SocialGift : MonoBehaviour
 	
 	/// <summary>
 	/// The gifts taken in this hub reach the player once it has closed: one notice a kind of item,
-	/// whose OK drops them into the room.
+	/// whose OK drops them into the room and opens the next notice.
 	/// </summary>
 	public void ShowReceivedGifts()
 	{
-		foreach(var kind in received.GroupBy(g => g.getItem()))
-		{
-			GameObject notice = (GameObject)Instantiate(PrefabsHolder.GetNotifyGiftDialogPrefab(), new Vector3(0, 0, -160), Quaternion.identity);
-			notice.GetComponent<NotifyGiftDialog>().Setup(new UserInfo.GiftInfo { prefabId = kind.Key, count = kind.Count() });
-		}
+		ShowGiftNotice(new Queue<UserInfo.GiftInfo>(received.GroupBy(g => g.getItem()).Select(kind => new UserInfo.GiftInfo { prefabId = kind.Key, count = kind.Count() })));
 		received.Clear();
+	}
+
+	static void ShowGiftNotice(Queue<UserInfo.GiftInfo> gifts)
+	{
+		if(gifts.Count == 0)
+			return;
+		GameObject notice = (GameObject)Instantiate(PrefabsHolder.GetNotifyGiftDialogPrefab(), new Vector3(0, 0, -160), Quaternion.identity);
+		notice.GetComponent<NotifyGiftDialog>().Setup(gifts.Dequeue());
+		notice.GetComponent<NotifyGiftDialog>().okButton.AddValueChangedDelegate((IUIObject btn) => ShowGiftNotice(gifts));
 	}
 
 	void showFailWindow() {

@@ -52,12 +52,16 @@ public class SocialPlayer : Singleton<SocialPlayer>
 	}	
 	
 	/// <summary>
-	/// The card's mail button: the mail-for-gold window, while the player has given no address.
+	/// The card's mail button: the mail-for-gold window, while the player has given no address and the card has no window open.
 	/// </summary>
 	void ShowMailWindow()
 	{
-		if(GS.Player.GetPlayerMail() == 0)
+		if(GS.Player.GetPlayerMail() == 0 && !instpanel)
+		{
 			Instantiate(PrefabsHolder.GetMailWindowPrefab(), new Vector3(0, 0, -55), Quaternion.identity);
+			Singleton<SocialWindowController>.GetSingleton().DarkTextureMove(-10);
+			instpanel = true;
+		}
 	}
 
 	public void UpdateAvatar()

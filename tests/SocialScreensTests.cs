@@ -149,22 +149,51 @@ public class SocialScreensTests : IDisposable
 	}
 
 	[Fact]
-	public void TheCardsMailButtonOpensTheMailWindowThatPaysItsGoldOnce()
+	public void TwoTapsOnTheCardsMailButtonOpenOneMailWindowThatPaysItsGoldOnce()
 	{
-		SocialWindowController hub = OpenHub();
-		Press(hub.playerPanel, "mailButton");
-		EngineHost.RunFrames(1);
+		Transform mailButton = OpenHub().playerPanel.transform.Find("mailButton");
+		Tap(mailButton.position);
+		Tap(mailButton.position);
+		Assert.Single(Object.FindObjectsOfType<MailWindow>());
 		MailWindow mail = Find<MailWindow>();
 		mail.transform.Find("mailField").GetComponent<UITextField>().Text = "knight@castle.test";
 		mail.okButton.Press();
+		Assert.Equal("Thank you for your trust! get 5 gold", Find<UniversalDialog>().dialogMessageText.Text);
 		Find<UniversalDialog>().positiveButton.Press();
 		EngineHost.RunFrames(2);
 		Assert.Null(Find<MailWindow>());
 		Assert.Equal(5, Game.getMonetaryManager().TotalGold);
 
-		Press(hub.playerPanel, "mailButton");
-		EngineHost.RunFrames(1);
+		Tap(mailButton.position);
 		Assert.Null(Find<MailWindow>());
+	}
+
+	[Fact]
+	public void TakenGiftsShowOneNoticeAtATimeAndTheRoomTakesTapsAfterTheLast()
+	{
+		Db("action", "set_gift", "small_id", LocalSaver.GetPlayerSmallId(), "item", "I0101");
+		Db("action", "set_gift", "small_id", LocalSaver.GetPlayerSmallId(), "item", "I0102");
+		SocialWindowController hub = OpenHub();
+		hub.giftsPanel.takeBtn.Press();
+		Assert.True(EngineHost.RunUntil(() => hub.giftsPanel.titleText.Text == "You have 2 gifts", 5f));
+		hub.closeBtn.Press();
+		Assert.True(EngineHost.RunUntil(() => Find<NotifyGiftDialog>() != null, 5f));
+		Assert.Single(Object.FindObjectsOfType<NotifyGiftDialog>());
+		Transform mainWindow = Find<MainWindow>().transform;
+
+		TapOn(Find<NotifyGiftDialog>().okButton);
+		TapOn(Find<CastleTap>());
+		Assert.True(mainWindow.position.y > 0);
+		TapOn(Find<NotifyGiftDialog>().okButton);
+		Assert.Null(Find<NotifyGiftDialog>());
+		TapOn(Find<CastleTap>());
+		Assert.Equal(0f, mainWindow.position.y);
+	}
+
+	[Fact]
+	public void TheHudShowsThePlayersAvatarInTheFirstMainRoom()
+	{
+		Assert.Same(Resources.Load("Social/avatars/" + GS.Player.getAvatar(), typeof(Texture2D)), Find<HUDv2>().avatarView.texture);
 	}
 
 	[Fact]

@@ -36,6 +36,11 @@ public partial class AutoSpriteControlBase : AutoSpriteBase, IUIObject
 		changeDelegate = del;
 	}
 
+	public void AddValueChangedDelegate(EZValueChangedDelegate del)
+	{
+		changeDelegate += del;
+	}
+
 	// Does what a tap on the control does.
 	public void Press()
 	{
