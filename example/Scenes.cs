@@ -62,6 +62,7 @@ public static class Scenes
 		Brimeno.PromoBannerController promo = new GameObject("PromoBannerController").AddComponent<Brimeno.PromoBannerController>();
 		promo.next_room_name = DeviceManager.isScreenHD() ? "MainRoomHD" : "MainRoom";
 		promo.startWindow = (GameObject)Object.Instantiate(Resources.Load("Scenes/StartWindow", typeof(GameObject)));
+		AddCamera();
 	}
 
 	private static void BuildMainRoom()

@@ -1,9 +1,11 @@
 using System;
+using System.IO;
 using Brimeno;
 using Brimeno.Commerce;
 using Brimeno.Promo;
 using UnityEngine;
 using Xunit;
+using static TestWorld;
 using Object = UnityEngine.Object;
 
 public class PromoTests : IDisposable
@@ -156,6 +158,35 @@ public class PromoTests : IDisposable
 	}
 
 	[Fact]
+	public void AStartWindowRefreshedWithNoBannersLetsPlayEndTheDownload()
+	{
+		server.Images.Clear();
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			Application.LoadLevel("Loader");
+			PromoBannerController promo = Object.FindObjectOfType<PromoBannerController>();
+			EngineHost.RunFrames(1);
+			StartedWindowCarusel window = Window(promo);
+			TapOn(window.leftButton);
+			Assert.True(EngineHost.RunUntil(() => promo.Data.BannerList.Count == 0, 5f));
+			EngineHost.RunSeconds(1f);
+			Assert.Equal("", window.promoGameText.Text);
+
+			TapOn(window.playButton);
+			Assert.True(EngineHost.RunUntil(() => promo == null, 5f));
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Contains("ALL BANNER DOWNLOAD COMPLETE", log.ToString());
+	}
+
+	[Fact]
 	public void LocalBannersKeptInMemoryShowTheirOwnImages()
 	{
 		BannerObject front = Front(Window(LocalPromo(true)));
@@ -222,6 +253,18 @@ public class PromoTests : IDisposable
 		Assert.True(EngineHost.RunUntil(() => server.Clicks.TryGetValue(front.bannerID, out clicks), 5f));
 		Assert.Equal(1, clicks);
 		Assert.Equal(new[] { front.bannerURL }, EngineHost.OpenedUrls);
+		Assert.Equal(4, promo.Data.getCountBanners());
+		Assert.Null(promo.Data.getBanner(front.bannerID));
+	}
+
+	[Fact]
+	public void TheFrontBannerPressedTwiceRemovesOneBanner()
+	{
+		PromoBannerController promo = LocalPromo();
+		BannerObject front = Front(Window(promo));
+
+		TapOn(front.button);
+		TapOn(front.button);
 		Assert.Equal(4, promo.Data.getCountBanners());
 		Assert.Null(promo.Data.getBanner(front.bannerID));
 	}

@@ -330,8 +330,8 @@ namespace Brimeno
 
         public void setDestroyBanner(string bannerID)
         {
-            // If no ID matches, current_destroy_banner keeps its previous value, and that index is
-            // removed.
+            // If no ID matches, current_destroy_banner is -1 and DestroyBannerForClick removes nothing.
+            current_destroy_banner = -1;
             int id = 0;
             foreach (IBannerItem item in bannerData.BannerList)
             {
@@ -346,6 +346,10 @@ namespace Brimeno
 
         public void DestroyBannerForClick()
         {
+            if (current_destroy_banner == -1)
+            {
+                return;
+            }
             // With no overlay running, the banner is only dropped from the list.
             if (animationManager == null)
             {

@@ -122,15 +122,16 @@ namespace Brimeno.Promo
 		
 		/// <summary>
 		/// Builds the carousel again from the banners now in the data, with the front banner's
-		/// description.
+		/// description, none when there is no front banner. A turn under way ends on that text.
 		/// </summary>
 		public void Refresh()
 		{
 			Destroy(CaruselConteiner);
 			isAnimation = false;
 			createCarusel();
-			promoGameText.Text = carusel[2].GetComponent<BannerObject>().getDescription();
-			carusel[2].GetComponent<BannerObject>().setBannerActive(true);
+			tempText = promoGameText.Text = carusel.Count > 2 ? carusel[2].GetComponent<BannerObject>().getDescription() : "";
+			if (carusel.Count > 2)
+				carusel[2].GetComponent<BannerObject>().setBannerActive(true);
 			currentIndex = 0;
 		}
 		
