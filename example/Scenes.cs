@@ -136,8 +136,8 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// A search room: its things to find (objects named by the text ids its data lists, with colliders), the list of
-	/// them, the tools panel and what runs beside the search.
+	/// A search room: its things to find (objects named by the text ids its data lists, with colliders and art), the list
+	/// of them, the tools panel and what runs beside the search.
 	/// </summary>
 	private static void BuildSearchRoom(string roomId)
 	{
@@ -152,6 +152,7 @@ public static class Scenes
 			GameObject thing = new GameObject(things[i]);
 			thing.transform.position = new Vector3(-300f + 150f * i, -200f, 0f);
 			thing.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
+			thing.AddComponent<PackedSprite>().SetTexture((Texture2D)Resources.Load("Rooms/" + roomId + "/" + things[i], typeof(Texture2D)));
 		}
 		GameObject list = new GameObject("SearchList");
 		list.transform.position = new Vector3(400f, 200f, -10f);

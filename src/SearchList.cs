@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The list of things to find in a search room; each row is named by its text id. By text (DayText, NightText) a row
-/// shows the thing's name, by figure (DayFigure) its figure. A struck row shows its strike line.
+/// shows the thing's name, by figure (DayFigure) its figure drawn from the thing's own sprite in the room. A struck row
+/// shows its strike line.
 /// </summary>
 public class SearchList : Singleton<SearchList>
 {
@@ -14,13 +15,18 @@ public class SearchList : Singleton<SearchList>
 		rows = new SpriteText[textIds.Count];
 		for (int i = 0; i < textIds.Count; i++)
 		{
+			GameObject thing = GameObject.Find(textIds[i]);
 			GameObject row = (GameObject)Instantiate(PrefabsHolder.GetSearchSpriteTextPrefab());
 			row.name = textIds[i];
 			row.transform.parent = transform;
 			row.transform.localPosition = new Vector3(0f, -40f * i, 0f);
 			rows[i] = row.GetComponent<SpriteText>();
 			if (mode == RoomModeState.DayFigure)
-				row.transform.Find("figure").gameObject.SetActive(true);
+			{
+				Transform figure = row.transform.Find("figure");
+				figure.GetComponent<SpriteBase>().SetTexture(thing.GetComponent<SpriteBase>().texture);
+				figure.gameObject.SetActive(true);
+			}
 			else
 				rows[i].Text = Localizator.getText(textIds[i]);
 		}

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static TestWorld;
@@ -8,19 +9,22 @@ public class RoomPlayTests
 	/// <summary>
 	/// Opens the room's entry window the way the main room offers it: the castle, then the room in its main window.
 	/// </summary>
-	static EnterRoomWindow OpenEntryWindow(string roomId)
+	static EnterRoomWindow OpenEntryWindow(string roomId, RoomModeState? mode = null)
 	{
 		TapOn(Find<CastleTap>());
-		TapOn(Object.FindObjectsOfType<LockRoom>().Single(room => room.id == roomId));
+		LockRoom room = Object.FindObjectsOfType<LockRoom>().Single(r => r.id == roomId);
+		if (mode != null)
+			typeof(LockRoom).GetField("roomMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(room, mode.Value);
+		TapOn(room);
 		return Find<EnterRoomWindow>();
 	}
 
 	/// <summary>
-	/// Play in the room's entry window, until the room's scene has loaded.
+	/// Play in the room's entry window (in that light mode when one is given), until the room's scene has loaded.
 	/// </summary>
-	static void Play(string roomId)
+	static void Play(string roomId, RoomModeState? mode = null)
 	{
-		OpenEntryWindow(roomId).playButton.Press();
+		OpenEntryWindow(roomId, mode).playButton.Press();
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == roomId, 3f));
 		EngineHost.RunFrames(1);
 	}
@@ -98,6 +102,21 @@ public class RoomPlayTests
 		Assert.Equal(energy - 5, saved.GetEnergy());
 		Assert.Equal(10, PlayerRoomsAPI.getRoom("r1").getRoomExp());
 		Assert.Equal(GameMode.Common, Utility.gm);
+	}
+
+	[Fact]
+	public void InAFigureRoomEachRowShowsItsOwnThingsFigure()
+	{
+		TestWorld.Fresh();
+		TestWorld.MainRoom();
+
+		Play("r1", RoomModeState.DayFigure);
+		foreach (SpriteText row in Find<SearchList>().rows)
+		{
+			SpriteBase figure = row.transform.Find("figure").GetComponent<SpriteBase>();
+			Assert.NotNull(figure.texture);
+			Assert.Same(Thing(row.name).GetComponent<SpriteBase>().texture, figure.texture);
+		}
 	}
 
 	[Fact]
