@@ -224,6 +224,7 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 		{
 			Game.getMonetaryManager().AddGold(Amount, true);
 		}
+		LocalSaver.save();
 	}
 
 	/// <summary>

@@ -118,6 +118,28 @@ public class BankTests : IDisposable
 	}
 
 	[Fact]
+	public void BoughtGoldStaysAfterAQuitByTheBackKey()
+	{
+		string folder = TestWorld.Fresh();
+		TestWorld.MainRoom(true);
+		EngineHost.RunFrames(1);
+		GameObject.Find("GUIController").transform.Find("bankButton").GetComponent<UIButton>().Press();
+		EngineHost.RunFrames(2);
+		BankPanel panel = Object.FindObjectOfType<BankPanel>();
+		OnePF.OpenIAB.AnswerPaid = true;
+		panel.mBankViews[1].buyButton.Press();
+		TestWorld.TapOn(panel.closeButton);
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunFrames(2);
+		TestWorld.TapOn(Object.FindObjectOfType<QuitWindowPanel>().quitButton);
+		Assert.True(EngineHost.QuitRequested);
+
+		TestWorld.Fresh(folder);
+		TestWorld.MainRoom(true);
+		Assert.Equal(35 * 3, Money.TotalGold);
+	}
+
+	[Fact]
 	public void TheActionButtonOpensTheBankAndTheNextCreditIsTripledOnce()
 	{
 		MainRoom();
