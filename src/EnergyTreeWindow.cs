@@ -145,6 +145,7 @@ public class EnergyTreeWindow : MonoBehaviour {
                     break;
             }
         }
+        LocalSaver.save();
     }
 
     public void OnGetEnergyBtn(IUIObject btn)

@@ -230,6 +230,30 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void AnUpgradedTreeAndWhatItCostStayAfterAQuitInTheGrove()
+	{
+		string folder = TestWorld.Fresh();
+		TestWorld.MainRoom();
+		EngineHost.RunFrames(1);
+		Game.getMonetaryManager().AddSilver(5000);
+		LocalSaver.save();
+		int silver = Game.getMonetaryManager().TotalSilver;
+		int maxEnergy = GS.Player.GetMaxEnergy();
+		Object.FindObjectOfType<WoodGateScr>().StartGateBtn.Press();
+		EngineHost.RunFrames(1);
+		PressDuringFrame(Object.FindObjectOfType<WoodGateWindow>().okButton);
+		TapOn(Object.FindObjectOfType<ClickOnTree>());
+		Object.FindObjectOfType<EnergyTreeWindow>().UpgradeBtn.Press();
+		Application.Quit();
+
+		TestWorld.Fresh(folder);
+		TestWorld.MainRoom();
+		Assert.Equal(1, PlayerPrefs.GetInt("TREEKEY1"));
+		Assert.Equal(silver - 5000, Game.getMonetaryManager().TotalSilver);
+		Assert.Equal(maxEnergy + 5, GS.Player.GetMaxEnergy());
+	}
+
+	[Fact]
 	public void AtLevelTwoTheTreeLessonRunsToItsEnd()
 	{
 		TestWorld.Fresh();
