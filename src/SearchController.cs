@@ -152,11 +152,18 @@ public class SearchController : Singleton<SearchController>
 	}
 
 	/// <summary>
+	/// The search ends with the room, however it is left (also by the level-up window's plus energy).
+	/// </summary>
+	void OnDestroy()
+	{
+		Utility.sm(GameMode.Common);
+	}
+
+	/// <summary>
 	/// Goes back to the main room with nothing more won.
 	/// </summary>
 	public void ExitSearchWithFail()
 	{
-		Utility.sm(GameMode.Common);
 		Application.LoadLevel(DeviceManager.isScreenHD() ? "MainRoomHD" : "MainRoom");
 	}
 }

@@ -178,6 +178,35 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void AfterALevelUpInARoomThePlusEnergyWayBackLeavesTheCastleTappable()
+	{
+		TestWorld.Fresh();
+		TestWorld.MainRoom();
+		EngineHost.RunFrames(1);
+		PlayerPrefs.SetInt("MC_UPDATE_TREE", 1);
+		GS.Player.State.level = 2;
+		GS.Player.State.exp = 245;
+		TapOn(Find<CastleTap>());
+		TapOn(Object.FindObjectsOfType<LockRoom>().Single(room => room.id == "r1"));
+		Find<EnterRoomWindow>().playButton.Press();
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "r1", 3f));
+		EngineHost.RunFrames(1);
+		foreach (string id in GS.resourceParser.GetRoomXmlDescription("r1").getSearchTextIds())
+			TapOn(GameObject.Find(id).transform);
+		Assert.Equal(3, GS.Player.GetLevel());
+
+		PressDuringFrame(Find<LevelUpWindow>().btnPlusEnergy);
+		Assert.Equal("EnergyWood", Application.loadedLevelName);
+		Find<WoodGateScr>().StartGateBtn.Press();
+		EngineHost.RunFrames(1);
+		PressDuringFrame(Find<WoodGateWindow>().okButton);
+		Assert.Equal("MainRoom", Application.loadedLevelName);
+		EngineHost.RunFrames(1);
+		TapOn(Find<CastleTap>());
+		Assert.Equal(0f, Find<MainWindow>().transform.position.y);
+	}
+
+	[Fact]
 	public void ANewDaysFirstMainRoomShowsTheDailyBonusAndItsWheel()
 	{
 		string folder = TestWorld.Fresh();
