@@ -100,6 +100,8 @@ public static class Scenes
 		new GameObject("MonsterGenerator").AddComponent<MonsterGenerator>().linePrefabs = lines;
 		new GameObject("TutorialMonsterGenerator").AddComponent<TutorialMonsterGenerator>().linePrefabs = lines;
 		Object.Instantiate(Resources.Load("Scenes/GUIController")).name = "GUIController";
+		// the tutorial's store button is the store's, wired before the tutorial controller, whose Awake may end a skip
+		GameObject.Find("GUIController").GetComponent<GUIController>().storeButton = GameObject.Find("StoreInventoryController").GetComponent<StoreInventoryController>().storeButton;
 		Object.Instantiate(Resources.Load("Scenes/QuestController")).name = "QuestController";
 		Object.Instantiate(Resources.Load("Scenes/TutorialController")).name = "TutorialController";
 		new GameObject("TreeUpdateController").AddComponent<TreeUpdateController>();
@@ -119,10 +121,9 @@ public static class Scenes
 		socialPanel.scriptWithMethodToInvoke = Singleton<SocialController>.GetSingleton();
 		socialPanel.methodToInvoke = "Show";
 
-		// main room HUD: the bank button opens the run's bank; the tutorial's store button is the store's
+		// main room HUD: the bank button opens the run's bank
 		GameObject gui = GameObject.Find("GUIController");
 		gui.transform.Find("bankButton").GetComponent<UIButton>().scriptWithMethodToInvoke = Singleton<BankController>.GetSingleton();
-		gui.GetComponent<GUIController>().storeButton = GameObject.Find("StoreInventoryController").GetComponent<StoreInventoryController>().storeButton;
 	}
 
 	private static void AddCamera()

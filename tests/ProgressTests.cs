@@ -282,11 +282,13 @@ public class ProgressTests
 		Assert.Equal(maxEnergy + 5, GS.Player.GetMaxEnergy());
 	}
 
-	[Fact]
-	public void AtLevelTwoTheTreeLessonRunsToItsEnd()
+	/// <summary>
+	/// A player at level 2 walks the tree lesson up to its Tutorial15 window in the grove.
+	/// </summary>
+	static TutorialController ToTutorial15()
 	{
 		TestWorld.Fresh();
-		TestWorld.MainRoom();
+		TestWorld.MainRoom(true);
 		GS.Player.State.level = 2;
 		LocalSaver.save();
 		Application.LoadLevel("MainRoom");
@@ -307,6 +309,13 @@ public class ProgressTests
 		tree.UpgradeBtn.Press();
 		EngineHost.RunSeconds(0.6f);
 		Assert.Equal(20f, PlayerPrefs.GetFloat("EN_TREEKEY1"));
+		return tutorial;
+	}
+
+	[Fact]
+	public void AtLevelTwoTheTreeLessonRunsToItsEnd()
+	{
+		TutorialController tutorial = ToTutorial15();
 		PressDuringFrame(Window("Tutorial15").okButton);
 		Assert.Equal("MainRoom", Application.loadedLevelName);
 		EngineHost.RunSeconds(0.6f);
@@ -316,5 +325,20 @@ public class ProgressTests
 		Application.LoadLevel("MainRoom");
 		EngineHost.RunSeconds(0.6f);
 		Assert.Equal(TutorialStages.TUTORIAL_COMPLETED, tutorial.GetStage());
+	}
+
+	[Fact]
+	public void SkippingTheTreeLessonPaysTheStartingKitOnce()
+	{
+		TutorialController tutorial = ToTutorial15();
+		int tools = GS.Player.GetItemsCount("T0001");
+		PressDuringFrame(Window("Tutorial15").skipButton);
+		Assert.Equal("MainRoom", Application.loadedLevelName);
+		Assert.Equal(TutorialStages.TUTORIAL_COMPLETED, tutorial.GetStage());
+		Assert.Equal(tools + 3, GS.Player.GetItemsCount("T0001"));
+
+		Application.LoadLevel("MainRoom");
+		EngineHost.RunSeconds(0.6f);
+		Assert.Equal(tools + 3, GS.Player.GetItemsCount("T0001"));
 	}
 }
