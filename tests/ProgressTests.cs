@@ -178,6 +178,35 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void AfterALevelUpInARoomThePlusEnergyWayBackLeavesTheCastleTappable()
+	{
+		TestWorld.Fresh();
+		TestWorld.MainRoom();
+		EngineHost.RunFrames(1);
+		PlayerPrefs.SetInt("MC_UPDATE_TREE", 1);
+		GS.Player.State.level = 2;
+		GS.Player.State.exp = 245;
+		TapOn(Find<CastleTap>());
+		TapOn(Object.FindObjectsOfType<LockRoom>().Single(room => room.id == "r1"));
+		Find<EnterRoomWindow>().playButton.Press();
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "r1", 3f));
+		EngineHost.RunFrames(1);
+		foreach (string id in GS.resourceParser.GetRoomXmlDescription("r1").getSearchTextIds())
+			TapOn(GameObject.Find(id).transform);
+		Assert.Equal(3, GS.Player.GetLevel());
+
+		PressDuringFrame(Find<LevelUpWindow>().btnPlusEnergy);
+		Assert.Equal("EnergyWood", Application.loadedLevelName);
+		Find<WoodGateScr>().StartGateBtn.Press();
+		EngineHost.RunFrames(1);
+		PressDuringFrame(Find<WoodGateWindow>().okButton);
+		Assert.Equal("MainRoom", Application.loadedLevelName);
+		EngineHost.RunFrames(1);
+		TapOn(Find<CastleTap>());
+		Assert.Equal(0f, Find<MainWindow>().transform.position.y);
+	}
+
+	[Fact]
 	public void ANewDaysFirstMainRoomShowsTheDailyBonusAndItsWheel()
 	{
 		string folder = TestWorld.Fresh();
@@ -230,10 +259,36 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void AtLevelTwoTheTreeLessonRunsToItsEnd()
+	public void AnUpgradedTreeAndWhatItCostStayAfterAQuitInTheGrove()
+	{
+		string folder = TestWorld.Fresh();
+		TestWorld.MainRoom();
+		EngineHost.RunFrames(1);
+		Game.getMonetaryManager().AddSilver(5000);
+		LocalSaver.save();
+		int silver = Game.getMonetaryManager().TotalSilver;
+		int maxEnergy = GS.Player.GetMaxEnergy();
+		Object.FindObjectOfType<WoodGateScr>().StartGateBtn.Press();
+		EngineHost.RunFrames(1);
+		PressDuringFrame(Object.FindObjectOfType<WoodGateWindow>().okButton);
+		TapOn(Object.FindObjectOfType<ClickOnTree>());
+		Object.FindObjectOfType<EnergyTreeWindow>().UpgradeBtn.Press();
+		Application.Quit();
+
+		TestWorld.Fresh(folder);
+		TestWorld.MainRoom();
+		Assert.Equal(1, PlayerPrefs.GetInt("TREEKEY1"));
+		Assert.Equal(silver - 5000, Game.getMonetaryManager().TotalSilver);
+		Assert.Equal(maxEnergy + 5, GS.Player.GetMaxEnergy());
+	}
+
+	/// <summary>
+	/// A player at level 2 walks the tree lesson up to its Tutorial15 window in the grove.
+	/// </summary>
+	static TutorialController ToTutorial15()
 	{
 		TestWorld.Fresh();
-		TestWorld.MainRoom();
+		TestWorld.MainRoom(true);
 		GS.Player.State.level = 2;
 		LocalSaver.save();
 		Application.LoadLevel("MainRoom");
@@ -254,6 +309,13 @@ public class ProgressTests
 		tree.UpgradeBtn.Press();
 		EngineHost.RunSeconds(0.6f);
 		Assert.Equal(20f, PlayerPrefs.GetFloat("EN_TREEKEY1"));
+		return tutorial;
+	}
+
+	[Fact]
+	public void AtLevelTwoTheTreeLessonRunsToItsEnd()
+	{
+		TutorialController tutorial = ToTutorial15();
 		PressDuringFrame(Window("Tutorial15").okButton);
 		Assert.Equal("MainRoom", Application.loadedLevelName);
 		EngineHost.RunSeconds(0.6f);
@@ -263,5 +325,20 @@ public class ProgressTests
 		Application.LoadLevel("MainRoom");
 		EngineHost.RunSeconds(0.6f);
 		Assert.Equal(TutorialStages.TUTORIAL_COMPLETED, tutorial.GetStage());
+	}
+
+	[Fact]
+	public void SkippingTheTreeLessonPaysTheStartingKitOnce()
+	{
+		TutorialController tutorial = ToTutorial15();
+		int tools = GS.Player.GetItemsCount("T0001");
+		PressDuringFrame(Window("Tutorial15").skipButton);
+		Assert.Equal("MainRoom", Application.loadedLevelName);
+		Assert.Equal(TutorialStages.TUTORIAL_COMPLETED, tutorial.GetStage());
+		Assert.Equal(tools + 3, GS.Player.GetItemsCount("T0001"));
+
+		Application.LoadLevel("MainRoom");
+		EngineHost.RunSeconds(0.6f);
+		Assert.Equal(tools + 3, GS.Player.GetItemsCount("T0001"));
 	}
 }
