@@ -43,6 +43,7 @@ public static class Scenes
 
 	private static void BuildLoader()
 	{
+		AddCamera();
 		new GameObject("CrossCore").AddComponent<CrossCore>();
 		new GameObject("CommerceController").AddComponent<Brimeno.CommerceController>();
 		new GameObject("SocialNetworkingController").AddComponent<Brimeno.SocialNetworkingController>();
@@ -116,6 +117,8 @@ public static class Scenes
 		social.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
 		social.AddComponent<SocialControllerActivator>();
 		UIButton socialPanel = new GameObject("SocialPanelButton").AddComponent<UIButton>();
+		socialPanel.transform.position = new Vector3(-350f, -330f, -5f);
+		socialPanel.gameObject.AddComponent<BoxCollider>().size = new Vector3(60f, 60f, 1f);
 		socialPanel.scriptWithMethodToInvoke = Singleton<SocialController>.GetSingleton();
 		socialPanel.methodToInvoke = "Show";
 
@@ -136,7 +139,8 @@ public static class Scenes
 
 	/// <summary>
 	/// A search room: its things to find (objects named by the text ids its data lists, with colliders), the list of
-	/// them, the tools panel and what runs beside the search.
+	/// them, the tools panel and what runs beside the search. The living room's bear and bottle and the first tool
+	/// stand where the lesson's arrows point.
 	/// </summary>
 	private static void BuildSearchRoom(string roomId)
 	{
@@ -146,24 +150,26 @@ public static class Scenes
 		new GameObject("LastLevelWriter").AddComponent<LastLevelWriter>();
 		new GameObject("SearchRoomTimer").AddComponent<SearchRoomTimer>().timeLeft = 300f;
 		System.Collections.Generic.List<string> things = GS.resourceParser.GetRoomXmlDescription(roomId).getSearchTextIds();
+		Vector3[] lesson = { new Vector3(-120f, -100f, 0f), new Vector3(0f, 275f, 0f) };
 		for (int i = 0; i < things.Count; i++)
 		{
 			GameObject thing = new GameObject(things[i]);
-			thing.transform.position = new Vector3(-300f + 150f * i, -200f, 0f);
+			thing.transform.position = roomId == "r1" && i < lesson.Length ? lesson[i] : new Vector3(-300f + 150f * i, -200f, 0f);
 			thing.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
 		}
 		GameObject list = new GameObject("SearchList");
 		list.transform.position = new Vector3(400f, 200f, -10f);
 		list.AddComponent<SearchList>();
 		GameObject tools = new GameObject("ToolsPanel");
-		tools.transform.position = new Vector3(-450f, -320f, -10f);
+		tools.transform.position = new Vector3(-500f, -185f, -10f);
 		string[] toolIds = { "T0001", "T0008", "T0009" };
 		UIButton[] toolButtons = new UIButton[toolIds.Length];
 		for (int i = 0; i < toolIds.Length; i++)
 		{
 			toolButtons[i] = new GameObject(toolIds[i]).AddComponent<UIButton>();
 			toolButtons[i].transform.parent = tools.transform;
-			toolButtons[i].transform.localPosition = new Vector3(100f * i, 0f, 0f);
+			toolButtons[i].transform.localPosition = new Vector3(0f, 100f * i, 0f);
+			toolButtons[i].gameObject.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
 		}
 		GameObject search = new GameObject("SearchController");
 		search.AddComponent<StrikeLineCompletedHandler>();

@@ -8,6 +8,15 @@ public class GUIController : Singleton<GUIController>
 	public UIButton storeButton;
 
 	/// <summary>
+	/// A player in the tutorial gets the store button only from its store lesson on.
+	/// </summary>
+	void Start()
+	{
+		if (GS.Player.FirstTime == 1)
+			storeButton.gameObject.SetActiveRecursively(false);
+	}
+
+	/// <summary>
 	/// Puts the HUD buttons back once the tutorial is over.
 	/// </summary>
 	public void SetToggles()

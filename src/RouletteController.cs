@@ -13,6 +13,7 @@ public class RouletteController:MonoBehaviour
 	public UIButton closeButton;
 	public UIButton helpButton;
 	public GameObject helpPrefab;
+	private GameObject help;
 
 	public UIButton SmolSilverB;
 	public UIButton MidleSilverB;
@@ -173,11 +174,12 @@ public class RouletteController:MonoBehaviour
 	}
 
 	/// <summary>
-	/// The help window sits in front of the wheel and closes itself.
+	/// The help window sits in front of the wheel and closes itself; one at a time.
 	/// </summary>
 	void OnHelpButton(IUIObject btn)
 	{
-		Instantiate(helpPrefab, transform.position + new Vector3(0f, 0f, -5f), Quaternion.identity);
+		if (!help)
+			help = (GameObject)Instantiate(helpPrefab, transform.position + new Vector3(0f, 0f, -5f), Quaternion.identity);
 	}
 
 	void OnCloseWindow(IUIObject btn)

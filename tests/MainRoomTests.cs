@@ -61,10 +61,19 @@ public class MainRoomTests
 		UIButton bank = Button("GUIController", "bankButton");
 		Vector3 arrow = Find<TutorialController>().vClickOnBankArrowPosition;
 		Assert.Equal(new Vector2(arrow.x, arrow.y), new Vector2(bank.transform.position.x, bank.transform.position.y));
-		bank.Press();
-		EngineHost.RunFrames(1);
+		TapOn(bank);
 		Assert.True(Singleton<BankController>.GetSingleton().IsVisible);
 		Assert.NotNull(Find<BankPanel>());
+	}
+
+	[Fact]
+	public void TheBanksOverlayTakesATapOnTheCastleBehindIt()
+	{
+		MainRoom(throughLoader: true);
+		TapOn(Button("GUIController", "bankButton"));
+		TapOn(Find<CastleTap>());
+		Assert.False(Find<MainWindow>().IsOpen());
+		Assert.True(Singleton<BankController>.GetSingleton().IsVisible);
 	}
 
 	[Fact]
@@ -72,8 +81,7 @@ public class MainRoomTests
 	{
 		string folder = TestWorld.Fresh();
 		MainRoom(folder);
-		Button("GUIController", "settingsButton").Press();
-		EngineHost.RunFrames(1);
+		TapOn(Button("GUIController", "settingsButton"));
 		SettingsWindow settings = Find<SettingsWindow>();
 		Assert.Equal("Pressed", settings.soundToggle.StateName);
 		settings.soundToggle.Press();
@@ -83,7 +91,7 @@ public class MainRoomTests
 		Assert.False(Utility.ExistActiveDialog);
 
 		MainRoom(folder);
-		Button("GUIController", "settingsButton").Press();
+		TapOn(Button("GUIController", "settingsButton"));
 		Assert.Equal("Released", Find<SettingsWindow>().soundToggle.StateName);
 		Assert.Equal("Pressed", Find<SettingsWindow>().musicToggle.StateName);
 	}
@@ -100,20 +108,19 @@ public class MainRoomTests
 		EngineHost.RunFrames(1);
 		UIButton tools = panel.toolsTab.panel.GetComponentInChildren<UIButton>();
 		Assert.True(tools.gameObject.activeInHierarchy);
-		tools.Press();
-		EngineHost.RunFrames(1);
+		TapOn(tools);
 		Assert.NotNull(Find<StoreSearchToolPanel>());
 	}
 
 	[Fact]
-	public void TheRoulettesHelpOpensAndCloses()
+	public void TheRoulettesHelpOpensOnceAndCloses()
 	{
 		MainRoom();
 		GameObject.Find("RouletteButton").GetComponent<UIButton>().Press();
 		EngineHost.RunFrames(1);
-		Find<RouletteController>().helpButton.Press();
-		EngineHost.RunFrames(1);
-		HelpRoulette help = Find<HelpRoulette>();
+		TapOn(Find<RouletteController>().helpButton);
+		TapOn(Find<RouletteController>().helpButton);
+		HelpRoulette help = Assert.Single(Object.FindObjectsOfType<HelpRoulette>());
 		help.CloseButton.Press();
 		EngineHost.RunFrames(1);
 		Assert.Null(Find<HelpRoulette>());

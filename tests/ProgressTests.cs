@@ -247,8 +247,7 @@ public class ProgressTests
 
 		EngineHost.RunSeconds(0.6f);
 		Assert.Equal(TutorialStages.CLICK_ON_TREE, tutorial.GetStage());
-		EngineHost.Tap(new Vector2(512f, 384f));
-		EngineHost.RunFrames(3);
+		TapOn(Object.FindObjectOfType<UpDownAnimatedArrow>());
 		EnergyTreeWindow tree = Object.FindObjectOfType<EnergyTreeWindow>();
 		tree.UpgradeBtn.Press();
 		tree.UpgradeBtn.Press();

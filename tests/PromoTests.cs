@@ -174,17 +174,17 @@ public class PromoTests : IDisposable
 		Assert.Equal("Play Now", window.playButtonText.Text);
 		Assert.Equal(text(2), window.promoGameText.Text);
 
-		window.leftButton.Press();
+		TestWorld.TapOn(window.leftButton);
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(text(3), window.promoGameText.Text);
-		window.rightButton.Press();
+		TestWorld.TapOn(window.rightButton);
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(text(2), window.promoGameText.Text);
 		EngineHost.Drag(new Vector2(600, 500), new Vector2(20, 0));
 		EngineHost.RunSeconds(3f);
 		Assert.NotEqual(text(2), window.promoGameText.Text);
 
-		window.playButton.Press();
+		TestWorld.TapOn(window.playButton);
 		Assert.Equal("MainRoom", Application.loadedLevelName);
 	}
 
@@ -218,7 +218,7 @@ public class PromoTests : IDisposable
 		BannerObject front = Front(Window(promo));
 		int clicks = 0;
 
-		front.button.Press();
+		TestWorld.TapOn(front.button);
 		Assert.True(EngineHost.RunUntil(() => server.Clicks.TryGetValue(front.bannerID, out clicks), 5f));
 		Assert.Equal(1, clicks);
 		Assert.Equal(new[] { front.bannerURL }, EngineHost.OpenedUrls);

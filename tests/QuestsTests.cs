@@ -133,8 +133,7 @@ public class QuestsTests
 		Assert.False(tree.transform.Find("1").gameObject.activeSelf);
 		Assert.False(tree.transform.Find("counterText").gameObject.activeSelf);
 
-		EngineHost.Tap(new Vector2(512f, 384f));
-		EngineHost.RunFrames(3);
+		TestWorld.TapOn(tree.transform);
 		EnergyTreeWindow window = Object.FindObjectOfType<EnergyTreeWindow>();
 		Assert.Equal("Tree level0", window.lb_level.Text);
 		Assert.Equal("5000", window.lb_price.Text);
@@ -402,8 +401,7 @@ public class QuestsTests
 		EngineHost.RunSeconds(6f);
 		Assert.Equal(TutorialStages.CLICK_ON_TREE, tutorial.GetStage());
 		Assert.Equal(0.01f, PlayerPrefs.GetFloat("EN_TREEKEY1"), 3);
-		EngineHost.Tap(new Vector2(512f, 384f));
-		EngineHost.RunFrames(3);
+		TestWorld.TapOn(Object.FindObjectOfType<UpDownAnimatedArrow>());
 		Assert.Equal(TutorialStages.CLICK_ON_UPGRADE_BUTTON, tutorial.GetStage());
 		EnergyTreeWindow window = Object.FindObjectOfType<EnergyTreeWindow>();
 		window.UpgradeBtn.Press();

@@ -74,7 +74,7 @@ public class SocialScreensTests : IDisposable
 	public void TheSocialButtonOpensThePanelWithTheFriendsTopAndWishesWhoseGiftReachesTheServer()
 	{
 		FriendAndPiece("I0101");
-		GameObject.Find("SocialPanelButton").GetComponent<UIButton>().Press();
+		TapOn(GameObject.Find("SocialPanelButton").transform);
 		Assert.True(EngineHost.RunUntil(() => Find<SocialTopPanel>() != null, 5f));
 		Assert.Equal("Arthur", Find<SocialTopPanel>().top_1.nameText.Text);
 		FriendWishListView wishes = Find<FriendWishListPanel>().wishViews[0];

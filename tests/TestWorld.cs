@@ -55,11 +55,13 @@ public static class TestWorld
 	}
 
 	/// <summary>
-	/// A tap at the screen point of the component's position, run until the tap has gone up.
+	/// A tap at the screen point of the component's collider (or of its position, without one), run until the tap has
+	/// gone up.
 	/// </summary>
 	public static void TapOn(Component target)
 	{
-		Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position);
+		BoxCollider box = target.GetComponent<BoxCollider>();
+		Vector3 p = Camera.main.WorldToScreenPoint(box ? box.transform.TransformPoint(box.center) : target.transform.position);
 		EngineHost.Tap(new Vector2(p.x, p.y));
 		EngineHost.RunFrames(3);
 	}

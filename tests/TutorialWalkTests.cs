@@ -17,20 +17,23 @@ public class TutorialWalkTests
 		Find<TutorialWindow>().okButton.Press();
 	}
 
-	static void Tap(string textId)
+	/// <summary>
+	/// A tap where the lesson's arrow is: its tap-here arrow, or its look-here one.
+	/// </summary>
+	static void Arrow(string kind = "Arrow")
 	{
-		TapOn(Object.FindObjectsOfType<BoxCollider>().Single(c => c.name == textId));
+		EngineHost.RunSeconds(1.1f);
+		TapOn(Object.FindObjectsOfType<Transform>().Single(t => t.name.EndsWith(kind + "(Clone)")));
 	}
 
 	/// <summary>
-	/// The castle, the room in its main window, play; then the room's search as far as the steps give.
+	/// The castle, the room in its main window, play, at their arrows; then the room's search as far as the steps give.
 	/// </summary>
 	static void Play(string roomId, params System.Action[] steps)
 	{
-		TapOn(Find<CastleTap>());
-		EngineHost.RunSeconds(0.4f);
-		TapOn(Object.FindObjectsOfType<LockRoom>().Single(room => room.id == roomId));
-		Find<EnterRoomWindow>().playButton.Press();
+		Arrow();
+		Arrow();
+		Arrow();
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == roomId, 3f));
 		EngineHost.RunSeconds(0.6f);
 		foreach (System.Action step in steps)
@@ -50,33 +53,31 @@ public class TutorialWalkTests
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainRoom", 30f));
 		TutorialController tutorial = Find<TutorialController>();
 		Ok();
+		Assert.False(StoreInventoryController.Instance.storeButton.gameObject.activeSelf);
 		Ok();
-		Play("r1", () => TapOn(Find<FingerWindow>()), () => Ok(), () => Tap("00003047"), () => Ok(2.1f),
-			() => GameObject.Find("T0001").GetComponent<UIButton>().Press(), () => Tap("00003048"), () => Ok(3.1f));
+		Play("r1", () => TapOn(Find<FingerWindow>()), () => Ok(), () => Arrow(), () => Ok(2.1f), () => Arrow(),
+			() => Arrow("LookHere"), () => Ok(3.1f));
 
 		Ok();
-		Press(Find<GUIController>().storeButton);
-		MStoreBonusView glove = Object.FindObjectsOfType<MStoreBonusView>().Single(v => v.buyButton && v.itemName.Text == Localizator.getText("B00001_name"));
-		Press(glove.buyButton);
+		Arrow();
+		Arrow();
 		Press(Find<UniversalDialog>().positiveButton);
-		Press(StoreInventoryController.Instance.store.GetComponent<MStore>().switchToInventory);
-		Press(GameObject.Find("v00").GetComponentInChildren<UIButton>());
-		Press(StoreInventoryController.Instance.inventory.GetComponent<MInventory>().closeButton);
+		Arrow();
+		Arrow();
+		Arrow();
 		Assert.Equal(TutorialStages.SHOW_TUTORIAL8_WINDOW, tutorial.GetStage());
 
 		Ok();
 		Ok();
-		EngineHost.RunSeconds(1f);
-		TapOn(Find<NPCCharacter>());
+		Arrow();
 		Ok();
 		Ok();
-		Press(Singleton<QuestController>.GetSingleton().questIcon);
-		Press(Find<QuestInfoPanel>().okButton);
+		Arrow();
+		Arrow();
 		Play("r2");
-		EngineHost.RunSeconds(0.6f);
 		Assert.Equal(TutorialStages.SHOW_QUEST_COMPLETED_ICONS, tutorial.GetStage());
-		Press(Singleton<QuestController>.GetSingleton().questIcon);
-		Press(Find<QuestCompletedPanel>().getRewardButton);
+		Arrow();
+		Arrow();
 		Ok();
 		Assert.Equal(TutorialStages.TUTORIAL_COMPLETED, tutorial.GetStage());
 		Assert.False(Utility.ExistActiveDialog || Utility.ExistModalDialog);
