@@ -123,7 +123,7 @@ public class BankTests : IDisposable
 		string folder = TestWorld.Fresh();
 		TestWorld.MainRoom(true);
 		EngineHost.RunFrames(1);
-		GameObject.Find("GUIController").transform.Find("bankButton").GetComponent<UIButton>().Press();
+		TestWorld.TapOn(GameObject.Find("GUIController").transform.Find("bankButton"));
 		EngineHost.RunFrames(2);
 		BankPanel panel = Object.FindObjectOfType<BankPanel>();
 		OnePF.OpenIAB.AnswerPaid = true;

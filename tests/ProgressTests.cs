@@ -188,7 +188,7 @@ public class ProgressTests
 		GS.Player.State.exp = 245;
 		TapOn(Find<CastleTap>());
 		TapOn(Object.FindObjectsOfType<LockRoom>().Single(room => room.id == "r1"));
-		Find<EnterRoomWindow>().playButton.Press();
+		TapOn(Find<EnterRoomWindow>().playButton);
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "r1", 3f));
 		EngineHost.RunFrames(1);
 		foreach (string id in GS.resourceParser.GetRoomXmlDescription("r1").getSearchTextIds())

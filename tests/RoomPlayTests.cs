@@ -24,7 +24,7 @@ public class RoomPlayTests
 	/// </summary>
 	static void Play(string roomId, RoomModeState? mode = null)
 	{
-		OpenEntryWindow(roomId, mode).playButton.Press();
+		TapOn(OpenEntryWindow(roomId, mode).playButton);
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == roomId, 3f));
 		EngineHost.RunFrames(1);
 	}
@@ -174,7 +174,7 @@ public class RoomPlayTests
 		GS.Player.SetEnergy(4);
 
 		EnterRoomWindow entry = OpenEntryWindow("r1");
-		entry.playButton.Press();
+		TapOn(entry.playButton);
 		UniversalDialog dialog = Find<UniversalDialog>();
 		Assert.Equal("Not enough energy", dialog.dialogMessageText.Text);
 		dialog.positiveButton.Press();
