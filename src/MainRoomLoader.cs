@@ -129,7 +129,10 @@ public class MainRoomLoader : Singleton<MainRoomLoader>
         }
     }
 
-    private void loadMainRoom()
+    /// <summary>
+    /// The device language for the game, on both ways into the main room: the loader chain and the start window's Play.
+    /// </summary>
+    public static void setLanguage()
     {
         string systemLanguage = LangSelector.getSystemLang();
 
@@ -144,6 +147,13 @@ public class MainRoomLoader : Singleton<MainRoomLoader>
             GameState.setGameLanguage(GameLanguage.Russian);
             Localizator.readLangFile(GameLanguage.Russian);
         }
+    }
+
+    private void loadMainRoom()
+    {
+        setLanguage();
+        // As Play does, the paused banner download goes on once the game scene loads.
+        Brimeno.Promo.BannerUtility.setDownloaderNext();
 
         // The HD and non-HD screens use separate main room scenes.
         if (DeviceManager.isScreenHD())

@@ -127,6 +127,34 @@ public class MainRoomTests
 	}
 
 	[Fact]
+	public void TheWheelsTakeATapOnTheCastleBehindThemAndTheBankOverThemTakesItsOwn()
+	{
+		string folder = TestWorld.Fresh();
+		MainRoom(folder, true);
+		TapOn(Find<RouletteButton>());
+		RouletteController wheel = Find<RouletteController>();
+		TapOn(Find<CastleTap>());
+		Assert.False(Find<MainWindow>().IsOpen());
+		TapOn(wheel.helpButton);
+		Assert.NotNull(Find<HelpRoulette>());
+		Find<HelpRoulette>().CloseButton.Press();
+		wheel.SmolSilverB.Press();
+		wheel.startbutton.Press();
+		EngineHost.RunFrames(2);
+		TapOn(Find<BankPanel>().closeButton);
+		Assert.False(Singleton<BankController>.GetSingleton().IsVisible);
+
+		GS.Player.State.counters["daily_date"] = (int)(GS.Player.CurTime / 86400) - 1;
+		LocalSaver.save();
+		MainRoom(folder);
+		Find<DailyBonusPanel>().acceptButton.Press();
+		EngineHost.RunFrames(2);
+		Assert.NotNull(Find<RouletteDay>());
+		TapOn(Find<CastleTap>());
+		Assert.False(Find<MainWindow>().IsOpen());
+	}
+
+	[Fact]
 	public void ANewPlayerFollowsTheArrowsThroughTheCastleToTheLivingRoom()
 	{
 		TestWorld.Fresh();

@@ -379,6 +379,26 @@ public class MapTests
 	}
 
 	[Fact]
+	public void WithAQuestUnderWayEachRoomOfTheOldGamesMapOpensItsEntryWindow()
+	{
+		MainRoom();
+		PlayerQuestAPI.addQuest("G0300");
+		for (int i = 2; i <= 7; i++)
+			PlayerRoomsAPI.addRoom("r" + i);
+		Application.LoadLevel("MainRoom_OldGame");
+		EngineHost.RunFrames(2);
+		Assert.True(Find<QuestController>().questIcon.gameObject.activeSelf);
+
+		foreach (LockRoom room in RoomsController.Instance.lockRooms)
+		{
+			TapOn(room);
+			Assert.Equal(GS.resourceParser.GetRoomXmlDescription(room.id).getNameLoc(), Find<EnterRoomWindow>().roomNameText.Text);
+			Find<EnterRoomWindow>().GetComponentInChildren<ERWExitButton>().GetComponent<UIButton>().Press();
+			EngineHost.RunFrames(2);
+		}
+	}
+
+	[Fact]
 	public void InARoomThePauseButtonPausesAndTheQuitButtonAsksThenLeaves()
 	{
 		MainRoom();

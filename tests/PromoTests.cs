@@ -268,4 +268,54 @@ public class PromoTests : IDisposable
 		Assert.Equal(4, promo.Data.getCountBanners());
 		Assert.Null(promo.Data.getBanner(front.bannerID));
 	}
+
+	[Fact]
+	public void WithoutPlayTheChainGoesOnWithTheDownloadAndTheSmallBanners()
+	{
+		string folder = TestWorld.Fresh();
+		TestWorld.MainRoom();
+		LocalSaver.save();
+		TestWorld.Fresh(folder);
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			Application.LoadLevel("Loader");
+			Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainRoom", 30f));
+			Assert.True(EngineHost.RunUntil(() => GameObject.Find("AnimationManager") != null, 5f));
+			BannerAnimationManager slider = GameObject.Find("AnimationManager").GetComponent<BannerAnimationManager>();
+			Assert.True(EngineHost.RunUntil(() => slider.SmallBanner != null, 20f));
+			EngineHost.RunSeconds(5f);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Contains("ALL BANNER DOWNLOAD COMPLETE", log.ToString());
+	}
+
+	[Fact]
+	public void PlayGivesTheFirstLessonInTheDevicesLanguage()
+	{
+		try
+		{
+			foreach ((string lang, string text) in new[] { ("ru", "Добро пожаловать в замок!"), ("en", "Welcome to the castle!") })
+			{
+				TestWorld.Fresh();
+				Environment.SetEnvironmentVariable("GAME_LANG", lang);
+				Application.LoadLevel("Loader");
+				EngineHost.RunFrames(1);
+				TapOn(Window(Object.FindObjectOfType<PromoBannerController>()).playButton);
+				EngineHost.RunSeconds(0.6f);
+				Assert.Equal(text, Object.FindObjectOfType<TutorialWindow>().tutorialText.Text);
+			}
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_LANG", null);
+			Localizator.readLangFile(GameLanguage.English);
+		}
+	}
 }

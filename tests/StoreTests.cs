@@ -165,6 +165,38 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void ATapOnEachToolsBuyButtonInThePopupBuysItOnSdAndHd()
+	{
+		try
+		{
+			foreach (string screen in new[] { "SD", "HD" })
+			{
+				DeviceManager.Override = "GOOGLE,ANDROID," + screen + ",free";
+				TestWorld.Fresh();
+				Application.LoadLevel(screen == "HD" ? "MainRoomHD" : "MainRoom");
+				EngineHost.RunFrames(2);
+				Game.getMonetaryManager().AddGold(100);
+				Game.getMonetaryManager().AddSilver(100000);
+				StoreInventoryController.Instance.ShowToolSearchPanel();
+				EngineHost.RunFrames(2);
+				StoreSearchToolPanel panel = Object.FindObjectOfType<StoreSearchToolPanel>();
+				string[] tools = { "T0001", "T0008", "T0009" };
+				StoreSearchToolView[] slots = { panel.m_s00, panel.m_s01, panel.m_s02 };
+				for (int i = 0; i < slots.Length; i++)
+				{
+					TestWorld.TapOn(Button(slots[i]));
+					Ok();
+					Assert.Equal(1, GS.Player.GetItemsCount(tools[i]));
+				}
+			}
+		}
+		finally
+		{
+			DeviceManager.Override = null;
+		}
+	}
+
+	[Fact]
 	public void ShortOfMoneyTheStoreClosesAndTheBankOpens()
 	{
 		StoreInventoryController c = MainRoom(true);

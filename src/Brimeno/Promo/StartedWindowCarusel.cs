@@ -189,6 +189,7 @@ namespace Brimeno.Promo
 		private void onButton(IUIObject btn)
 		{
 			BannerUtility.setDownloaderNext();
+			MainRoomLoader.setLanguage();
 			Application.LoadLevel(PromoBannerController.getInstance().next_room_name);
 		}
 		
