@@ -18,7 +18,7 @@ public class CriptPanel : Singleton<CriptPanel>
     GameObject darkTexture;
 
     /// <summary>
-    /// True only when every slot holds at least one item; an empty stuffViews array counts as
+    /// True only when every slot holds the count it needs; an empty stuffViews array counts as
     /// valid.
     /// </summary>
     bool isValidStuffs()
@@ -106,7 +106,7 @@ public class CriptPanel : Singleton<CriptPanel>
     }
 
     /// <summary>
-    /// Takes one of each required item, then gives the crypt enter clocks. Quests are completed and
+    /// Takes the required count of each item, then gives the crypt enter clocks. Quests are completed and
     /// the last unlocked room is set to "r9" before saving.
     /// </summary>
     void onOpenCript(IUIObject btn)
@@ -115,8 +115,8 @@ public class CriptPanel : Singleton<CriptPanel>
 
         foreach (var item in stuffViews)
         {
-            // Removes exactly one of each item, whatever count the slot needs.
-            PlayerStuffAPI.addItem(item.stuffId, -1);
+            // Removes the count the slot needs.
+            PlayerStuffAPI.addItem(item.stuffId, -GamePlay.getNeededStuffCountToOpenCript(item.stuffId));
         }
         PlayerStuffAPI.addItem(Singleton<CriptEnter>.GetSingleton().getClockStuffId(),
             Singleton<CriptEnter>.GetSingleton().getEnterClockCount());

@@ -38,7 +38,7 @@ public class PauseButton : Singleton<PauseButton>
 			paused = !paused;
 			if (paused) {
 				StartCoroutine(ShowPauseWindow());
-			} else {
+			} else if (pauseWindow) {
 				pauseWindow.GetComponent<PauseWindow>().Tap(Vector2.zero);
 			}
 		}
@@ -50,7 +50,7 @@ public class PauseButton : Singleton<PauseButton>
 		yield return new WaitForSeconds(0.2f);
 		
 		// Outside the main rooms, the window only opens when a SearchRoomTimer exists, and it is
-		// pushed onto U's stack.
+		// pushed onto the window stack.
 		if(!Utility.StringEqualsAny(Application.loadedLevelName, "MainRoom", "MainRoomHD", "MainRoomHD_OldGame", "MainRoom_OldGame"))
         {
 			if(Singleton<SearchRoomTimer>.GetSingleton(false))

@@ -145,9 +145,9 @@ public class QuestInfoPanel : MonoBehaviour
             existModal=true;
             Utility.ShowUniversalDialog(string.Empty, Localizator.getText("do_you_want_to_complete_quest_for_15_gold"), null,	() =>
             {
-                // The statistic is sent only when the stored gold is above 15. The actual charge
+                // The statistic is sent only when the stored gold is at least 15. The actual charge
                 // is decided in finishOk using TotalGold >= 15.
-                if(PlayerPrefs.GetInt("MC_PLAYER_REAL_GOLD") + PlayerPrefs.GetInt("MC_PLAYER_GOLD") > 15)
+                if(PlayerPrefs.GetInt("MC_PLAYER_REAL_GOLD") + PlayerPrefs.GetInt("MC_PLAYER_GOLD") >= 15)
                 {
                     Singleton<GS>.GetSingleton().SendStatisticInfo("buy_quest_" + currentQuest.getId().ToString());
                 }

@@ -24,8 +24,8 @@ public class QuitRoomButton : MonoBehaviour
 	private void ExitFromRoom(IUIObject b)
 	{
 		// The clicked flag and the modal check keep a second press from opening another confirm
-		// dialog. The cancel path clears clicked again.
-		if (!TutorialController.TutorialEnabled() && !clicked && Utility.gm == GameMode.Search && !Utility.ExistModalDialog)
+		// dialog. The cancel path clears clicked again. A match-3 room shows no dialog, so it sets nothing.
+		if (!TutorialController.TutorialEnabled() && !clicked && Utility.gm == GameMode.Search && !Utility.ExistModalDialog && !(GS.currentEnterWindowInfo != null && GS.currentEnterWindowInfo.IsMatch3))
 		{
 			
 			Utility.SetModalDialog();

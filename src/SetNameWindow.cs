@@ -17,7 +17,7 @@ public class SetNameWindow : MonoBehaviour
 		
 	private void OnCloseButton(IUIObject obj) 
 	{
-		if (NameText.Text == "devconsole2000") {
+		if (Debug.isDebugBuild && NameText.Text == "devconsole2000") {
 			GameObject.Find("Console").GetComponent<ConsoleGui>().enabled = true;
 		}
 		

@@ -14,11 +14,11 @@ public class StuffViewCript : MonoBehaviour
     GameObject stuffInstance;
 
     /// <summary>
-    /// Having at least one item counts as valid, even if fewer are needed.
+    /// Valid once the needed count is held.
     /// </summary>
     public bool isValidStuff()
     {
-        return PlayerStuffAPI.getItemCount(stuffId) > 0;
+        return PlayerStuffAPI.getItemCount(stuffId) >= GamePlay.getNeededStuffCountToOpenCript(stuffId);
     }
 
     void Start()

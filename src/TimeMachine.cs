@@ -29,8 +29,8 @@ public class GameTimeMod:Singleton<GameTimeMod>
 		else
 		{
 			gameObject.SetActiveRecursively(true);
-			// None means the player has never left the present, so the label offers the past.
-			if(Singleton<TimeMachineController>.GetSingleton().timeMachineModState == TimeMachineMod.None)
+			// Outside the past (None or NewGame, back in the present), the label offers the past.
+			if(Singleton<TimeMachineController>.GetSingleton().timeMachineModState != TimeMachineMod.OldGame)
 			{
 				Mode.Text = Localizator.getText("TimeMachineTitlePast");
 			}
@@ -41,10 +41,14 @@ public class GameTimeMod:Singleton<GameTimeMod>
 		}
 	}
 	
+	bool opening;
+
 	void TimeButton(IUIObject btn)
 	{
 		// State 2 plays the button animation; the 1-second wait lets it show before the window
-		// opens.
+		// opens. A press during the wait opens no second window.
+		if (opening) return;
+		opening = true;
 		AnimationButton.SetState(2);
 		StartCoroutine(cor_pauseForAnimation());
 	}
@@ -52,6 +56,7 @@ public class GameTimeMod:Singleton<GameTimeMod>
     private IEnumerator cor_pauseForAnimation()
     {
         yield return new WaitForSeconds(1);
+        opening = false;
         openWindow();
     }
 

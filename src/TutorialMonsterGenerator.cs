@@ -15,16 +15,17 @@ public class TutorialMonsterGenerator : Singleton<TutorialMonsterGenerator>
 
 	bool generatorEnabled = true;
 
-	static MonsterGenerator _inst;
+	static TutorialMonsterGenerator _inst;
 
 	private static System.Random rnd = new System.Random();
 
 	/// <summary>
-	/// Destroys every monster spawned so far and starts with an empty list, so calling this again
-	/// replaces the set instead of adding to it.
+	/// Destroys every monster spawned so far, stops a spawn still waiting and starts with an empty
+	/// list, so calling this again replaces the set instead of adding to it.
 	/// </summary>
 	public void GenerateMonstres()
 	{
+		StopAllCoroutines();
 		if(monsterList != null)
 		{
 			foreach(GameObject monsterElement in monsterList)
@@ -65,12 +66,12 @@ public class TutorialMonsterGenerator : Singleton<TutorialMonsterGenerator>
 		}
 	}
 
-	public static MonsterGenerator Instance
+	public static TutorialMonsterGenerator Instance
 	{
 		get
 		{
 			if(!_inst)
-				_inst = GS.FindObj<MonsterGenerator>();
+				_inst = GS.FindObj<TutorialMonsterGenerator>();
 			return _inst;
 		}
 	}

@@ -414,7 +414,7 @@ public static class Utility
 	
 	/// <summary>
 	/// Lists of up to two items come back as the same instance, while longer lists come back as a
-	/// new copy. Index 0 is never picked as a source.
+	/// new copy in a random order.
 	/// </summary>
 	public static List<InventoryObjectInfo> RandomizeList(List<InventoryObjectInfo> sourceList)
 	{
@@ -437,12 +437,11 @@ public static class Utility
 			buildingsList.Add(sourceList[k]);	
 		}
 		
-		for (int i = 2; i < sourceList.Count; i++)
+		for (int i = 1; i < sourceList.Count; i++)
         {
             InventoryObjectInfo temp  = buildingsList[i];
-            // Next(i - 1) returns 0..i-2, so item i always swaps with an earlier item and never
-            // stays in place.
-            int randomIndex = GS.rndGen.Next(i - 1);
+            // Next(i + 1) returns 0..i, so item i swaps with an earlier item or stays in place.
+            int randomIndex = GS.rndGen.Next(i + 1);
             buildingsList[i] = buildingsList[randomIndex];
             buildingsList[randomIndex] = temp;
         }

@@ -303,6 +303,19 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void ARandomizedListOfThreeComesInEveryOrder()
+	{
+		Fresh();
+		MainRoomWithGS();
+		List<InventoryObjectInfo> items = new List<InventoryObjectInfo> { GS.resourceParser.GetObjectInfoForPrefabId("T0001"),
+			GS.resourceParser.GetObjectInfoForPrefabId("I0101"), GS.resourceParser.GetObjectInfoForPrefabId("I0102") };
+		HashSet<string> orders = new HashSet<string>();
+		for (int i = 0; i < 300; i++)
+			orders.Add(string.Join(",", Utility.RandomizeList(items).Select(o => o.PrefabId)));
+		Assert.Equal(6, orders.Count);
+	}
+
+	[Fact]
 	public void TheWindowStackAndTheOverlayKeepOneOfEach()
 	{
 		Fresh();

@@ -55,6 +55,17 @@ public class MainRoomTests
 	}
 
 	[Fact]
+	public void TheSecretNameTurnsOnNoConsoleOutsideADevelopmentBuild()
+	{
+		MainRoom();
+		SetNameWindow window = ((GameObject)Object.Instantiate(Resources.Load("Social/EnterNameWindow"))).GetComponent<SetNameWindow>();
+		EngineHost.RunFrames(1);
+		window.NameText.Text = "devconsole2000";
+		window.closeBtn.Press();
+		Assert.False(GameObject.Find("Console").GetComponent<ConsoleGui>().enabled);
+	}
+
+	[Fact]
 	public void TheHudsBankButtonUnderTheTutorialsArrowOpensTheBank()
 	{
 		MainRoom(throughLoader: true);

@@ -347,11 +347,16 @@ public class MapTests
 		EngineHost.RunFrames(1);
 		Assert.Equal("Present", Find<GameTimeMod>().Mode.Text);
 		Find<GameTimeMod>().TimeMachineButton.Press();
+		EngineHost.RunSeconds(0.5f);
+		Find<GameTimeMod>().TimeMachineButton.Press();
 		EngineHost.RunSeconds(1.1f);
+		Assert.Single(Object.FindObjectsOfType<TimeMachineWindow>());
 		Assert.Equal("Return to the present?", Find<TimeMachineWindow>().windowText.Text);
 		Find<TimeMachineWindow>().okButton.Press();
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainRoom", 3f));
 		Assert.Equal(TimeMachineMod.NewGame, Singleton<TimeMachineController>.GetSingleton().timeMachineModState);
+		EngineHost.RunFrames(1);
+		Assert.Equal("Past", Find<GameTimeMod>().Mode.Text);
 	}
 
 	[Fact]
@@ -427,6 +432,25 @@ public class MapTests
 		Assert.Equal("MainRoom", Application.loadedLevelName);
 		Assert.Equal(GameMode.Common, Utility.gm);
 		Assert.False(Utility.ExistModalDialog);
+	}
+
+	[Fact]
+	public void InAMatchThreeRoomTheQuitButtonLeavesNothingDimmedOrDead()
+	{
+		MainRoom();
+		GS.currentEnterWindowInfo = new EnterWindowInfo();
+		GS.currentEnterWindowInfo.IsMatch3 = true;
+		Application.LoadLevel("SorceressRoom");
+		EngineHost.RunFrames(1);
+
+		Find<QuitRoomButton>().GetComponent<UIButton>().Press();
+		EngineHost.RunFrames(1);
+		Assert.False(Utility.ExistModalDialog);
+		Assert.Null(GameObject.Find("DarkTexture(Clone)"));
+
+		GS.currentEnterWindowInfo.IsMatch3 = false;
+		Find<QuitRoomButton>().GetComponent<UIButton>().Press();
+		Assert.Equal("Leave the room? The search will be lost.", Find<UniversalDialog>().dialogMessageText.Text);
 	}
 
 	[Fact]

@@ -232,6 +232,26 @@ public class QuestsTests
 	}
 
 	[Fact]
+	public void AQuestFinishedWithExactlyFifteenGoldIsCountedAsBought()
+	{
+		NewRun();
+		MainRoom(true);
+		PlayerQuestAPI.addQuest("G00-4");
+		Game.getMonetaryManager().AddGold(15);
+		LocalSaver.save();
+		Singleton<QuestController>.GetSingleton().questIcon.Press();
+		Object.FindObjectOfType<QuestInfoPanel>().toFinishButton.Press();
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.IO.TextWriter console = System.Console.Out;
+		System.Console.SetOut(log);
+		Object.FindObjectOfType<UniversalDialog>().positiveButton.Press();
+		System.Console.SetOut(console);
+		Assert.Equal(PlayerQuestState.Completed, PlayerQuestAPI.getQuestState("G00-4"));
+		Assert.Equal(0, Game.getMonetaryManager().TotalGold);
+		Assert.Contains("statistic: buy_quest_G00-4", log.ToString());
+	}
+
+	[Fact]
 	public void WithoutGoldAQuestStaysAndItsPanelMakesWayForTheBank()
 	{
 		NewRun();
