@@ -469,7 +469,7 @@ public static class Utility
 	}
 	
 	/// <summary>
-	/// Only Block-type objects are spawned; unknown ids and other types are ignored.
+	/// Only collection items are spawned; unknown ids and other types are ignored.
 	/// </summary>
 	public static void EmitCollectionItem (string id, Vector3 position) {
 		
