@@ -13,6 +13,12 @@ public class FriendDataWindow : MonoBehaviour {
 	
 	private PlayerData friendData;
 	private WishlistData friendWishList;
+	private Material mat;
+	
+	private void OnDestroy()
+	{
+		Destroy(mat);
+	}
 	
 	private void OnEnable()
 	{
@@ -41,8 +47,8 @@ public class FriendDataWindow : MonoBehaviour {
 		
 		Texture2D myTexture = (Texture2D)Resources.Load("Social/avatars/" + ava_ID, typeof(Texture2D));
 		
-		// Each call allocates a new material.
-		Material mat = new Material(Shader.Find("Sprite/Vertex Colored, Fast"));
+		// Each call allocates a new material, destroyed with the window.
+		mat = new Material(Shader.Find("Sprite/Vertex Colored, Fast"));
 		
 		AvatarIcon.SetMaterial(mat);
 		AvatarIcon.SetTexture(myTexture);

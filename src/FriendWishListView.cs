@@ -221,8 +221,9 @@ public class FriendWishListView : MonoBehaviour {
 				Destroy(friendImage);
 			}
 			
-			friendImage = friendData.getAvatarSprite(GS.resourceParser.AvatarSizeVar.Widht, GS.resourceParser.AvatarSizeVar.Height).gameObject;
+			friendImage = friendData.getAvatarSprite(GS.resourceParser.WishlistAvatarWidth, GS.resourceParser.WishlistAvatarHeight).gameObject;
 			friendImage.transform.parent = transform;
+			friendImage.transform.localScale = DeviceManager.isScreenHD() ? Vector3.one * 2 : Vector3.one;
 			friendImage.transform.localPosition = localPositionOfFriendImage;
 		}
 	}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using Framework;
 
 public class FriendsListPanel : Singleton<FriendsListPanel> {
@@ -12,7 +13,7 @@ public class FriendsListPanel : Singleton<FriendsListPanel> {
 	public IEnumerator InitFriends() {
 		StartCoroutine(ClearLists());
 		Debug.Log("friend count = " + GS.Player.FriendsList.Count);
-		foreach (string friend in GS.Player.FriendsList) {
+		foreach (string friend in new List<string>(GS.Player.FriendsList)) {
 			Debug.Log("friend = " + friend);
 			yield return StartCoroutine(DbHandler.GetSingleton().getPlayerOnSmallIdCor(friend));
 			AddFriendToList(DbHandler.GetSingleton().getPlayer);
@@ -41,7 +42,7 @@ public class FriendsListPanel : Singleton<FriendsListPanel> {
 	
 	public void UpdateFriendsList()
 	{
-		StartCoroutine(ClearLists());
+		StartCoroutine(InitFriends());
 		friendScroll.PositionItems();
 	}
 	

@@ -9,6 +9,13 @@ public class SocialPlayer : Singleton<SocialPlayer>
 	[HideInInspector]
 	public bool instpanel = false;
 	
+	private Material material;
+	
+	void OnDestroy()
+	{
+		Destroy(material);
+	}
+	
 	public void InitPlayer()
 	{
 		UpdateAvatar();
@@ -70,7 +77,8 @@ public class SocialPlayer : Singleton<SocialPlayer>
 		
 		Texture2D iconSprite = (Texture2D)Resources.Load("Social/avatars/" + GS.Player.getAvatar(), typeof(Texture2D));
 		
-		Material material = new Material(Shader.Find("Sprite/Vertex Colored, Fast"));
+		if(material) Destroy(material);
+		material = new Material(Shader.Find("Sprite/Vertex Colored, Fast"));
 		AvatarIcon.GetComponent<SpriteBase>().SetMaterial(material);
 		AvatarIcon.GetComponent<SpriteBase>().SetTexture(iconSprite);
 	}

@@ -52,7 +52,12 @@ public class TellAboutCompleteQuestDialog : MonoBehaviour
 
     void OnTellFriends(IUIObject btn)
     {
-        // Reads mQuest without a null check, so this assumes InitDialog found a quest.
+        // With an unknown quest there is nothing to tell, and the dialog just closes.
+        if (this.mQuest == null)
+        {
+            Destroy(this.gameObject);
+            return;
+        }
         var msg = "i_have_finished_quest_text".getText().Trim() + " " + this.mQuest.getName() + " " + "in_mysteryc_castle_link_text".getText();
         Singleton<SocialController>.GetSingleton().PostMessage(msg, "Quest completed");
         Destroy(this.gameObject);

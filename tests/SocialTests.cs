@@ -84,6 +84,12 @@ public class SocialTests : IDisposable
 		Assert.Equal("I0102(Clone)", hub.playerWishListPanel.wishesObjects[0].transform.GetChild(1).name);
 		Assert.Equal(Me, hub.sendCodePanel.myCode.Text);
 
+		OtherPlayer("FRND02", "Bedivere", 3);
+		GS.Player.AddFriend("FRND02");
+		hub.friendListPanel.UpdateFriendsList();
+		Assert.True(EngineHost.RunUntil(() => hub.friendListPanel.friendScroll.Count == 2, 5f));
+		Assert.Equal(new[] { "FRND01", "FRND02" }, new[] { Row(hub, 0).name, Row(hub, 1).name });
+
 		hub.closeBtn.Press();
 		Assert.True(EngineHost.RunUntil(() => Find<SocialWindowController>() == null, 5f));
 		Assert.Contains("\"name\":\"Player\"", Db("action", "get_player", "small_id", Me));
@@ -166,6 +172,25 @@ public class SocialTests : IDisposable
 		Assert.Equal(new[] { "FRND01" }, GS.Player.FriendsList);
 		Assert.Equal("FRND01", Row(hub, 0).name);
 		Assert.Equal(1, hub.friendListPanel.friendScroll.Count);
+	}
+
+	[Fact]
+	public void AFriendRemovedWhileTheListLoadsLeavesTheOtherFriendsComing()
+	{
+		foreach (string code in new[] { "FRND01", "FRND02", "FRND03" })
+		{
+			OtherPlayer(code, "Knight " + code, 3);
+			GS.Player.AddFriend(code);
+		}
+		EngineHost.RunFrames(1);
+		EngineHost.Tap(new Vector2(932, 134));
+		Assert.True(EngineHost.RunUntil(() => Find<SocialWindowController>() != null && Find<SocialWindowController>().friendListPanel.friendScroll.Count == 1, 10f));
+		SocialWindowController hub = Find<SocialWindowController>();
+
+		Row(hub, 0).removeFriend.Press();
+		Find<UniversalDialog>().positiveButton.Press();
+		Assert.True(EngineHost.RunUntil(() => hub.friendListPanel.friendScroll.Count == 2, 5f));
+		Assert.Equal(new[] { "FRND02", "FRND03" }, new[] { Row(hub, 0).name, Row(hub, 1).name });
 	}
 
 	[Fact]
@@ -381,6 +406,17 @@ public class SocialTests : IDisposable
 		Assert.StartsWith("https://twitter.com/", EngineHost.OpenedUrls[0]);
 		Assert.Contains("Enter%20my%20code%20" + Me + "%20", EngineHost.OpenedUrls[1]);
 		Assert.StartsWith("mailto:?subject=Check%20this%20game", EngineHost.OpenedUrls[2]);
+	}
+
+	[Fact]
+	public void TheBrowserShareSendsTheCallersLinkCaptionAndMessage()
+	{
+		Brimeno.Social.FacebookSimpleManager simple = new GameObject("FacebookSimpleManager").AddComponent<Brimeno.Social.FacebookSimpleManager>();
+		simple.Init("Castle", "");
+		simple.PostMessage("My castle", "Come in", "http://castle.example/");
+		string url = Assert.Single(EngineHost.OpenedUrls);
+		Assert.Contains("&link=http%3A%2F%2Fcastle.example%2F&", url);
+		Assert.Contains("&caption=My+castle&description=Come+in&", url);
 	}
 
 	[Fact]

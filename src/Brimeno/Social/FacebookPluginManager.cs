@@ -67,7 +67,23 @@ namespace Brimeno.Social
 
         public void PostMessage(string caption, string message, Texture2D texture)
         {
-            if (!FB.IsLoggedIn) fbLogin();
+            // Login answers later: the post waits for it, and a refused login drops the post and
+            // reports the refusal as the post's error.
+            if (!FB.IsLoggedIn)
+            {
+                FB.Login("email,publish_actions", result =>
+                {
+                    LoginCallback(result);
+                    if (FB.IsLoggedIn)
+                        PostMessage(caption, message, texture);
+                    else
+                    {
+                        form = new Dictionary<string, string>();
+                        Callback(result);
+                    }
+                });
+                return;
+            }
 
             // Without a texture, this makes a feed post with the app name and picture URL from
             // Init. With a texture, it uploads a photo with only the message as text, and any link

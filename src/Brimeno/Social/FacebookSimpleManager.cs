@@ -15,7 +15,7 @@ namespace Brimeno.Social
 
         public void PostMessage(string caption, string message, string link, Texture2D texture = null)
         {
-            Share("www.google.ru", link, "TestName", "TestCaption", message, "http://www.facebook.com");
+            Share(link, "", "TestName", caption, message, "http://www.facebook.com");
         }
 
         public void PostMessage(string caption, string message, Texture2D texture = null)
