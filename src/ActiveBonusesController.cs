@@ -56,8 +56,9 @@ public class ActiveBonusesController : MonoBehaviour
             lastTime = -1;
         }
 
-        // At most one update per change of second, however often FixedUpdate runs.
-        if ((currentTime - lastTime) >= 1)
+        // At most one update per change of second, however often FixedUpdate runs; a second that
+        // went back (a skipped 59, a resume) counts as a change too.
+        if (currentTime != lastTime)
         {
             lastTime = currentTime;
             this.UpdateBonuses();

@@ -107,7 +107,7 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 				bankPanelInst = null;
 			});
 			bankPanelInst.GetComponent<UIPanel>().StartTransition("Dismiss Forward");
-			if (Utility.gm == GameMode.Search)
+			if (!Utility.StringEqualsAny(Application.loadedLevelName, "MainRoom", "MainRoomHD", "MainRoomHD_OldGame", "MainRoom_OldGame"))
 			{
 				Utility.RemoveFromStack();
 			}
@@ -121,7 +121,7 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 			destroyDarkTexture();
 			mVisible = false;
 			bankPanelInst = null;
-			if (Utility.gm == GameMode.Search)
+			if (!Utility.StringEqualsAny(Application.loadedLevelName, "MainRoom", "MainRoomHD", "MainRoomHD_OldGame", "MainRoom_OldGame"))
 			{
 				Utility.RemoveFromStack();
 			}

@@ -131,7 +131,7 @@ public class CollectionsPanel: MonoBehaviour
             
 		}
 
-        // Runs even when no data is loaded, so the button label always reflects the current slots.
+        // Runs outside the guard; CheckMergheCollection itself waits for the player and the data.
         CheckMergheCollection();
 	}
 
@@ -377,6 +377,8 @@ public class CollectionsPanel: MonoBehaviour
     /// </summary>
     private void CheckMergheCollection()
     {
+        if (GS.resourceParser == null || GS.Player == null)
+            return;
         if (GS.Player.ContainsInventoryItem(v0.GetObjectInfo().PrefabId)
             && GS.Player.ContainsInventoryItem(v1.GetObjectInfo().PrefabId)
             && GS.Player.ContainsInventoryItem(v2.GetObjectInfo().PrefabId) 

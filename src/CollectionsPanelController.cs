@@ -63,7 +63,7 @@ public class CollectionsPanelController : MonoBehaviour, IPanelController
 	
     public void HideCollectionPanel()
     {
-        if (IsVisible)
+        if (IsVisible && !animated)
         {
             Hide(null);
             

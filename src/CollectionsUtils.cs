@@ -30,6 +30,7 @@ public class CollectionsUtils
         response += "MODE: " + Utility.gm.ToString() + System.Environment.NewLine;
         response += "TOOLS VISIBLE?: " + Utility.ToolsDialogVisible.ToString() + System.Environment.NewLine;
         response += "CollectionsPanelController animated?: " + InstanceOf<CollectionsPanelController>().Animated.ToString() + System.Environment.NewLine;
+        Debug.Log(response);
     }
 	#endregion
 }

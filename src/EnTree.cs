@@ -82,7 +82,7 @@ public class EnTree
 	        }
           else
           {
-              this.treeEnergy = 0;
+              SetEnergy(0);
           }
         }
     }

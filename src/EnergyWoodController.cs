@@ -22,14 +22,14 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
 		// sets that key to 1 at the end so it will not run again.
 		if ((TreeUpdateController.updTree)&&(PlayerPrefs.GetInt("MC_UPDATE_TREE")==0)){
 			int playerLVL = PlayerPrefs.GetInt("MC_PLAYER_LEVEL");
-			// Worked example: level 10 gives all = 120, allTree = 24, numberOfTree = 6, reminder =
-			// 0, newEnergy = 120.
+			// Worked example: level 10 gives all = 120, allTree = 24, numberOfTree = 1 (the one
+			// tree), reminder = 0, newEnergy = 120.
 			int all = 60+playerLVL*6;
 			int allTree = all/5;
-			// oldTrees holds one tree, so indexing it by i or by numberOfTree (or numberOfTree+1)
-			// only stays in range while those indices are below 1.
-			numberOfTree = allTree/4;
-			int reminder = allTree%4;
+			// Only as many trees as oldTrees holds are filled; with every tree full no partly built
+			// one is left.
+			numberOfTree = Mathf.Min(allTree/4, oldTrees.Length);
+			int reminder = numberOfTree < oldTrees.Length ? allTree%4 : 0;
 			int newEnergy = allTree*5;
 			
 			// Max energy is reset to zero before the loops rebuild it through MaxEnergyLevelUP

@@ -85,14 +85,15 @@ public class InventoryBonusesTab : MonoBehaviour
     }
 
     /// <summary>
-    /// UpdateCurrentPageIndex clamps currentPage, but the page argument itself is not clamped; a
-    /// page past the items leaves every slot empty.
+    /// UpdateCurrentPageIndex clamps currentPage, and the page argument is clamped the same way, so
+    /// a page past the items shows the last page.
     /// </summary>
     public void LoadPage (int page)
     {
         if (GS.Player != null)
         {
             UpdateCurrentPageIndex();
+            page = System.Math.Max(0, System.Math.Min(page, NumberPages - 1));
             
             ResetViews();
 

@@ -86,14 +86,14 @@ public class InventoryEnergyTab : MonoBehaviour
     }
     
     /// <summary>
-    /// The page argument is not clamped; only currentPage is. A page with no items leaves all slots
-    /// empty.
+    /// The page argument is clamped like currentPage, so a page past the items shows the last page.
     /// </summary>
     public void LoadPage (int page)
     {
         if (GS.Player != null)
         {
             UpdateCurrentPageIndex();
+            page = System.Math.Max(0, System.Math.Min(page, NumberPages - 1));
             
             ResetViews();
             

@@ -73,10 +73,11 @@ public class InventoryItemsTab : MonoBehaviour
 	{
 		if( GS.Player != null )
 		{
-			// This clamps currentPage, but the page argument is only raised to at least 0, never
-			// lowered.
+			// This clamps currentPage, and the page argument is clamped the same way.
 			UpdateCurrentPageIndex();
 
+			if( page >= NumberPages )
+				page = NumberPages - 1;
 			if( page < 0 )
 				page = 0;
 
@@ -85,8 +86,7 @@ public class InventoryItemsTab : MonoBehaviour
 			List<InventoryItem> tools = GS.Player.GetTools();
 			InventoryItemsView[] views = ViewArray;
 			
-			// The loop stops at the end of the list, so a page past the end just shows empty
-			// slots.
+			// The loop stops at the end of the list, so the last page may fill fewer slots.
 			for( int i = 6 * page; i < Mathf.Min( 6 * ( page + 1 ), tools.Count ); i++ )
 			{
 				views[ i - 6 * page ].Init( tools[i].objectInfo );

@@ -64,7 +64,7 @@ public class MStoreBonusTab : MonoBehaviour
     }
 
     /// <summary>
-    /// Clamps the stored page, not the argument, so LoadPage still uses the page it was given.
+    /// Clamps the stored page; LoadPage clamps the page it was given the same way.
     /// </summary>
     public void ClampIndex()
     {
@@ -86,6 +86,7 @@ public class MStoreBonusTab : MonoBehaviour
         {
             ResetAll();
             ClampIndex();
+            page = Mathf.Max(0, Mathf.Min(page, NumberPages - 1));
 
             MStoreBonusView[] views = ViewArray;
 

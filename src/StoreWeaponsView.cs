@@ -123,7 +123,7 @@ public class StoreWeaponsView : MonoBehaviour {
 									SoundController.Instance.PlayButtonSound1();
 
 									if (StatisticController.Instance) {
-										StatisticController.Instance.PurchaseRequest (objectInfo.PrefabId, objectInfo.GetPrice (), 0, arr);
+										StatisticController.Instance.PurchaseRequest (objectInfo.PrefabId, price, 0, arr);
 									}
 						}, () => {
 						});
@@ -144,7 +144,7 @@ public class StoreWeaponsView : MonoBehaviour {
 									SoundController.Instance.PlayButtonSound1();
 
 									if (StatisticController.Instance) {
-										StatisticController.Instance.PurchaseRequest (objectInfo.PrefabId, 0, objectInfo.GetPrice (), arr);
+										StatisticController.Instance.PurchaseRequest (objectInfo.PrefabId, 0, price, arr);
 									}
 						}, () => {
 						});

@@ -347,6 +347,26 @@ public class BankTests : IDisposable
 	}
 
 	[Fact]
+	public void TheBankThatTheTreeOpensInTheWoodLeavesTheWindowStackAsItWas()
+	{
+		TestWorld.Fresh();
+		TestWorld.MainRoom(true);
+		EngineHost.RunFrames(1);
+		Application.LoadLevel("EnergyWood");
+		EngineHost.RunFrames(2);
+		TestWorld.TapOn(Object.FindObjectOfType<ClickOnTree>());
+		Object.FindObjectOfType<EnergyTreeWindow>().UpgradeBtn.Press();
+		EngineHost.RunFrames(2);
+		BankPanel panel = Object.FindObjectOfType<BankPanel>();
+		Assert.True(Singleton<BankController>.GetSingleton().IsVisible);
+
+		panel.closeButton.Press();
+		EngineHost.RunFrames(2);
+		Assert.True(panel == null);
+		Assert.True(Utility.WindowStackIsEmpty);
+	}
+
+	[Fact]
 	public void ABuyIsIgnoredWhileAModalDialogIsUpAndTheCloseToo()
 	{
 		BankController bank = MainRoom();

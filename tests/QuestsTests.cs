@@ -192,6 +192,37 @@ public class QuestsTests
 	}
 
 	[Fact]
+	public void ASaveAwaitingTheTreeUpdateGetsAFullTopTreeOnce()
+	{
+		NewRun();
+		MainRoom(true);
+		int max = GS.Player.GetMaxEnergy();
+		PlayerPrefs.SetInt("MC_UPDATE_TREE", 0);
+		TreeUpdateController.updTree = true;
+		try
+		{
+			PassTheGate();
+			Assert.Equal("EnergyWood", Application.loadedLevelName);
+			EngineHost.RunFrames(1);
+			Transform tree = GameObject.Find("Tree1").transform;
+			Assert.True(tree.Find("3").gameObject.activeSelf);
+			Assert.False(tree.Find("1").gameObject.activeSelf);
+			Assert.Equal(20f, PlayerPrefs.GetFloat("EN_TREEKEY1"));
+			Assert.Equal(max + 20, GS.Player.GetMaxEnergy());
+			Assert.Equal(1, PlayerPrefs.GetInt("MC_UPDATE_TREE"));
+
+			PassTheGate();
+			PassTheGate();
+			Assert.Equal("EnergyWood", Application.loadedLevelName);
+			Assert.Equal(max + 20, GS.Player.GetMaxEnergy());
+		}
+		finally
+		{
+			TreeUpdateController.updTree = false;
+		}
+	}
+
+	[Fact]
 	public void AQuestIsReadFinishedForGoldAndRewardedOnce()
 	{
 		NewRun();
