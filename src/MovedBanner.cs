@@ -40,7 +40,7 @@ public class MovedBanner : MonoBehaviour {
 		angle = startAngle;
 		transform.localPosition = position;
 		transform.localScale = scale;
-		banner.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1f);
+		banner.renderer.material.color = color;
 	}
 
 	public void setDelta(float deltaAngle, float sinDelta, float cosDelta)

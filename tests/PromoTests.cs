@@ -49,6 +49,11 @@ public class PromoTests : IDisposable
 		return Array.Find(Object.FindObjectsOfType<BannerObject>(), b => b.getDescription() == window.promoGameText.Text);
 	}
 
+	static BannerObject Big()
+	{
+		return Array.Find(Object.FindObjectsOfType<BannerObject>(), b => b.closeButton != null);
+	}
+
 	static CommerceController Commerce()
 	{
 		Application.LoadLevel("Loader");
@@ -120,6 +125,18 @@ public class PromoTests : IDisposable
 
 		Application.LoadLevel("EnergyWood");
 		Assert.False(ad.IsBuilt());
+		EngineHost.RunSeconds(2f);
+		Assert.False(ad.IsBuilt());
+	}
+
+	[Fact]
+	public void AWindowAdOnWindows81ComesWithItsCloseContainer()
+	{
+		DeviceManager.Override = "WINDOWS,WIN8";
+		Windows_Ad_Plugin.Helper.Instance.HandleDestruction();
+		Application.LoadLevel("Loader");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainRoom", 30f));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("container(Clone)") != null, 2f));
 	}
 
 	[Fact]
@@ -240,6 +257,50 @@ public class PromoTests : IDisposable
 		EngineHost.RunFrames(1);
 		Assert.True(big == null);
 		Assert.False(promo.is_banner_big);
+	}
+
+	[Fact]
+	public void AFullScreenBannerClickedOutsideTheBannerLevelsLeavesTheSlidingBannersGoing()
+	{
+		PromoBannerController promo = LocalPromo();
+		Window(promo).playButton.Press();
+		GS.Player.FirstTime = 0;
+		Assert.True(EngineHost.RunUntil(() => promo.current_banner_small_id == 4, 90f));
+
+		Application.LoadLevel("EnergyWood");
+		Big().button.Press();
+		EngineHost.RunFrames(1);
+		Assert.Equal(4, promo.Data.getCountBanners());
+		Assert.False(promo.is_banner_big);
+
+		Application.LoadLevel("MainRoom");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("AnimationManager") != null, 2f));
+		BannerAnimationManager slider = GameObject.Find("AnimationManager").GetComponent<BannerAnimationManager>();
+		Assert.True(EngineHost.RunUntil(() => slider.SmallBanner != null, 15f));
+	}
+
+	[Fact]
+	public void TheFullScreenBannersGoOnAfterASlidingBannerClickShortensTheList()
+	{
+		PromoBannerController promo = LocalPromo();
+		Window(promo).playButton.Press();
+		GS.Player.FirstTime = 0;
+		EngineHost.RunSeconds(2f);
+		for (int i = 0; i < 8; i++)
+		{
+			Application.LoadLevel("MainRoom");
+			if (Big() != null)
+				Big().closeButton.Press();
+			EngineHost.RunFrames(1);
+		}
+		BannerAnimationManager slider = GameObject.Find("AnimationManager").GetComponent<BannerAnimationManager>();
+		Assert.True(EngineHost.RunUntil(() => slider.SmallBanner != null, 15f));
+		EngineHost.RunSeconds(1.5f);
+		slider.SmallBanner.GetComponent<BannerObject>().button.Press();
+		Assert.Equal(4, promo.Data.getCountBanners());
+
+		Application.LoadLevel("MainRoom");
+		Assert.NotNull(Big());
 	}
 
 	[Fact]

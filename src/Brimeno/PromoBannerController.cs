@@ -164,7 +164,16 @@ namespace Brimeno
 
         public int getStepShow()
         {
-            // Returns the N interval of the banner that the next showBanner call will display.
+            // Returns the N interval of the banner that the next showBanner call will display, after
+            // the same reset as showBanner; 0 (no banner) while the list is empty.
+            if (bannerData.BannerList.Count == 0)
+            {
+                return 0;
+            }
+            if (bannerData.BannerList.Count <= current_banner_big_id)
+            {
+                current_banner_big_id = 0;
+            }
             return this.bannerData.BannerList[current_banner_big_id].getIntervalN();
         }
 
@@ -350,10 +359,16 @@ namespace Brimeno
             {
                 return;
             }
-            // With no overlay running, the banner is only dropped from the list.
+            // With no overlay running, a shown full-screen banner is closed, the banner dropped from
+            // the list and the teardown started as with an overlay.
             if (animationManager == null)
             {
+                if (is_banner_big)
+                {
+                    DestroyBigBanner();
+                }
                 bannerData.BannerList.RemoveAt(current_destroy_banner);
+                StartCoroutine(cor_DeleteManager());
             }
             else
             {
@@ -369,6 +384,11 @@ namespace Brimeno
                 // After one second, removes the overlay and this object if that was the last
                 // banner.
                 StartCoroutine(cor_DeleteManager());
+            }
+            // The overlay index may now be past the shrunk list; the rotation goes on from the first.
+            if (current_banner_small_id >= bannerData.BannerList.Count)
+            {
+                current_banner_small_id = 0;
             }
         }
 

@@ -74,6 +74,11 @@ namespace UnityEngine
 			Scheduler.Stop(this, c => c.methodName == methodName);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Scheduler.StopAll(this);
+		}
+
 		public static void print(object message)
 		{
 			Debug.Log(message);

@@ -76,6 +76,17 @@ namespace Brimeno.Commerce
 			NativeXHandler.e_didPerformAction += didPerformAction;
 		}
 
+		void OnDisable()
+		{
+			NativeXHandler.e_didSDKinitialize -= didSDKInititialize;
+			NativeXHandler.e_didAdLoad -= didAdLoad;
+			NativeXHandler.e_actionCompleted -= actionComplete;
+			NativeXHandler.e_actionFailed -= actionFailed;
+			NativeXHandler.e_userLeavingApplication -= userLeavingApplication;
+			NativeXHandler.e_balanceTransfered -= balanceTransfered;
+			NativeXHandler.e_didPerformAction -= didPerformAction;
+		}
+
 		void balanceTransfered(NativeXCurrencyData obj)
 		{
 			// With no bank, the transferred balance is logged and dropped. It is not kept for a

@@ -44,6 +44,7 @@ namespace Brimeno.Commerce
 
 		public override void hideBanner()
 		{
+			StopAllCoroutines();
 			Windows_Ad_Plugin.Helper.Instance.HandleDestruction();
 			Destroy(container);
 			isShow = false;
@@ -54,8 +55,8 @@ namespace Brimeno.Commerce
 		}
 
 		/// <summary>
-		/// Polls every half second until the helper reports an ad. Each pass starts a fresh
-		/// coroutine instead of looping in place.
+		/// Polls every half second until the helper reports an ad or hideBanner stops it. Each pass
+		/// starts a fresh coroutine instead of looping in place.
 		/// </summary>
 		private IEnumerator cor_CreateBanner()
 		{
@@ -73,7 +74,7 @@ namespace Brimeno.Commerce
 					// A STATIC banner gets no container and no close button.
 					if(currentTypeCommerce != TYPE_COMMERCE.STATIC)
 					{
-						container = Instantiate(Resources.Load("Cross/Commerce/сontainer")) as GameObject;
+						container = Instantiate(Resources.Load("Cross/Commerce/container")) as GameObject;
 						isShow = true;
 					}
 				}

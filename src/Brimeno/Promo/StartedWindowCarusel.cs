@@ -513,6 +513,9 @@ namespace Brimeno.Promo
 		private float getStartScale(int index)
 		{
 			float angle = getStartAngle(index);
+			// Wraps the angle into [-PI, PI] as MovedBanner does, so one of the ranges below takes it.
+			if (angle < -Mathf.PI) angle = angle + 2*Mathf.PI;
+			if (angle > Mathf.PI) angle = angle - 2*Mathf.PI;
 			//scale parameters
 			float k = 3.5f;
 			float b = 3.5f;
