@@ -21,7 +21,7 @@ namespace Brimeno.Commerce
 
 
 		/// <summary>
-		/// Only INTERSTITIAL produces a log line. Every other type is ignored without a message.
+		/// Only IMAGE (the interstitial) produces a log line. Every other type is ignored without a message.
 		/// </summary>
 		public override void showBanner(TYPE_COMMERCE type)
 		{
