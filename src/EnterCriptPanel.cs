@@ -48,7 +48,7 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 
 	private GameObject darkTexture;
 
-	private bool flag;
+	private bool rewardListRewound;
 
 	public EnterCriptPanel()
 	{
@@ -61,7 +61,7 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 	public void show(string RoomiId)
 	{
 		// Clearing this makes the next Update snap the reward list back to its start.
-		this.flag = false;
+		this.rewardListRewound = false;
 		Utility.SetActiveDialogWithoutDark();
 		UIPanel component = base.GetComponent<UIPanel>();
 		component.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => this.createDarkTexture());
@@ -141,15 +141,15 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 				{
 					continue;
 				}
-				IUIListObject uIListObject = this.rewardRoomItemsList.CreateItem(prefab);
-				uIListObject.Data = youCanFindObject;
+				IUIListObject item = this.rewardRoomItemsList.CreateItem(prefab);
+				item.Data = youCanFindObject;
 				if (!DeviceManager.isScreenHD())
 				{
-					((UIListItem)uIListObject).SetSize(64f, 64f);
+					((UIListItem)item).SetSize(64f, 64f);
 				}
 				else
 				{
-					((UIListItem)uIListObject).SetSize(128f, 128f);
+					((UIListItem)item).SetSize(128f, 128f);
 				}
 				// Items are positioned after every insert so each new one lands after the last.
 				this.rewardRoomItemsList.PositionItems();
@@ -221,8 +221,8 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 			string text = Localizator.getText("cript_buy_count_request");
 			return TextUtils.replaceVars(text, strs);
 		}
-		string text1 = Localizator.getText("cript_buy_single_request");
-		return TextUtils.replaceVars(text1, strs);
+		string singleText = Localizator.getText("cript_buy_single_request");
+		return TextUtils.replaceVars(singleText, strs);
 	}
 
 	private void loadRoom()
@@ -259,21 +259,20 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 	private void onBuyAndSearch(IUIObject btn)
 	{
 		Framework.StuffData stuffData = GS.resourceParser.getStuffData(Singleton<CriptEnter>.GetSingleton().getClockStuffId());
-		GameObject gameObject = UnityEngine.Object.Instantiate(stuffData.getIconPrefab()) as GameObject;
-		gameObject.GetComponent<SpriteBase>().SetSize(128f, 128f);
-		int enterClockCount = Singleton<CriptEnter>.GetSingleton().getEnterClockCount();
-		int num = Singleton<CriptEnter>.GetSingleton().getBuyClockCount();
-		Framework.StuffProduct stuffProfuctForIdAndCount = GS.resourceParser.getStuffProfuctForIdAndCount(stuffData.getId(), num);
-		int price = stuffProfuctForIdAndCount.getPrice();
+		GameObject stuffIcon = UnityEngine.Object.Instantiate(stuffData.getIconPrefab()) as GameObject;
+		stuffIcon.GetComponent<SpriteBase>().SetSize(128f, 128f);
+		int buyClockCount = Singleton<CriptEnter>.GetSingleton().getBuyClockCount();
+		Framework.StuffProduct product = GS.resourceParser.getStuffProfuctForIdAndCount(stuffData.getId(), buyClockCount);
+		int price = product.getPrice();
 		// With too little currency the bank opens and nothing is charged. A product that is
 		// neither gold nor silver does nothing.
-		Utility.ShowUniversalDialog(string.Empty, this.getRequestText(num, stuffData.getName(), price), gameObject, () => {
-			if (stuffProfuctForIdAndCount.isGold())
+		Utility.ShowUniversalDialog(string.Empty, this.getRequestText(buyClockCount, stuffData.getName(), price), stuffIcon, () => {
+			if (product.isGold())
 			{
 				if (Game.getMonetaryManager().TotalGold >= price)
 				{
 					Game.getMonetaryManager().RemoveGold(price);
-					PlayerStuffAPI.addItem(stuffData.getId(), num);
+					PlayerStuffAPI.addItem(stuffData.getId(), buyClockCount);
 					LocalSaver.save();
 					this.onSearch(null);
 					return;
@@ -284,14 +283,14 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 					return;
 				}
 			}
-			else if (!stuffProfuctForIdAndCount.isSilver())
+			else if (!product.isSilver())
 			{
 				return;
 			}
 			else if (Game.getMonetaryManager().TotalSilver >= price)
 			{
 				Game.getMonetaryManager().RemoveSilver(price);
-				PlayerStuffAPI.addItem(stuffData.getId(), num);
+				PlayerStuffAPI.addItem(stuffData.getId(), buyClockCount);
 				LocalSaver.save();
 				this.onSearch(null);
 				return;
@@ -358,18 +357,18 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 	{
 		Framework.StuffData stuffData = GS.resourceParser.getStuffData(Singleton<CriptEnter>.GetSingleton().getClockStuffId());
 		GameObject iconPrefab = stuffData.getIconPrefab();
-		GameObject gameObject = Utility.CreateObject(iconPrefab);
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = this.localPositionOfClockIcon;
+		GameObject clockIcon = Utility.CreateObject(iconPrefab);
+		clockIcon.transform.parent = base.transform;
+		clockIcon.transform.localScale = Vector3.one;
+		clockIcon.transform.localPosition = this.localPositionOfClockIcon;
 		if (!DeviceManager.isScreenHD())
 		{
-			gameObject.GetComponent<SpriteBase>().SetSize(64f, 64f);
+			clockIcon.GetComponent<SpriteBase>().SetSize(64f, 64f);
 			return;
 		}
 		else
 		{
-			gameObject.GetComponent<SpriteBase>().SetSize(128f, 128f);
+			clockIcon.GetComponent<SpriteBase>().SetSize(128f, 128f);
 			return;
 		}
 	}
@@ -379,13 +378,12 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 	/// </summary>
 	private void createRoomIcon()
 	{
-		float single = 0f;
+		float rotateValue = 0f;
 		GameObject gameObject = null;
 		string roomId = Singleton<CriptEnter>.GetSingleton().roomId;
-		string str = roomId;
 		if (roomId != null)
 		{
-			switch (str)
+			switch (roomId)
 			{
 				case "r1":
 				{
@@ -439,7 +437,7 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 			gameObject.transform.parent = base.transform;
 			gameObject.transform.localScale = Vector3.one;
 			gameObject.transform.localPosition = this.localPositionOfRoomIcon;
-			gameObject.transform.localRotation = Quaternion.AngleAxis(single, Vector3.forward);
+			gameObject.transform.localRotation = Quaternion.AngleAxis(rotateValue, Vector3.forward);
 		}
 	}
 
@@ -459,11 +457,11 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 
 	/// <summary>
 	/// Runs once after each show, scrolling the list back to the start; further frames return at
-	/// once while flag stays set.
+	/// once while rewardListRewound stays set.
 	/// </summary>
 	private void Update()
 	{
-		if (this.flag)
+		if (this.rewardListRewound)
 		{
 			return;
 		}
@@ -476,7 +474,7 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 			}
 			this.rewardRoomItemsList.ScrollListTo(this.scrollPos);
 			this.rewardRoomItemsList.RepositionItems();
-			this.flag = true;
+			this.rewardListRewound = true;
 			return;
 		}
 	}

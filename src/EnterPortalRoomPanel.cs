@@ -103,13 +103,12 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 	/// </summary>
 	private void createRoomIcon()
 	{
-		float single = 0f;
+		float rotateValue = 0f;
 		GameObject gameObject = null;
 		string roomId = Singleton<PortalRoomController>.GetSingleton().roomId;
-		string str = roomId;
 		if (roomId != null)
 		{
-			switch (str)
+			switch (roomId)
 			{
 				case "r1":
 				{
@@ -158,7 +157,7 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 			gameObject.transform.parent = base.transform;
 			gameObject.transform.localScale = Vector3.one;
 			gameObject.transform.localPosition = this.localPositionOfRoomIcon;
-			gameObject.transform.localRotation = Quaternion.AngleAxis(single, Vector3.forward);
+			gameObject.transform.localRotation = Quaternion.AngleAxis(rotateValue, Vector3.forward);
 		}
 	}
 
@@ -169,18 +168,18 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 	{
 		Framework.StuffData stuffData = GS.resourceParser.getStuffData(Singleton<PortalRoomController>.GetSingleton().getRubyStuffId());
 		GameObject iconPrefab = stuffData.getIconPrefab();
-		GameObject gameObject = Utility.CreateObject(iconPrefab);
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = this.localPositionOfRubyIcon;
+		GameObject rubyIcon = Utility.CreateObject(iconPrefab);
+		rubyIcon.transform.parent = base.transform;
+		rubyIcon.transform.localScale = Vector3.one;
+		rubyIcon.transform.localPosition = this.localPositionOfRubyIcon;
 		if (!DeviceManager.isScreenHD())
 		{
-			gameObject.GetComponent<SpriteBase>().SetSize(64f, 64f);
+			rubyIcon.GetComponent<SpriteBase>().SetSize(64f, 64f);
 			return;
 		}
 		else
 		{
-			gameObject.GetComponent<SpriteBase>().SetSize(128f, 128f);
+			rubyIcon.GetComponent<SpriteBase>().SetSize(128f, 128f);
 			return;
 		}
 	}
@@ -215,9 +214,9 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 				{
 					continue;
 				}
-				IUIListObject uIListObject = this.rewardRoomItemsList.CreateItem(prefab);
-				uIListObject.Data = youCanFindObject;
-				((UIListItem)uIListObject).SetSize(128f, 128f);
+				IUIListObject item = this.rewardRoomItemsList.CreateItem(prefab);
+				item.Data = youCanFindObject;
+				((UIListItem)item).SetSize(128f, 128f);
 				this.rewardRoomItemsList.PositionItems();
 			}
 			this.rewardRoomItemsList.ScrollListTo(0f);
@@ -260,8 +259,8 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 			string text = Localizator.getText("portal_buy_count_request");
 			return TextUtils.replaceVars(text, strs);
 		}
-		string text1 = Localizator.getText("portal_buy_single_request");
-		return TextUtils.replaceVars(text1, strs);
+		string singleText = Localizator.getText("portal_buy_single_request");
+		return TextUtils.replaceVars(singleText, strs);
 	}
 
 	private void loadRoom()
@@ -295,19 +294,18 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 	private void onBuyAndSearch(IUIObject btn)
 	{
 		Framework.StuffData stuffData = GS.resourceParser.getStuffData(Singleton<PortalRoomController>.GetSingleton().getRubyStuffId());
-		GameObject gameObject = UnityEngine.Object.Instantiate(stuffData.getIconPrefab()) as GameObject;
-		gameObject.GetComponent<SpriteBase>().SetSize(128f, 128f);
-		int enterRubyCount = Singleton<PortalRoomController>.GetSingleton().getEnterRubyCount();
-		int enterClockCount = Singleton<PortalRoomController>.GetSingleton().getBuyRubyCount();
-		Framework.StuffProduct stuffProfuctForIdAndCount = GS.resourceParser.getStuffProfuctForIdAndCount(stuffData.getId(), enterClockCount);
-		int price = stuffProfuctForIdAndCount.getPrice();
-		Utility.ShowUniversalDialog(string.Empty, this.getRequestText(enterClockCount, stuffData.getName(), price), gameObject, () => {
-			if (stuffProfuctForIdAndCount.isGold())
+		GameObject stuffIcon = UnityEngine.Object.Instantiate(stuffData.getIconPrefab()) as GameObject;
+		stuffIcon.GetComponent<SpriteBase>().SetSize(128f, 128f);
+		int buyRubyCount = Singleton<PortalRoomController>.GetSingleton().getBuyRubyCount();
+		Framework.StuffProduct product = GS.resourceParser.getStuffProfuctForIdAndCount(stuffData.getId(), buyRubyCount);
+		int price = product.getPrice();
+		Utility.ShowUniversalDialog(string.Empty, this.getRequestText(buyRubyCount, stuffData.getName(), price), stuffIcon, () => {
+			if (product.isGold())
 			{
 				if (Game.getMonetaryManager().TotalGold >= price)
 				{
 					Game.getMonetaryManager().RemoveGold(price);
-					PlayerStuffAPI.addItem(stuffData.getId(), enterClockCount);
+					PlayerStuffAPI.addItem(stuffData.getId(), buyRubyCount);
 					LocalSaver.save();
 					this.onSearch(null);
 				}
@@ -316,12 +314,12 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 					Singleton<BankController>.GetSingleton().ShowBank();
 				}
 			}
-			else if (stuffProfuctForIdAndCount.isSilver())
+			else if (product.isSilver())
 			{
 				if (Game.getMonetaryManager().TotalSilver >= price)
 				{
 					Game.getMonetaryManager().RemoveSilver(price);
-					PlayerStuffAPI.addItem(stuffData.getId(), enterClockCount);
+					PlayerStuffAPI.addItem(stuffData.getId(), buyRubyCount);
 					LocalSaver.save();
 					this.onSearch(null);
 				}

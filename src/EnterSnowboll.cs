@@ -44,8 +44,8 @@ public class EnterSnowboll : MonoBehaviour
     /// </summary>
     public void show(string RoomiId)
     {
-        // Resetting flag makes Update realign the reward list once on the next frame.
-        flag = false;
+        // Resetting rewardListRewound makes Update realign the reward list once on the next frame.
+        rewardListRewound = false;
         Utility.SetActiveDialogWithoutDark();
         UIPanel panel = GetComponent<UIPanel>();
 
@@ -222,20 +222,20 @@ public class EnterSnowboll : MonoBehaviour
         roomModeText.Text = TextUtils.getTimeModeStringLoc(Singleton<SnowballEnter>.GetSingleton().getRoomInfo().RoomTimeMode);
         this.SetTapAction(this.onTouch);
     }
-    private bool flag = false;
+    private bool rewardListRewound = false;
     /// <summary>
     /// Runs once after each show, pushing the reward list back toward 0 after layout has settled.
     /// </summary>
     void Update()
     {
-        if (!flag)
+        if (!rewardListRewound)
         {
             scrollPos -= 0.2F;
             if (scrollPos < 0.0F)
                 scrollPos = 0.0f;
             rewardRoomItemsList.ScrollListTo(scrollPos);
             rewardRoomItemsList.RepositionItems();
-            flag = true;
+            rewardListRewound = true;
         }
     }
 
@@ -267,7 +267,6 @@ public class EnterSnowboll : MonoBehaviour
         Framework.StuffData stuffData = GS.resourceParser.getStuffData(Singleton<SnowballEnter>.GetSingleton().getBallStuffId());
         GameObject stuffIcon = (GameObject)Instantiate(stuffData.getIconPrefab());
         stuffIcon.GetComponent<SpriteBase>().SetSize(128, 128);
-        int providentlyCount = Singleton<SnowballEnter>.GetSingleton().getEnterBallCount();
         int buyCount = Singleton<SnowballEnter>.GetSingleton().getBuyBallCount();
         Framework.StuffProduct product = GS.resourceParser.getStuffProfuctForIdAndCount(stuffData.getId(), buyCount);
         int totalPrice = product.getPrice();
