@@ -327,8 +327,8 @@ public static class Utility
 	
 	public static void CreateEllipseEffect (Vector3 position)
 	{
-		GameObject ellipesPrefab = Resources.Load("Effects/EllipseController", typeof(GameObject)) as GameObject;
-		GameObject ellipse = GameObject.Instantiate(ellipesPrefab, position, Quaternion.identity) as GameObject;
+		GameObject ellipsePrefab = Resources.Load("Effects/EllipseController", typeof(GameObject)) as GameObject;
+		GameObject ellipse = GameObject.Instantiate(ellipsePrefab, position, Quaternion.identity) as GameObject;
 		// Only the latest ellipse is tracked; an earlier one still alive is left in the scene.
 		ellipseEffect = ellipse;
 	}
@@ -430,22 +430,22 @@ public static class Utility
 		{
 			return sourceList;
 		}
-		List<InventoryObjectInfo> buildingsList = new List<InventoryObjectInfo>();
+		List<InventoryObjectInfo> shuffledList = new List<InventoryObjectInfo>();
 		
 		for (int k = 0; k < sourceList.Count; k ++)
 		{
-			buildingsList.Add(sourceList[k]);	
+			shuffledList.Add(sourceList[k]);	
 		}
 		
 		for (int i = 1; i < sourceList.Count; i++)
         {
-            InventoryObjectInfo temp  = buildingsList[i];
+            InventoryObjectInfo temp  = shuffledList[i];
             // Next(i + 1) returns 0..i, so item i swaps with an earlier item or stays in place.
             int randomIndex = GS.rndGen.Next(i + 1);
-            buildingsList[i] = buildingsList[randomIndex];
-            buildingsList[randomIndex] = temp;
+            shuffledList[i] = shuffledList[randomIndex];
+            shuffledList[randomIndex] = temp;
         }
-		return buildingsList;
+		return shuffledList;
 	}
 	private static GameObject syncWindowPrefab;
 	private static GameObject syncWindow;
@@ -454,8 +454,8 @@ public static class Utility
         // Characters outside ASCII become '?' before hashing, so strings that differ only in those
         // characters hash the same.
         byte[] bytes = Encoding.ASCII.GetBytes(unhashed);
-        MD5 CSP = MD5.Create();
-        byte[] byteHash = CSP.ComputeHash(bytes);
+        MD5 md5 = MD5.Create();
+        byte[] byteHash = md5.ComputeHash(bytes);
         StringBuilder sb = new StringBuilder();
  
         foreach (byte b in byteHash)
@@ -473,9 +473,9 @@ public static class Utility
 	/// </summary>
 	public static void EmitCollectionItem (string id, Vector3 position) {
 		
-		InventoryObjectInfo oi = GS.resourceParser.GetObjectInfoForPrefabId(id);
-		if (oi != null && oi.ObjectType == InventoryObjectType.CollectionsItem) {
-			GameObject blockPrefab = oi.GetGamePrefab();
+		InventoryObjectInfo info = GS.resourceParser.GetObjectInfoForPrefabId(id);
+		if (info != null && info.ObjectType == InventoryObjectType.CollectionsItem) {
+			GameObject blockPrefab = info.GetGamePrefab();
 			GameObject block = GameObject.Instantiate(blockPrefab, position, Quaternion.identity) as GameObject;
 			// Dims the block to half brightness.
 			block.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f, 1));
@@ -486,7 +486,7 @@ public static class Utility
 			collider.size = 2*colliderSize;
 			block.AddComponent<TapReceiver>();
 			CollectionObject script = block.AddComponent<CollectionObject>();
-			script.StartObject(oi);
+			script.StartObject(info);
 		}	
 	}
 	
@@ -576,9 +576,7 @@ public static class Utility
 			
 		    Vector3 defaultPoint = Camera.main.ScreenToWorldPoint(pinchCameraPoint);
 			
-		   	Vector3 res2 = new Vector3(defaultPoint.x, defaultPoint.y, pinchPosition.z);
-			
-			res = res2;
+		   	res = new Vector3(defaultPoint.x, defaultPoint.y, pinchPosition.z);
 		} else {
 			
 			res = pinchPosition;
