@@ -28,7 +28,7 @@ public class MonsterGenerator : MonoBehaviour
 	void Start()
 	{
 		if (Singleton<GS>.GetSingleton().PlayerStarted())
-			GenerateMonstres();
+			GenerateMonsters();
 	}
 
 	public void onGenerate()
@@ -53,7 +53,7 @@ public class MonsterGenerator : MonoBehaviour
 		lines.Clear();
 	}
 
-	public void GenerateMonstres()
+	public void GenerateMonsters()
 	{
 		if (!generatorEnabled || GS.resourceParser == null || GS.resourceParser.NPCs.Count == 0 || linePrefabs.Length == 0)
 			return;

@@ -18,7 +18,7 @@ public class TutorialController : Singleton<TutorialController>
     /// values are mostly about half the HD ones, which matches the half-scale arrows on non-HD
     /// screens.
     /// </summary>
-    private Vector3 vClicCastlePosition
+    private Vector3 vClickCastlePosition
     {
         get
         {
@@ -508,7 +508,7 @@ public class TutorialController : Singleton<TutorialController>
         if (Singleton<DbHandler>.GetSingleton())
             Singleton<DbHandler>.GetSingleton().writePlayer(GS.Player.getPlayerData());
         MonsterGenerator.Instance.onGenerate();
-        MonsterGenerator.Instance.GenerateMonstres();
+        MonsterGenerator.Instance.GenerateMonsters();
         print("work");
         if (Singleton<BankStockController>.GetSingleton())
             Singleton<BankStockController>.GetSingleton().showStockView();
@@ -822,7 +822,7 @@ public class TutorialController : Singleton<TutorialController>
         yield return new WaitForSeconds(0.3f);
         DestroyAllArrows();
 
-        CreateArrow(TutorialArrowType.VerticalTapHere, vClicCastlePosition, ObjectCameraType.Default);
+        CreateArrow(TutorialArrowType.VerticalTapHere, vClickCastlePosition, ObjectCameraType.Default);
     }
 
     private IEnumerator cor_WAIT_CLICK_ON_LIVING_ROOM()
@@ -982,7 +982,7 @@ public class TutorialController : Singleton<TutorialController>
                                                                        // before the kill-monster arrow appears, so the
                                                                        // arrow points at a target that is standing still.
                                                                        Singleton<TutorialMonsterGenerator>.
-                                                                           GetSingleton().GenerateMonstres();
+                                                                           GetSingleton().GenerateMonsters();
 
                                                                        Singleton<NPCCharacter>.GetSingleton(). 
                                                                            StopMoving();
@@ -1046,7 +1046,7 @@ public class TutorialController : Singleton<TutorialController>
         yield return new WaitForSeconds(0.3f);
         DestroyAllArrows();
 
-        CreateArrow(TutorialArrowType.VerticalTapHere, vClicCastlePosition, ObjectCameraType.Default);
+        CreateArrow(TutorialArrowType.VerticalTapHere, vClickCastlePosition, ObjectCameraType.Default);
     }
 
     private IEnumerator cor_CLICK_ON_BUTLERS_ROOM()

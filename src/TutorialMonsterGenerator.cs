@@ -23,7 +23,7 @@ public class TutorialMonsterGenerator : Singleton<TutorialMonsterGenerator>
 	/// Destroys every monster spawned so far, stops a spawn still waiting and starts with an empty
 	/// list, so calling this again replaces the set instead of adding to it.
 	/// </summary>
-	public void GenerateMonstres()
+	public void GenerateMonsters()
 	{
 		StopAllCoroutines();
 		if(monsterList != null)
