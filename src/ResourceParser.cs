@@ -13,7 +13,7 @@ public partial class ResourceParser
 {
 	public class AvatarSize
 	{
-		public int Widht;
+		public int Width;
 		public int Height;
 	}
 
@@ -303,7 +303,7 @@ public partial class ResourceParser
 		SocialAvatarHeight = Int(e, "SocialAvatarHeight");
 		GiftAvatarWidth = Int(e, "GiftAvatarWidth");
 		GiftAvatarHeight = Int(e, "GiftAvatarHeight");
-		AvatarSizeVar = new AvatarSize { Widht = Int(e, "AvatarWidth"), Height = Int(e, "AvatarHeight") };
+		AvatarSizeVar = new AvatarSize { Width = Int(e, "AvatarWidth"), Height = Int(e, "AvatarHeight") };
 	}
 
 	private static XmlElement Load(string name)

@@ -66,7 +66,7 @@ public class SocialTopView : MonoBehaviour
         {
             if (this.imageView)
                 UnityEngine.Object.Destroy(this.imageView);
-            this.imageView = this.currentFriendData.getAvatarSprite(GS.resourceParser.AvatarSizeVar.Widht, GS.resourceParser.AvatarSizeVar.Height).gameObject;
+            this.imageView = this.currentFriendData.getAvatarSprite(GS.resourceParser.AvatarSizeVar.Width, GS.resourceParser.AvatarSizeVar.Height).gameObject;
             this.imageView.transform.parent = this.transform;
             if (!DeviceManager.isScreenHD())
             {
