@@ -17,8 +17,8 @@ public class CriptEnter : Singleton<CriptEnter>
     /// </summary>
     public EnterWindowInfo getRoomInfo()
     {
-        RoomInfo r = PlayerRoomsAPI.getRoom(roomId);
-        RoomXmlDescription d = GS.resourceParser.GetRoomXmlDescription(roomId);
+        RoomInfo room = PlayerRoomsAPI.getRoom(roomId);
+        RoomXmlDescription description = GS.resourceParser.GetRoomXmlDescription(roomId);
         // Drops are computed here if Start ran before the user was initialized, and they stay
         // cached after that.
         if (droppedItems == null)
@@ -26,17 +26,17 @@ public class CriptEnter : Singleton<CriptEnter>
 
         EnterWindowInfo win = new EnterWindowInfo(
             roomId,
-            r.getRoomLevel(),
+            room.getRoomLevel(),
             LockRoom.LockState.Unlocked,
-            r.getRoomExp() / 100.0f,
+            room.getRoomExp() / 100.0f,
             0,
             GamePlay.getRewardRoomExp(roomId),
             GamePlay.getRewardRoomSilver(roomId),
-            d.getDescriptionLoc(),
-            d.getNameLoc(),
+            description.getDescriptionLoc(),
+            description.getNameLoc(),
             roomMode,
             droppedItems,
-            d);
+            description);
 
         return win;
     }

@@ -144,7 +144,7 @@ public class CriptPanel : Singleton<CriptPanel>
         }
 
         int totalPrice = getTotalStuffPrice(notValidStuffs);
-        string name = TextUtils.replaceVars(Localizator.getText("static_buy_all_stuffs"), "%count%", totalPrice.ToString());
+        string message = TextUtils.replaceVars(Localizator.getText("static_buy_all_stuffs"), "%count%", totalPrice.ToString());
 
         // The price is fixed when the dialog opens; if there is not enough gold when confirmed,
         // the bank is shown and nothing is bought.
@@ -152,9 +152,9 @@ public class CriptPanel : Singleton<CriptPanel>
             if (Game.getMonetaryManager().TotalGold >= totalPrice)
             {
 
-                int[] i = Game.getMonetaryManager().RemoveGold(totalPrice);
+                int[] remainder = Game.getMonetaryManager().RemoveGold(totalPrice);
                 if(StatisticController.Instance)
-                    StatisticController.Instance.PurchaseRequest("Not_available_stuffs",0, totalPrice, i);
+                    StatisticController.Instance.PurchaseRequest("Not_available_stuffs",0, totalPrice, remainder);
 
 
                 foreach (var item in notValidStuffs)
@@ -180,7 +180,7 @@ public class CriptPanel : Singleton<CriptPanel>
 
         ActionDialog.show(
             new Vector3(0, 0, -40.0f),
-            name,
+            message,
             stuffs,
             act,
             null

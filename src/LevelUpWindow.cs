@@ -35,9 +35,9 @@ public class LevelUpWindow : MonoBehaviour
 		});
 
 		btnTellFriends.SetValueChangedDelegate(btn2 => {
-				string wachaMessage = Localizator.getText("static_i_got_level") + " "+ GS.Player.GetLevel ().ToString() + " " + Localizator.getText("static_in_mystery_castle")+"http://link.example/game";				
+				string levelUpMessage = Localizator.getText("static_i_got_level") + " "+ GS.Player.GetLevel ().ToString() + " " + Localizator.getText("static_in_mystery_castle")+"http://link.example/game";				
 				Debug.Log ("Facebook Level up ");
-				Singleton<SocialController>.GetSingleton ().PostMessage (wachaMessage, "Level Up", SocialController.SocialPlatform.FACEBOOK);
+				Singleton<SocialController>.GetSingleton ().PostMessage (levelUpMessage, "Level Up", SocialController.SocialPlatform.FACEBOOK);
 				// Closing after the post lets the mail or rating prompt follow.
 				CloseWindow();
 	});

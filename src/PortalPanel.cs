@@ -48,14 +48,14 @@ public class PortalPanel : Singleton<PortalPanel> {
 		if(isValidStuffs()){
 			buyAllButton.gameObject.SetActiveRecursively(false);
 			openPortalButton.controlIsEnabled = true;
-			Color open = openPortalButton.spriteText.Color;
-			openPortalButton.spriteText.SetColor(new Color(open.r, open.g, open.b, 1.0f));
+			Color labelColor = openPortalButton.spriteText.Color;
+			openPortalButton.spriteText.SetColor(new Color(labelColor.r, labelColor.g, labelColor.b, 1.0f));
 			openPortalButton.SetValueChangedDelegate(onOpenPortal);
 		}else{
 			buyAllButton.gameObject.SetActiveRecursively(true);
 			buyAllButton.SetValueChangedDelegate(onBuyAll);
-			Color gainButton = openPortalButton.spriteText.Color;
-			openPortalButton.spriteText.SetColor(new Color(gainButton.r ,gainButton.g ,gainButton.b ,0.5f));
+			Color labelColor = openPortalButton.spriteText.Color;
+			openPortalButton.spriteText.SetColor(new Color(labelColor.r ,labelColor.g ,labelColor.b ,0.5f));
 			openPortalButton.controlIsEnabled = false;
 		}
 	}

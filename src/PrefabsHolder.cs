@@ -113,8 +113,8 @@ public static class PrefabsHolder
             prefab =getPrefab(getPathQuest(isTaken));
             // A missing owner resource gives a null owner here, and no error is logged. A missing
             // quest template throws on the next line instead.
-            GameObject tex = Resources.Load("Owners/" + namePrefab,typeof(GameObject)) as GameObject;
-            prefab.GetComponent<AddOwner>().owner = tex;
+            GameObject owner = Resources.Load("Owners/" + namePrefab,typeof(GameObject)) as GameObject;
+            prefab.GetComponent<AddOwner>().owner = owner;
             // Quest panels always use transition type 3.
             createTranz(prefab.GetComponent<UIPanel>().transitions, 3);
         }

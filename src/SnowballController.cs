@@ -27,8 +27,8 @@ public class SnowballController : MonoBehaviour
             PlayerRoomsAPI.addRoom(roomId);
         }
 
-        GameObject EnterSnowballPanel = PrefabsHolder.getEnterSnowballPanel();
-        GameObject panel = (GameObject)Instantiate(EnterSnowballPanel);
+        GameObject panelPrefab = PrefabsHolder.getEnterSnowballPanel();
+        GameObject panel = (GameObject)Instantiate(panelPrefab);
         panel.GetComponent<EnterSnowboll>().show(roomId);
 
     }

@@ -40,7 +40,7 @@ public class SnowballEnter : Singleton<SnowballEnter>
     // Use this for initialization
     void Start()
     {
-        RoomModeSt();
+        PickRoomMode();
         if (GS.userInitialized)
         {   
             droppedItems = GamePlay.getDropObjectsForRoom(roomId, roomMode);
@@ -52,12 +52,12 @@ public class SnowballEnter : Singleton<SnowballEnter>
     /// get the same lighting. prevRoomMod is static, so this holds across instances. It recurses,
     /// so it never ends if the random source can return only one mode.
     /// </summary>
-    void RoomModeSt()
+    void PickRoomMode()
     {
         roomMode = GamePlay.getRandomRoomTimeMode();
         if (roomMode == prevRoomMod)
         {
-            RoomModeSt();
+            PickRoomMode();
         }
         else
         {

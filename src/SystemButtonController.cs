@@ -31,9 +31,9 @@ public class SystemButtonController : MonoBehaviour
         Utility.SetActiveDialog();
         // The far-off spawn position keeps the panel out of view until its own transition places
         // it.
-        GameObject temp = Instantiate(source, new Vector3(10000,-10000,100), Quaternion.identity) as GameObject;
-        temp.GetComponent<QuitWindowPanel>().setupQuitPanel();
-        temp.GetComponent<UIPanel>().StartTransition("Bring In Forward");
+        GameObject quitWindow = Instantiate(source, new Vector3(10000,-10000,100), Quaternion.identity) as GameObject;
+        quitWindow.GetComponent<QuitWindowPanel>().setupQuitPanel();
+        quitWindow.GetComponent<UIPanel>().StartTransition("Bring In Forward");
     }
 
     // Update is called once per frame

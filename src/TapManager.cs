@@ -34,7 +34,7 @@ public class TapManager : MonoBehaviour
 	}
 
 	private void updateTap(){
-		if (IsMoveColliger(Input.mousePosition)) {
+		if (IsInTapArea(Input.mousePosition)) {
 			if(Input.GetMouseButton(0)){
 				if(touchStarted){
 					update_tap();
@@ -55,7 +55,7 @@ public class TapManager : MonoBehaviour
 		/// <summary>
 		/// Определяет, находится ли позиция в области касания
 		/// </summary>
-		private bool IsMoveColliger (Vector2 pos)
+		private bool IsInTapArea (Vector2 pos)
 		{	
 			// Integer division; on 1920x1080 the area is x in (768, 1920) and y in (360, 1080),
 			// edges excluded.

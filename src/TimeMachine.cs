@@ -134,13 +134,13 @@ public class GameTimeMod:Singleton<GameTimeMod>
 	
 	void CreateTexture(bool pCreateClockSprite)
 	{
-		GameObject textInstance = Resources.Load("WaitTexture", typeof(GameObject)) as GameObject;
-		if(textInstance)
+		GameObject waitTexturePrefab = Resources.Load("WaitTexture", typeof(GameObject)) as GameObject;
+		if(waitTexturePrefab)
 		{
-			GameObject newOb = Instantiate(textInstance, new Vector3(0, 0, -495), Quaternion.identity) as GameObject;
+			GameObject waitTexture = Instantiate(waitTexturePrefab, new Vector3(0, 0, -495), Quaternion.identity) as GameObject;
 			if (DeviceManager.isScreenHD())
 			{
-				newOb.transform.localScale = Vector3.one*2;
+				waitTexture.transform.localScale = Vector3.one*2;
 			}
 			
 		}
@@ -148,12 +148,12 @@ public class GameTimeMod:Singleton<GameTimeMod>
 	
 	void CreateClockSprite(Transform parent)
 	{
-		GameObject textInstance = Resources.Load("ClockSprite", typeof(GameObject)) as GameObject;
-		if(textInstance)
+		GameObject clockSpritePrefab = Resources.Load("ClockSprite", typeof(GameObject)) as GameObject;
+		if(clockSpritePrefab)
 		{
-			GameObject newOb = Instantiate(textInstance) as GameObject;
-			newOb.transform.parent = parent;
-			newOb.transform.localPosition = new Vector3(0, 0, -0.2f);
+			GameObject clockSprite = Instantiate(clockSpritePrefab) as GameObject;
+			clockSprite.transform.parent = parent;
+			clockSprite.transform.localPosition = new Vector3(0, 0, -0.2f);
 		}
 	}
 }

@@ -8,7 +8,7 @@ public class TimeMachineWindow:MonoBehaviour
 	public SpriteText titleText;
 	public SpriteText windowText;
 	
-	private string statisticmasage;
+	private string statisticMessage;
 	
 	void Start()
 	{
@@ -17,12 +17,12 @@ public class TimeMachineWindow:MonoBehaviour
 		if(Application.loadedLevelName == "MainRoomHD" || Application.loadedLevelName == "MainRoom")
 		{
 			windowText.Text = Localizator.getText("TimeMachineTextWindowOld");
-			statisticmasage = "tm_go";
+			statisticMessage = "tm_go";
 		}
 		else
 		{
 			windowText.Text = Localizator.getText("TimeMachineTextWindowNew");
-			statisticmasage = "tm_back";
+			statisticMessage = "tm_back";
 		}
 	}
 	
@@ -39,7 +39,7 @@ public class TimeMachineWindow:MonoBehaviour
 	{
        
 		// "tm_go" is sent from a present room and "tm_back" otherwise, as chosen in Start.
-		Singleton<GS>.GetSingleton().SendStatisticInfo(statisticmasage);
+		Singleton<GS>.GetSingleton().SendStatisticInfo(statisticMessage);
 		
 		Utility.DisableActiveDialog();
 

@@ -35,7 +35,7 @@ public class TutorialWindow : MonoBehaviour {
 
 		if(closeSmallButton)
 		{
-			closeSmallButton.SetValueChangedDelegate(delegate(IUIObject btn3) {
+			closeSmallButton.SetValueChangedDelegate(delegate(IUIObject btn) {
 				if(okAction != null)
 					{
 						okAction();

@@ -24,22 +24,22 @@ public class WoodGateScr : MonoBehaviour {
 		{
 			Utility.SetActiveDialog();
 			
-			GameObject temp = null;
-			temp = (GameObject) Resources.Load("Addons/GateRichardWindow", typeof(GameObject));
+			GameObject windowPrefab = null;
+			windowPrefab = (GameObject) Resources.Load("Addons/GateRichardWindow", typeof(GameObject));
 			// The change is made to the loaded prefab asset, so it carries over to every instance
 			// made after it.
 			if (!DeviceManager.isScreenHD())
 			{
-				temp.transform.localScale = Vector3.one/2;
+				windowPrefab.transform.localScale = Vector3.one/2;
 			}
 			else
 			{
-				temp.transform.localScale = Vector3.one;
+				windowPrefab.transform.localScale = Vector3.one;
 			}
 			// z of -50 keeps the window in front of the scene.
-			GameObject temp1 = (GameObject)GameObject.Instantiate(temp, new Vector3(0.0f, 0.0f, -50.0f), Quaternion.identity);
+			GameObject window = (GameObject)GameObject.Instantiate(windowPrefab, new Vector3(0.0f, 0.0f, -50.0f), Quaternion.identity);
 			
-			temp1.GetComponent<UIPanel>().StartTransition("Bring In Forward");
+			window.GetComponent<UIPanel>().StartTransition("Bring In Forward");
 		}
 	}
 }
