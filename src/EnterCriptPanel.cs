@@ -379,7 +379,7 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 	private void createRoomIcon()
 	{
 		float rotateValue = 0f;
-		GameObject gameObject = null;
+		GameObject roomIcon = null;
 		string roomId = Singleton<CriptEnter>.GetSingleton().roomId;
 		if (roomId != null)
 		{
@@ -387,57 +387,57 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 			{
 				case "r1":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R1Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R1Icon_HD");
 					break;
 				}
 				case "r2":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R2Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R2Icon_HD");
 					break;
 				}
 				case "r3":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R3Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R3Icon_HD");
 					break;
 				}
 				case "r4":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R4Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R4Icon_HD");
 					break;
 				}
 				case "r5":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R5Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R5Icon_HD");
 					break;
 				}
 				case "r6":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R6Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R6Icon_HD");
 					break;
 				}
 				case "r7":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R7Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R7Icon_HD");
 					break;
 				}
 				case "r8":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R8Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R8Icon_HD");
 					break;
 				}
 				case "r9":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R9Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R9Icon_HD");
 					break;
 				}
 			}
 		}
-		if (gameObject)
+		if (roomIcon)
 		{
-			gameObject.transform.parent = base.transform;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = this.localPositionOfRoomIcon;
-			gameObject.transform.localRotation = Quaternion.AngleAxis(rotateValue, Vector3.forward);
+			roomIcon.transform.parent = base.transform;
+			roomIcon.transform.localScale = Vector3.one;
+			roomIcon.transform.localPosition = this.localPositionOfRoomIcon;
+			roomIcon.transform.localRotation = Quaternion.AngleAxis(rotateValue, Vector3.forward);
 		}
 	}
 

@@ -48,11 +48,11 @@ public class RatingWindow : MonoBehaviour
 			RatingWindow.ratingWindowPrefab = Resources.Load("RatingWindow", typeof(GameObject)) as GameObject;
 		}
 		// The negative z places the window in front of the scene's other UI.
-		GameObject gameObject = UnityEngine.Object.Instantiate(RatingWindow.ratingWindowPrefab, new Vector3(0f, 0f, -120f), Quaternion.identity) as GameObject;
-		if (gameObject)
+		GameObject window = UnityEngine.Object.Instantiate(RatingWindow.ratingWindowPrefab, new Vector3(0f, 0f, -120f), Quaternion.identity) as GameObject;
+		if (window)
 		{
-			gameObject.GetComponent<RatingWindow>().Setup();
-			gameObject.GetComponent<UIPanel>().StartTransition("Bring In Forward");
+			window.GetComponent<RatingWindow>().Setup();
+			window.GetComponent<UIPanel>().StartTransition("Bring In Forward");
 		}
 	}
 }
