@@ -501,7 +501,7 @@ public static class Utility
 		UnityEngine.Debug.Log("Z"+90);	
 	}
 	
-	public static GameObject CreateObjetcFromPrefab (GameObject prefab, Vector3 position) {
+	public static GameObject CreateObjectFromPrefab (GameObject prefab, Vector3 position) {
 		return GameObject.Instantiate (prefab, position, Quaternion.identity) as GameObject;
 	}
 	
