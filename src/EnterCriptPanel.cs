@@ -63,9 +63,9 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 		// Clearing this makes the next Update snap the reward list back to its start.
 		this.rewardListRewound = false;
 		Utility.SetActiveDialogWithoutDark();
-		UIPanel component = base.GetComponent<UIPanel>();
-		component.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => this.createDarkTexture());
-		component.StartTransition("Bring In Forward");
+		UIPanel panel = base.GetComponent<UIPanel>();
+		panel.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => this.createDarkTexture());
+		panel.StartTransition("Bring In Forward");
 		this.init(RoomiId);
 	}
 
@@ -76,14 +76,14 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 	private void close(bool ploadRoom)
 	{
 		Utility.DisableActiveDialogWithoutDark();
-		UIPanel component = base.GetComponent<UIPanel>();
+		UIPanel panel = base.GetComponent<UIPanel>();
 		if (this.darkTexture)
 		{
 			// Unparenting first keeps the backdrop from being carried along with the panel's
 			// dismiss animation.
 			this.darkTexture.transform.parent = null;
 		}
-		component.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => {
+		panel.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => {
 			this.destroyDarkTexture();
 			if (!ploadRoom)
 			{
@@ -94,7 +94,7 @@ public class EnterCriptPanel : Singleton<EnterCriptPanel>
 				this.loadRoom();
 			}
 		});
-		component.StartTransition("Dismiss Forward");
+		panel.StartTransition("Dismiss Forward");
 	}
 
 	private void createDarkTexture()

@@ -54,9 +54,9 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 	public void show(string RoomiId)
 	{
 		Utility.SetActiveDialogWithoutDark();
-		UIPanel component = base.GetComponent<UIPanel>();
-		component.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => this.createDarkTexture());
-		component.StartTransition("Bring In Forward");
+		UIPanel panel = base.GetComponent<UIPanel>();
+		panel.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => this.createDarkTexture());
+		panel.StartTransition("Bring In Forward");
 		this.init(RoomiId);
 	}
 
@@ -67,13 +67,13 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 	private void close(bool ploadRoom)
 	{
 		Utility.DisableActiveDialogWithoutDark();
-		UIPanel component = base.GetComponent<UIPanel>();
+		UIPanel panel = base.GetComponent<UIPanel>();
 		if (this.darkTexture)
 		{
 			// Detached before the dismiss transition so the backdrop does not move with the panel.
 			this.darkTexture.transform.parent = null;
 		}
-		component.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => {
+		panel.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => {
 			this.destroyDarkTexture();
 			if (!ploadRoom)
 			{
@@ -84,7 +84,7 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 				this.loadRoom();
 			}
 		});
-		component.StartTransition("Dismiss Forward");
+		panel.StartTransition("Dismiss Forward");
 	}
 
 	private void createDarkTexture()
