@@ -16,11 +16,7 @@ public delegate void FacebookSessionInvalidatedEventAction();
 public delegate void FacebookUserNameRequestFailedAction(string pError);
 public delegate void FeaturedAppDidLoadEventAction(Hashtable obj);
 public delegate void FlyParticlesCompletedAction(SearchObjectInfo pSearchObjectInfo);
-/// <summary>
-/// Parameter names are swapped relative to the delegate name; by its name the argument is a path to
-/// resolve into a GUID.
-/// </summary>
-public delegate string GUIDFromPathDelegate(string guid);
+public delegate string GUIDFromPathDelegate(string path);
 public delegate void GameModeChangedAction(GameMode pOldGameMode, GameMode pNewGameMode);
 /// <summary>
 /// Object here is UnityEngine.Object, not System.Object, because of the using UnityEngine
@@ -35,11 +31,7 @@ public delegate void MacAddressReceivedAction(string pMacAddress);
 /// without querying.
 /// </summary>
 public delegate void NumberFoundedItemsChangedAction(int pNumberFoundedItems, int pTotalItems);
-/// <summary>
-/// Parameter named path, yet by its name the delegate takes a GUID and returns a path; callers
-/// should go by the delegate name.
-/// </summary>
-public delegate string PathFromGUIDDelegate(string path);
+public delegate string PathFromGUIDDelegate(string guid);
 public delegate void PlayerAvatarChangedAction(Texture2D pNewAvatarTexture);
 /// <summary>
 /// The added amount accompanies old and new so listeners need not subtract; it can differ from the
