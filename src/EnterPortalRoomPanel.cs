@@ -54,9 +54,9 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 	public void show(string RoomiId)
 	{
 		Utility.SetActiveDialogWithoutDark();
-		UIPanel component = base.GetComponent<UIPanel>();
-		component.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => this.createDarkTexture());
-		component.StartTransition("Bring In Forward");
+		UIPanel panel = base.GetComponent<UIPanel>();
+		panel.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => this.createDarkTexture());
+		panel.StartTransition("Bring In Forward");
 		this.init(RoomiId);
 	}
 
@@ -67,13 +67,13 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 	private void close(bool ploadRoom)
 	{
 		Utility.DisableActiveDialogWithoutDark();
-		UIPanel component = base.GetComponent<UIPanel>();
+		UIPanel panel = base.GetComponent<UIPanel>();
 		if (this.darkTexture)
 		{
 			// Detached before the dismiss transition so the backdrop does not move with the panel.
 			this.darkTexture.transform.parent = null;
 		}
-		component.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => {
+		panel.AddTempTransitionDelegate((UIPanelBase p, EZTransition t) => {
 			this.destroyDarkTexture();
 			if (!ploadRoom)
 			{
@@ -84,7 +84,7 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 				this.loadRoom();
 			}
 		});
-		component.StartTransition("Dismiss Forward");
+		panel.StartTransition("Dismiss Forward");
 	}
 
 	private void createDarkTexture()
@@ -103,62 +103,61 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 	/// </summary>
 	private void createRoomIcon()
 	{
-		float single = 0f;
-		GameObject gameObject = null;
+		float rotateValue = 0f;
+		GameObject roomIcon = null;
 		string roomId = Singleton<PortalRoomController>.GetSingleton().roomId;
-		string str = roomId;
 		if (roomId != null)
 		{
-			switch (str)
+			switch (roomId)
 			{
 				case "r1":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R1Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R1Icon_HD");
 					break;
 				}
 				case "r2":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R2Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R2Icon_HD");
 					break;
 				}
 				case "r3":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R3Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R3Icon_HD");
 					break;
 				}
 				case "r4":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R4Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R4Icon_HD");
 					break;
 				}
 				case "r5":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R5Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R5Icon_HD");
 					break;
 				}
 				case "r6":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R6Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R6Icon_HD");
 					break;
 				}
 				case "r7":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R7Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R7Icon_HD");
 					break;
 				}
 				case "r8":
 				{
-					gameObject = Utility.CreateObject("RoomIcons/R8Icon_HD");
+					roomIcon = Utility.CreateObject("RoomIcons/R8Icon_HD");
 					break;
 				}
 			}
 		}
-		if (gameObject)
+		if (roomIcon)
 		{
-			gameObject.transform.parent = base.transform;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = this.localPositionOfRoomIcon;
-			gameObject.transform.localRotation = Quaternion.AngleAxis(single, Vector3.forward);
+			roomIcon.transform.parent = base.transform;
+			roomIcon.transform.localScale = Vector3.one;
+			roomIcon.transform.localPosition = this.localPositionOfRoomIcon;
+			roomIcon.transform.localRotation = Quaternion.AngleAxis(rotateValue, Vector3.forward);
 		}
 	}
 
@@ -169,18 +168,18 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 	{
 		Framework.StuffData stuffData = GS.resourceParser.getStuffData(Singleton<PortalRoomController>.GetSingleton().getRubyStuffId());
 		GameObject iconPrefab = stuffData.getIconPrefab();
-		GameObject gameObject = Utility.CreateObject(iconPrefab);
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = this.localPositionOfRubyIcon;
+		GameObject rubyIcon = Utility.CreateObject(iconPrefab);
+		rubyIcon.transform.parent = base.transform;
+		rubyIcon.transform.localScale = Vector3.one;
+		rubyIcon.transform.localPosition = this.localPositionOfRubyIcon;
 		if (!DeviceManager.isScreenHD())
 		{
-			gameObject.GetComponent<SpriteBase>().SetSize(64f, 64f);
+			rubyIcon.GetComponent<SpriteBase>().SetSize(64f, 64f);
 			return;
 		}
 		else
 		{
-			gameObject.GetComponent<SpriteBase>().SetSize(128f, 128f);
+			rubyIcon.GetComponent<SpriteBase>().SetSize(128f, 128f);
 			return;
 		}
 	}
@@ -215,9 +214,9 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 				{
 					continue;
 				}
-				IUIListObject uIListObject = this.rewardRoomItemsList.CreateItem(prefab);
-				uIListObject.Data = youCanFindObject;
-				((UIListItem)uIListObject).SetSize(128f, 128f);
+				IUIListObject item = this.rewardRoomItemsList.CreateItem(prefab);
+				item.Data = youCanFindObject;
+				((UIListItem)item).SetSize(128f, 128f);
 				this.rewardRoomItemsList.PositionItems();
 			}
 			this.rewardRoomItemsList.ScrollListTo(0f);
@@ -260,8 +259,8 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 			string text = Localizator.getText("portal_buy_count_request");
 			return TextUtils.replaceVars(text, strs);
 		}
-		string text1 = Localizator.getText("portal_buy_single_request");
-		return TextUtils.replaceVars(text1, strs);
+		string singleText = Localizator.getText("portal_buy_single_request");
+		return TextUtils.replaceVars(singleText, strs);
 	}
 
 	private void loadRoom()
@@ -295,19 +294,18 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 	private void onBuyAndSearch(IUIObject btn)
 	{
 		Framework.StuffData stuffData = GS.resourceParser.getStuffData(Singleton<PortalRoomController>.GetSingleton().getRubyStuffId());
-		GameObject gameObject = UnityEngine.Object.Instantiate(stuffData.getIconPrefab()) as GameObject;
-		gameObject.GetComponent<SpriteBase>().SetSize(128f, 128f);
-		int enterRubyCount = Singleton<PortalRoomController>.GetSingleton().getEnterRubyCount();
-		int enterClockCount = Singleton<PortalRoomController>.GetSingleton().getBuyRubyCount();
-		Framework.StuffProduct stuffProfuctForIdAndCount = GS.resourceParser.getStuffProfuctForIdAndCount(stuffData.getId(), enterClockCount);
-		int price = stuffProfuctForIdAndCount.getPrice();
-		Utility.ShowUniversalDialog(string.Empty, this.getRequestText(enterClockCount, stuffData.getName(), price), gameObject, () => {
-			if (stuffProfuctForIdAndCount.isGold())
+		GameObject stuffIcon = UnityEngine.Object.Instantiate(stuffData.getIconPrefab()) as GameObject;
+		stuffIcon.GetComponent<SpriteBase>().SetSize(128f, 128f);
+		int buyRubyCount = Singleton<PortalRoomController>.GetSingleton().getBuyRubyCount();
+		Framework.StuffProduct product = GS.resourceParser.getStuffProfuctForIdAndCount(stuffData.getId(), buyRubyCount);
+		int price = product.getPrice();
+		Utility.ShowUniversalDialog(string.Empty, this.getRequestText(buyRubyCount, stuffData.getName(), price), stuffIcon, () => {
+			if (product.isGold())
 			{
 				if (Game.getMonetaryManager().TotalGold >= price)
 				{
 					Game.getMonetaryManager().RemoveGold(price);
-					PlayerStuffAPI.addItem(stuffData.getId(), enterClockCount);
+					PlayerStuffAPI.addItem(stuffData.getId(), buyRubyCount);
 					LocalSaver.save();
 					this.onSearch(null);
 				}
@@ -316,12 +314,12 @@ public class EnterPortalRoomPanel : Singleton<EnterPortalRoomPanel>
 					Singleton<BankController>.GetSingleton().ShowBank();
 				}
 			}
-			else if (stuffProfuctForIdAndCount.isSilver())
+			else if (product.isSilver())
 			{
 				if (Game.getMonetaryManager().TotalSilver >= price)
 				{
 					Game.getMonetaryManager().RemoveSilver(price);
-					PlayerStuffAPI.addItem(stuffData.getId(), enterClockCount);
+					PlayerStuffAPI.addItem(stuffData.getId(), buyRubyCount);
 					LocalSaver.save();
 					this.onSearch(null);
 				}
