@@ -213,7 +213,7 @@ namespace Brimeno
             }
             // Init and setBannerActive are applied to the loaded prefab asset before Instantiate,
             // so the copy starts with that state.
-            obj_prefab.GetComponent<BannerObject>().Init(bannerData.BannerList[current_banner_big_id], "@2x.png");
+            obj_prefab.GetComponent<BannerObject>().Init(bannerData.BannerList[current_banner_big_id], BannerData.MODE_2x);
             obj_prefab.GetComponent<BannerObject>().setBannerActive(true);
 
             GameObject bigBanner = Instantiate(obj_prefab) as GameObject;

@@ -119,7 +119,7 @@ namespace Brimeno.Promo
 			}
 			
 			// The prefab asset is set up before being cloned, so the copy takes this banner.
-			bannerPrefab.GetComponent<BannerObject>().Init(current_banner, ".png");
+			bannerPrefab.GetComponent<BannerObject>().Init(current_banner, BannerData.MODE_NONE);
 			
 			SmallBanner = Instantiate(bannerPrefab) as GameObject;
 			SmallBanner.transform.localPosition = new Vector3(next_position.x, next_position.y, next_position.z);

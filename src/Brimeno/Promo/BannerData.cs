@@ -159,7 +159,7 @@ namespace Brimeno.Promo{
 				// Stores extension-free Resources paths, e.g. "Cross/Promotion/local/a@2x".
 				item.setTexture((path + MODE_NONE).Remove((path + MODE_NONE).Length - 4), MODE_NONE);
 				item.setTexture((path + MODE_1x).Remove((path + MODE_1x).Length - 4), MODE_1x);
-				item.setTexture((path + MODE_2x).Remove((path + MODE_1x).Length - 4), MODE_2x);
+				item.setTexture((path + MODE_2x).Remove((path + MODE_2x).Length - 4), MODE_2x);
 			}
 		}
 		#endregion

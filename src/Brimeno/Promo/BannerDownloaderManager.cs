@@ -24,7 +24,7 @@ namespace Brimeno.Promo
 		
 		BannerData bannerData;
 		Downloader downloader;
-		string tempTextureMode = ".png";
+		string tempTextureMode = BannerData.MODE_NONE;
 		
 		void Start()
 		{
@@ -46,7 +46,7 @@ namespace Brimeno.Promo
 			{
 				// Small images load first, whatever happens next, so the start window can show
 				// banners quickly.
-				createMessageForDownload("@1x.png");
+				createMessageForDownload(BannerData.MODE_1x);
 				return;
 			}
 			
@@ -55,11 +55,11 @@ namespace Brimeno.Promo
 				if (state == STATE.LOAD_SECOND)
 				{
 					bannerData.updateBanners(true);
-					createMessageForDownload(".png");
+					createMessageForDownload(BannerData.MODE_NONE);
 				}
 				else if (state == STATE.LOAD_THIDE)
 				{
-					createMessageForDownload("@2x.png");
+					createMessageForDownload(BannerData.MODE_2x);
 				}
 				else {
 					

@@ -45,7 +45,7 @@ namespace Brimeno.Promo
 			// takes the banner set just before it.
 			GameObject prefab = (GameObject)Resources.Load("Cross/Promotion/Prefabs/BannerObject" , typeof(GameObject));
 			// Dereferences prefab before the null check below, so a missing resource throws here.
-			prefab.GetComponent<BannerObject>().Init(item, "@1x.png");
+			prefab.GetComponent<BannerObject>().Init(item, BannerData.MODE_1x);
 			
 			if(prefab != null) 
 			{

@@ -158,7 +158,7 @@ namespace Brimeno.Promo
 
 			// The shared prefab is changed and then cloned, so each Instantiate copies the item
 			// set on the line before it.
-			prefab.GetComponent<BannerObject>().Init(item, "@1x.png");
+			prefab.GetComponent<BannerObject>().Init(item, BannerData.MODE_1x);
 			
 			if(prefab != null)
 			{
