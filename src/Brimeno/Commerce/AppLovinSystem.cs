@@ -11,7 +11,7 @@ namespace Brimeno.Commerce
             // builds the ad calls below are skipped.
             if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                AppLovin.SetSdkKey("YOUR_APPLOVIN_SDK_KEY");
+                AppLovin.SetSdkKey(SettingsCommerce.APPLOVIN_GOOGLE_ID);
                 AppLovin.InitializeSdk();
             }
         }

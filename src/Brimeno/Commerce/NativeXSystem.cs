@@ -15,7 +15,7 @@ namespace Brimeno.Commerce
 
 		private void Start()
 		{
-			iOS = new NativeXiOS(0, "Castle Secrets", null);
+			iOS = new NativeXiOS(SettingsCommerce.NATIVEX_APPSTORE_ID, "Castle Secrets", null);
 			android = new NativeXAndroid("YOUR_NATIVEX_ANDROID_APP_ID", SystemInfo.deviceUniqueIdentifier);
 			iOS.actionId = 1;
 			android.actionId = 16;

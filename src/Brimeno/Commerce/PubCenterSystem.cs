@@ -138,10 +138,10 @@ namespace Brimeno.Commerce
 
 		private void CreateSettingsWp8()
 		{
-			AppId = "YOUR_PUBCENTER_WP8_APP_ID";
-			UnitId = "YOUR_PUBCENTER_WP8_UNIT_ID";
-			winWidth = 640;
-			winHeight = 100;
+			AppId = SettingsCommerce.PUBCENTER_WP8STORE_APPID;
+			UnitId = SettingsCommerce.PUBCENTER_WP8STORE_UNITID;
+			winWidth = SettingsCommerce.PUBCENTER_WP8STORE_WIDTH_BANNER;
+			winHeight = SettingsCommerce.PUBCENTER_WP8STORE_HEIGHT_BANNER;
 			AutoRefreshAd = true;
 			horizontalAlignment = Windows_Ad_Plugin.Helper.HORIZONTAL_ALIGNMENT.CENTER;
 			verticalAlignment = Windows_Ad_Plugin.Helper.VERTICAL_ALIGNMENT.TOP;
@@ -149,10 +149,10 @@ namespace Brimeno.Commerce
 
 		private void CreateSettingsWin81()
 		{
-			AppId = "YOUR_PUBCENTER_WIN81_APP_ID";
-			UnitId = "YOUR_PUBCENTER_WIN81_UNIT_ID";
-			winWidth = 600;
-			winHeight = 500;
+			AppId = SettingsCommerce.PUBCENTER_WIN81STORE_APPID;
+			UnitId = SettingsCommerce.PUBCENTER_WIN81STORE_UNITID;
+			winWidth = SettingsCommerce.PUBCENTER_WIN81STORE_WIDTH_BANNER;
+			winHeight = SettingsCommerce.PUBCENTER_WIN81STORE_HEIGHT_BANNER;
 			AutoRefreshAd = true;
 			horizontalAlignment = Windows_Ad_Plugin.Helper.HORIZONTAL_ALIGNMENT.CENTER;
 			verticalAlignment = Windows_Ad_Plugin.Helper.VERTICAL_ALIGNMENT.BOTTOM;
