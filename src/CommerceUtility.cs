@@ -9,12 +9,12 @@ public static class CommerceUtility{
 	
 	public struct CommerceObject{
 		public string key;
-		public int show, pathProcent;
+		public int show, partPercent;
 
-		public CommerceObject(string key, int show, int pathProcent){
+		public CommerceObject(string key, int show, int partPercent){
 			this.key = key;
 			this.show = show;
-			this.pathProcent = pathProcent;
+			this.partPercent = partPercent;
 		}
 	}
 	
@@ -28,31 +28,31 @@ public static class CommerceUtility{
 		MemoryStream stream = new MemoryStream(byteArray);
 		StreamReader reader = new StreamReader(stream);
 		
-		List<CommerceUtility.CommerceObject> arrObj = new List<CommerceUtility.CommerceObject>();
+		List<CommerceUtility.CommerceObject> commerceObjects = new List<CommerceUtility.CommerceObject>();
 		
 		while (!reader.EndOfStream) {
 			string line = reader.ReadLine();
-			string[] delim1 = new string[] { " {\"show\":", ", \"part\":", "}" } ;
-			string[] delim2 = new string[] { " {\"show\":", ", \"order\":", "}" } ;
+			string[] partDelimiters = new string[] { " {\"show\":", ", \"part\":", "}" } ;
+			string[] orderDelimiters = new string[] { " {\"show\":", ", \"order\":", "}" } ;
 			string[] parsed;
 			
 			if(line.IndexOf("part") == -1){
-				parsed  = line.Split(delim2 , StringSplitOptions.RemoveEmptyEntries);
+				parsed  = line.Split(orderDelimiters , StringSplitOptions.RemoveEmptyEntries);
 			}else{
-				parsed  = line.Split(delim1 , StringSplitOptions.RemoveEmptyEntries);
+				parsed  = line.Split(partDelimiters , StringSplitOptions.RemoveEmptyEntries);
 			}
 			
 			if(parsed.Length == 3){
 				// Both numbers go through Convert.ToInt32, which throws on text that is not a
 				// number.
 				int show = Convert.ToInt32(parsed[1]);
-				int show2 = Convert.ToInt32(parsed[2]);
+				int partPercent = Convert.ToInt32(parsed[2]);
 
-				arrObj.Add(new CommerceObject(parsed[0], show, show2));
+				commerceObjects.Add(new CommerceObject(parsed[0], show, partPercent));
 			}
 			
 		}
 		
-		return arrObj;
+		return commerceObjects;
 	}
 }

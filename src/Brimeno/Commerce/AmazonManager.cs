@@ -62,18 +62,18 @@ public class AmazonManager : CommerceManager, IWindowBannerManager{
 
 				// A weight of 0 finalizes that network, and picking also skips it because no pick
 				// is ever <= 0.
-				if(cobj.pathProcent == 0){
+				if(cobj.partPercent == 0){
 					commerceSystems["amazon"].Final();
 				}
 
-				orderAdAmazon = cobj.pathProcent;
+				orderAdAmazon = cobj.partPercent;
 			}else if(cobj.key == "ad_chartboost"){
 				showChartBoost = cobj.show;
 				
-				if(cobj.pathProcent == 0){
+				if(cobj.partPercent == 0){
 					commerceSystems["chartboost"].Final();
 				}
-				orderChartBoost = cobj.pathProcent;
+				orderChartBoost = cobj.partPercent;
 			}
 		}
 		

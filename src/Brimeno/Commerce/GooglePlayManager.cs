@@ -66,18 +66,18 @@ public class GooglePlayManager : CommerceManager, IWindowBannerManager, IOfferMa
 				showAppLovin = cobj.show;
 				
 				// A weight of 0 finalizes the network, and getNextBanner then never picks it.
-				if(cobj.pathProcent == 0){
+				if(cobj.partPercent == 0){
 					commerceSystems["applovin"].Final();
 				}
 				
-				orderAppLovin = cobj.pathProcent;
+				orderAppLovin = cobj.partPercent;
 			}else if(cobj.key == "ad_chartboost"){
 				showChartBoost = cobj.show;
 				
-				if(cobj.pathProcent == 0){
+				if(cobj.partPercent == 0){
 					commerceSystems["chartboost"].Final();
 				}
-				orderChartBoost = cobj.pathProcent;
+				orderChartBoost = cobj.partPercent;
 			}
 		}
 		mainOrder = orderChartBoost + orderAppLovin + 1;
