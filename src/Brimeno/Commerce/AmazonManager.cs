@@ -41,8 +41,8 @@ public class AmazonManager : CommerceManager, IWindowBannerManager{
 
 		commerceSystems = new Dictionary<string, CommerceSystem>();
 
-		commerceSystems.Add("amazon", (CommerceSystem)gameObject.AddComponent<AmazonAdSystem>());
-		commerceSystems.Add("chartboost", (CommerceSystem)gameObject.AddComponent<ChartboostSystem>());
+		commerceSystems.Add("amazon", gameObject.AddComponent<AmazonAdSystem>());
+		commerceSystems.Add("chartboost", gameObject.AddComponent<ChartboostSystem>());
 	}
 
 	private void refreshOrder(){

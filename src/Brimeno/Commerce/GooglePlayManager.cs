@@ -49,10 +49,10 @@ public class GooglePlayManager : CommerceManager, IWindowBannerManager, IOfferMa
 
 		commerceSystems = new Dictionary<string, CommerceSystem>();
 
-		commerceSystems.Add("applovin", (CommerceSystem)gameObject.AddComponent<AppLovinSystem>());
-		commerceSystems.Add("chartboost", (CommerceSystem)gameObject.AddComponent<ChartboostSystem>());
-		commerceSystems.Add("nativeX", (CommerceSystem)gameObject.AddComponent<NativeXSystem>());
-		commerceSystems.Add("supersonic", (CommerceSystem)gameObject.AddComponent<SuperSonicSystem>());
+		commerceSystems.Add("applovin", gameObject.AddComponent<AppLovinSystem>());
+		commerceSystems.Add("chartboost", gameObject.AddComponent<ChartboostSystem>());
+		commerceSystems.Add("nativeX", gameObject.AddComponent<NativeXSystem>());
+		commerceSystems.Add("supersonic", gameObject.AddComponent<SuperSonicSystem>());
 	}
 	
 	public override int sendServerMessage (string message){
