@@ -34,7 +34,7 @@ namespace Brimeno.Promo
 		//flow parameters
 		public float current_distance;
 		public STATE state;
-		bool check;
+		bool isMoving;
 		
 		public void Init(float start_distanse, Vector3 start_direction, Vector3 start_show_position)
 		{
@@ -88,7 +88,7 @@ namespace Brimeno.Promo
 		
 		private void updateMove()
 		{
-			if (check)
+			if (isMoving)
 			{
 				if (current_distance < distanse)
 				{
@@ -105,7 +105,7 @@ namespace Brimeno.Promo
 					direction = direction*(-1);
 					current_distance = 0;
 					
-					check = false;
+					isMoving = false;
 					
 				}
 			}
@@ -128,7 +128,7 @@ namespace Brimeno.Promo
 			// The next target is where this slide ends.
 			next_position = next_position + direction*distanse;
 			
-			check = true;
+			isMoving = true;
 		}
 		
 		private void destroySmallBanner()
@@ -136,7 +136,7 @@ namespace Brimeno.Promo
 			SmallBanner.GetComponent<BannerObject>().setBannerActive(false);
 			next_position = next_position + direction*distanse;
 			
-			check = true;
+			isMoving = true;
 		}
 		
 		public void changeBannerState(STATE state, IBannerItem banner)
