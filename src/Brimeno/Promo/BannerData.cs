@@ -125,28 +125,28 @@ namespace Brimeno.Promo{
 				string name = item.getNameImage().Remove(item.getNameImage().Length - 4);
 				
 				string path = "Cross/Promotion/local/" + name;
-				string bugPath = path;
+				string resourcePath = path;
 				
 				//Check: add images to cache
 				if(!SaveManager.isTextureFromCache(name + MODE_NONE)){
-					SaveManager.saveTextureInCache(Resources.Load(bugPath, typeof(Texture2D)) as Texture2D, name + MODE_NONE);
+					SaveManager.saveTextureInCache(Resources.Load(resourcePath, typeof(Texture2D)) as Texture2D, name + MODE_NONE);
 				}
 				
-				item.setTexture(bugPath, MODE_NONE);
+				item.setTexture(resourcePath, MODE_NONE);
 				
-				bugPath = (path + MODE_1x).Remove((path + MODE_1x).Length - 4);
+				resourcePath = (path + MODE_1x).Remove((path + MODE_1x).Length - 4);
 				if(!SaveManager.isTextureFromCache(name + MODE_1x)){
-					SaveManager.saveTextureInCache(Resources.Load(bugPath, typeof(Texture2D)) as Texture2D, name + MODE_1x);
+					SaveManager.saveTextureInCache(Resources.Load(resourcePath, typeof(Texture2D)) as Texture2D, name + MODE_1x);
 				}
 				
-				item.setTexture(bugPath, MODE_1x);
+				item.setTexture(resourcePath, MODE_1x);
 				
-				bugPath = (path + MODE_2x).Remove((path + MODE_2x).Length - 4);
+				resourcePath = (path + MODE_2x).Remove((path + MODE_2x).Length - 4);
 				if(!SaveManager.isTextureFromCache(name + MODE_2x)){
-					SaveManager.saveTextureInCache(Resources.Load(bugPath, typeof(Texture2D)) as Texture2D, name + MODE_2x);
+					SaveManager.saveTextureInCache(Resources.Load(resourcePath, typeof(Texture2D)) as Texture2D, name + MODE_2x);
 				}
 				
-				item.setTexture(bugPath, MODE_2x);
+				item.setTexture(resourcePath, MODE_2x);
 			}
 			
 		}
