@@ -16,7 +16,7 @@ namespace Brimeno.Promo
 			INIT = -1,
 			LOAD_FIRST = 0,
 			LOAD_SECOND = 1,
-			LOAD_THIDE = 2,
+			LOAD_THIRD = 2,
 			COMPLETE = 3
 		};
 		
@@ -24,7 +24,7 @@ namespace Brimeno.Promo
 		
 		BannerData bannerData;
 		Downloader downloader;
-		string tempTextureMode = BannerData.MODE_NONE;
+		string currentTextureMode = BannerData.MODE_NONE;
 		
 		void Start()
 		{
@@ -57,7 +57,7 @@ namespace Brimeno.Promo
 					bannerData.updateBanners(true);
 					createMessageForDownload(BannerData.MODE_NONE);
 				}
-				else if (state == STATE.LOAD_THIDE)
+				else if (state == STATE.LOAD_THIRD)
 				{
 					createMessageForDownload(BannerData.MODE_2x);
 				}
@@ -116,7 +116,7 @@ namespace Brimeno.Promo
 			{
 				// Textures are matched to banners by position, so _listTextureUrl must have at
 				// least as many entries as the banner list and in the same order.
-				banner.setTexture(_listTextureUrl[i], tempTextureMode);
+				banner.setTexture(_listTextureUrl[i], currentTextureMode);
 				i++;
 			}
 			
@@ -127,7 +127,7 @@ namespace Brimeno.Promo
 		{
 			List<string> iconsList = new List<string>();
 			
-			tempTextureMode = mode;
+			currentTextureMode = mode;
 			
 			foreach(IBannerItem banner in bannerData.InternetBannerList)
 			{							
