@@ -54,18 +54,16 @@ namespace Brimeno.Promo{
 			icon.SetSize(width, height);
 		}
 		
-		public void setBannerTexture(Texture2D _bannerTexture){
-			
-			Texture2D tBannerTexture = _bannerTexture;
+		public void setBannerTexture(Texture2D bannerTexture){
 			
 			Material mat = new Material(Shader.Find("Sprite/Vertex Colored"));
-			mat.mainTexture = tBannerTexture;
+			mat.mainTexture = bannerTexture;
 			
 			// Half-grey tint on the vertex-colored shader.
 			mat.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 			icon.SetMaterial(mat);
 			
-			icon.SetTexture(tBannerTexture);
+			icon.SetTexture(bannerTexture);
 			icon.SetUVs(new Rect(0,0,1,1));
 		}
 		
@@ -110,11 +108,11 @@ namespace Brimeno.Promo{
 			return description;
 		}
 		
-		public void setBannerActive(bool check){
+		public void setBannerActive(bool active){
 			// Registers the click handler again so that banners set up without OnEnable still
 			// respond.
 			button.SetValueChangedDelegate(onButton);
-			isActive = check;
+			isActive = active;
 		}
 		
 		public void onCloseButton(IUIObject btn){
