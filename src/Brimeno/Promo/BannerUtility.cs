@@ -5,12 +5,12 @@ using System.Collections.Generic;
 
 namespace Brimeno.Promo
 {
+    /// <summary>
+    /// Static helpers for banner XML parsing, a process-wide downloader flag, and opening store
+    /// pages.
+    /// </summary>
     public static class BannerUtility
     {
-        /// <summary>
-        /// Static helpers for banner XML parsing, a process-wide downloader flag, and opening store
-        /// pages.
-        /// </summary>
         public static List<IBannerItem> parseXmlBanner(string pathXml)
         {
             if (CrossSettings.PromoDebug)
@@ -32,7 +32,7 @@ namespace Brimeno.Promo
             // refers to.
             xmlDoc.XmlResolver = null;
             xmlDoc.LoadXml(docXML);
-            List<IBannerItem> listIBannerItem = new List<IBannerItem>();
+            List<IBannerItem> banners = new List<IBannerItem>();
 
             // Only <banner> elements directly under a top-level <result> are read. Every listed
             // attribute must be present, or a NullReferenceException is thrown.
@@ -51,19 +51,19 @@ namespace Brimeno.Promo
                             string p = xn.Attributes["params"].Value;
                             // params needs at least three comma-separated integers. "3,10,5" gives
                             // N=3, M=10, Z=5, and extra values are ignored.
-                            string[] parametrs = p.Split(',');
-                            int N = int.Parse(parametrs[0]);
-                            int M = int.Parse(parametrs[1]);
-                            int Z = int.Parse(parametrs[2]);
+                            string[] parameters = p.Split(',');
+                            int N = int.Parse(parameters[0]);
+                            int M = int.Parse(parameters[1]);
+                            int Z = int.Parse(parameters[2]);
                             string text = xn.Attributes["text"].Value;
 
-                            listIBannerItem.Add(new BannerItem(image, url, id, text, priority, N, M, Z));
+                            banners.Add(new BannerItem(image, url, id, text, priority, N, M, Z));
                         }
                     }
                 }
             }
 
-            return listIBannerItem;
+            return banners;
         }
 
 
@@ -102,9 +102,7 @@ namespace Brimeno.Promo
         {
 			// Drops the first four characters: "xxxx12345" yields "12345". A url shorter than four
 			// characters throws.
-			string parseString = url.Substring(4);
-
-            return parseString; 
+            return url.Substring(4);
         }
 
         private static void OpenNookStore(string ean)
