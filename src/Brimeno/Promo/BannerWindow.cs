@@ -49,7 +49,7 @@ namespace Brimeno.Promo
 			
 			if(prefab != null) 
 			{
-				IUIListObject obj = scroller.CreateItem(prefab);
+				scroller.CreateItem(prefab);
 				scroller.PositionItems();
 			}
 			
