@@ -10,7 +10,7 @@ namespace Brimeno.Promo
 	/// direction] and carusel[4].
 	/// </summary>
 	public class StartedWindowCarusel : MonoBehaviour {
-		private GameObject CaruselConteiner;
+		private GameObject caruselContainer;
 		public  UIButton playButton;
 		public  UIButton leftButton;
 		public  UIButton rightButton;
@@ -56,7 +56,7 @@ namespace Brimeno.Promo
 		float dist;
 
 		//description parameters
-		string tempText;
+		string nextDescription;
 		int  stateDescription;
 		bool isAnimationDescription;
 		float timeAction;
@@ -86,7 +86,7 @@ namespace Brimeno.Promo
 			
 			if (isAnimationDescription)
 			{
-				updateDescripionAnimation();
+				updateDescriptionAnimation();
 			}		
 		}
 		
@@ -126,10 +126,10 @@ namespace Brimeno.Promo
 		/// </summary>
 		public void Refresh()
 		{
-			Destroy(CaruselConteiner);
+			Destroy(caruselContainer);
 			isAnimation = false;
 			createCarusel();
-			tempText = promoGameText.Text = carusel.Count > 2 ? carusel[2].GetComponent<BannerObject>().getDescription() : "";
+			nextDescription = promoGameText.Text = carusel.Count > 2 ? carusel[2].GetComponent<BannerObject>().getDescription() : "";
 			if (carusel.Count > 2)
 				carusel[2].GetComponent<BannerObject>().setBannerActive(true);
 			currentIndex = 0;
@@ -138,14 +138,14 @@ namespace Brimeno.Promo
 		private void createCarusel()
 		{			
 			carusel = new List<GameObject>();
-			CaruselConteiner = new GameObject("Carusel");
-			CaruselConteiner.transform.parent = gameObject.transform;
+			caruselContainer = new GameObject("Carusel");
+			caruselContainer.transform.parent = gameObject.transform;
 			
-			CaruselConteiner.transform.position = centerPosition;
+			caruselContainer.transform.position = centerPosition;
 			for(int i = 0; i < PromoBannerController.getInstance().Data.getCountBanners(); i++)
 			{
 				addCaruselItem(PromoBannerController.getInstance().Data.getBanner(i));
-				carusel[i].transform.parent = CaruselConteiner.transform;			
+				carusel[i].transform.parent = caruselContainer.transform;			
 			}
 			
 			InitStartParams();
@@ -234,15 +234,15 @@ namespace Brimeno.Promo
 			
 			if (Mathf.Abs(dist) > 1)
 			{
-				updateSladingCaruselAnimation((float)dist);
+				updateSlidingCaruselAnimation((float)dist);
 			}
 			else if (!tap)
 			{  
-				endSladingCaruselAnimation();
+				endSlidingCaruselAnimation();
 			}
 		}
 
-		private void updateSladingCaruselAnimation(float dir)
+		private void updateSlidingCaruselAnimation(float dir)
 		{
 			carusel[2].GetComponent<BannerObject>().setBannerActive(false);
 
@@ -267,7 +267,7 @@ namespace Brimeno.Promo
 			}
 		}
 		
-		private void endSladingCaruselAnimation()
+		private void endSlidingCaruselAnimation()
 		{
 			//find distantion for new 1st element
 			float movedAngle = (carusel[2].GetComponent<MovedBanner>().angle - caruselPos[2].angle)/(Mathf.PI*2)*carusel.Count;
@@ -316,11 +316,11 @@ namespace Brimeno.Promo
 			
 			// The banner next to the front in the step direction becomes the front, so its
 			// description is loaded now.
-			tempText =  carusel[2 + direction].GetComponent<BannerObject>().getDescription(); 
+			nextDescription =  carusel[2 + direction].GetComponent<BannerObject>().getDescription(); 
 		}
 		
 		
-		private void updateDescripionAnimation()
+		private void updateDescriptionAnimation()
 		{
 			descTime = descTime + Time.deltaTime;
 			if (descTime > timeAction)
@@ -355,7 +355,7 @@ namespace Brimeno.Promo
 			if (stateDescription == 1)
 			{
 				stateDescription = 2;
-				promoGameText.Text =tempText;	
+				promoGameText.Text =nextDescription;	
 				Vector3 pos = promoGameText.gameObject.transform.localPosition;
 				// The new text is placed 200 above and then moved down 100 by the common code
 				// below, so it comes in from above.
@@ -368,12 +368,12 @@ namespace Brimeno.Promo
 			newPos.y = newPos.y - 100;
 
 			
-			float _timeMovedStep = timeMovedStep;
+			float moveTime = timeMovedStep;
 			if (forceMode) {
-				_timeMovedStep = _timeMovedStep*0.3f;
+				moveTime = moveTime*0.3f;
 			}
 
-			promoGameText.gameObject.GetComponent<MovedBanner>().setAnimation(_timeMovedStep,
+			promoGameText.gameObject.GetComponent<MovedBanner>().setAnimation(moveTime,
 			                                                                  0, newPos, 1f,
 			                                                                  new Color(1f, 1f, 1f, 1.0f - promoGameText.gameObject.renderer.material.color.a));
 			yield return new WaitForSeconds(0f);
