@@ -227,14 +227,14 @@ namespace Brimeno.Promo
 			else 
 			{
 				// Halves the raw tap distance to damp drag speed.
-				dist = (float)CrossCore.getInstance().getTapManager().getDist()/2f;
+				dist = CrossCore.getInstance().getTapManager().getDist()/2f;
 			}
 			// With no tap and no leftover drag there is nothing to do this frame.
 			if (dist == 0) return;
 			
 			if (Mathf.Abs(dist) > 1)
 			{
-				updateSlidingCaruselAnimation((float)dist);
+				updateSlidingCaruselAnimation(dist);
 			}
 			else if (!tap)
 			{  
@@ -547,7 +547,7 @@ namespace Brimeno.Promo
 		private float getDelta(float dir)
 		{
 			// Converts drag distance to radians, taking 1 unit as 1 degree.
-			return (float)dir/360*2*Mathf.PI;
+			return dir/360*2*Mathf.PI;
 		}
 		
 		private float getNextTime(int index)
