@@ -15,7 +15,7 @@ namespace Brimeno
 
         private BannerDownloaderManager downloaderManager;
         public GameObject startWindow;
-        private GameObject AnimationManager;
+        private GameObject animationManagerObject;
         private Brimeno.Promo.BannerAnimationManager animationManager;
 
         private BannerData bannerData;
@@ -160,7 +160,7 @@ namespace Brimeno
 
         #endregion
 
-        #region Intersterial Banner
+        #region Interstitial Banner
 
         public int getStepShow()
         {
@@ -187,7 +187,7 @@ namespace Brimeno
                 current_banner_big_id = 0;
             }
 
-            showIntersturialBanner();
+            showInterstitialBanner();
 
             // Advances past the shown banner and wraps; with 3 banners, showing index 2 leaves the
             // index at 0.
@@ -198,7 +198,7 @@ namespace Brimeno
             }
         }
 
-        private void showIntersturialBanner()
+        private void showInterstitialBanner()
         {
             // While this is true, Update skips the overlay timers. DestroyBigBanner clears it.
             is_banner_big = true;
@@ -253,9 +253,9 @@ namespace Brimeno
 
         private void startAnimation()
         {
-            AnimationManager = new GameObject("AnimationManager");
-            AnimationManager.transform.setLocalPosition(0, 0, -20);
-            animationManager = AnimationManager.AddComponent<BannerAnimationManager>();
+            animationManagerObject = new GameObject("AnimationManager");
+            animationManagerObject.transform.setLocalPosition(0, 0, -20);
+            animationManager = animationManagerObject.AddComponent<BannerAnimationManager>();
             state = STATE.ANIMATION_MAIN;
             time = 0;
             checkHide = true;
@@ -273,7 +273,7 @@ namespace Brimeno
             {
                 // Switching state before starting the coroutine means only one waiting coroutine
                 // is launched, not one per frame.
-                if (AnimationManager == null)
+                if (animationManagerObject == null)
                 {
                     state = STATE.ANIMATION_NO_MAIN;
                     StartCoroutine(cor_startAnimation());
@@ -341,15 +341,15 @@ namespace Brimeno
         {
             // If no ID matches, current_destroy_banner is -1 and DestroyBannerForClick removes nothing.
             current_destroy_banner = -1;
-            int id = 0;
+            int index = 0;
             foreach (IBannerItem item in bannerData.BannerList)
             {
                 if (item.getID() == bannerID)
                 {
-                    current_destroy_banner = id;
+                    current_destroy_banner = index;
                     break;
                 }
-                id++;
+                index++;
             }
         }
 
