@@ -46,9 +46,9 @@ namespace Brimeno.Commerce
 		}
 		
 		#region bank_ext
-		public void setMonetization(IOfferSubcriber t_bank)
+		public void setMonetization(IOfferSubcriber subscriber)
 		{
-			bank = t_bank;
+			bank = subscriber;
 		}
 		
 		public void showOffer()
@@ -101,8 +101,7 @@ namespace Brimeno.Commerce
 				{
 					Debug.Log("balanceTransfered:" + item.ToString() + "\n");
 					// Each balance entry is credited separately, converted to int first.
-					int r=(int) item.Amount;
-					bank.addMoneyOffer(r);
+					bank.addMoneyOffer((int) item.Amount);
 					
 				}
 			}

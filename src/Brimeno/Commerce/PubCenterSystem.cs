@@ -123,8 +123,7 @@ namespace Brimeno.Commerce
 		{
 			int x = (int)(Screen.width / 2 + winWidth / 2);
 			int y = (int)(Screen.height / 2 - winHeight / 2) - 25;
-			Rect r = new Rect(x, y, 50, 50);
-			return r;
+			return new Rect(x, y, 50, 50);
 		}
 
 		private string AppId;
