@@ -42,12 +42,12 @@ namespace Brimeno
             // skipped.
             if (instance)
             {
-                string tLoadedLevelName = Application.loadedLevelName;
+                string levelName = Application.loadedLevelName;
                
 
                 // A static banner is shown only in scenes listed in BannerLevels and hidden
                 // everywhere else.
-                if (CrossCore.getInstance().BannerLevels.Find(x => x == tLoadedLevelName) != null)
+                if (CrossCore.getInstance().BannerLevels.Find(x => x == levelName) != null)
                     showStaticBanner();
                 else
                     hideStaticBanner();

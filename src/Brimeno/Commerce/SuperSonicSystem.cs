@@ -24,7 +24,7 @@ namespace Brimeno.Commerce{
 		/// </summary>
 		private bool isRVHasVideo;
 		/// <summary>
-		/// Tracks the latest interstitial availability callback; ShowIntersitial does nothing while
+		/// Tracks the latest interstitial availability callback; ShowInterstitial does nothing while
 		/// it is false.
 		/// </summary>
 		private bool isISAvailable;
@@ -67,7 +67,7 @@ namespace Brimeno.Commerce{
 				ShowOfferWall();
 				break;
 			case TYPE_COMMERCE.IMAGE:
-				ShowIntersitial();
+				ShowInterstitial();
 				break;
 			case TYPE_COMMERCE.VIDEO:
 				ShowRewardVideo();
@@ -84,8 +84,8 @@ namespace Brimeno.Commerce{
 		#endregion
 		
 		#region OFFERS
-		public void setMonetization(IOfferSubcriber t_bank){
-			bank = t_bank;
+		public void setMonetization(IOfferSubcriber subscriber){
+			bank = subscriber;
 		}
 		
 		public void showOffer(){
@@ -123,7 +123,7 @@ namespace Brimeno.Commerce{
 			Supersonic.showOfferWall(app_key, app_user_id, extraParams);
 		}
 		
-		public void ShowIntersitial(){
+		public void ShowInterstitial(){
 			
 			if (isISAvailable)
 			{

@@ -15,7 +15,7 @@ namespace Brimeno.Commerce{
 			
 		}
 		
-		#region STATIC BANNER
+		#region WINDOW BANNER
 		public void showWindowBanner(){
 			pubCenter.showBanner(TYPE_COMMERCE.IMAGE);
 			
