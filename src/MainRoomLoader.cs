@@ -170,13 +170,12 @@ public class MainRoomLoader : Singleton<MainRoomLoader>
     /// Steps are out of 7. For example, 4 gives 4 / 7 ≈ 0.57 on the bar. Negative values are shown
     /// as 0.
     /// </summary>
-    public void SetProgress(int percent)
+    public void SetProgress(int step)
     {
-        if (percent <= -1)
-            percent = 0;
+        if (step <= -1)
+            step = 0;
 
-        float val = percent / 7f;
-        progressBar.Value = val;
+        progressBar.Value = step / 7f;
     }
 
     private void showFailWindow()
