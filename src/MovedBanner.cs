@@ -98,10 +98,10 @@ public class MovedBanner : MonoBehaviour {
 		deltaScale = (newScale - transform.localScale.x)/time;
 		deltaColor = (newColor - banner.renderer.material.color)/time;
 		
-		float distanse = (nextPosition - transform.localPosition).magnitude;
+		float distance = (nextPosition - transform.localPosition).magnitude;
 		// Normalizing and then multiplying by the distance gives back the same vector, so this
 		// equals (nextPosition - localPosition) / time.
-		deltaPosition = (nextPosition - transform.localPosition).normalized*distanse/time;
+		deltaPosition = (nextPosition - transform.localPosition).normalized*distance/time;
 		isAnimation = true;
 		currentTime = 0;
 	}
