@@ -124,8 +124,7 @@ namespace Brimeno.Promo
             yield return picture;
             if (picture.error == null)
             {
-                Texture2D texSave = picture.texture;
-                SaveManager.saveTextureInCache(texSave, url_image);
+                SaveManager.saveTextureInCache(picture.texture, url_image);
             }
             else
             {
