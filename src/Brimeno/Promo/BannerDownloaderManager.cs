@@ -16,7 +16,7 @@ namespace Brimeno.Promo
 			INIT = -1,
 			LOAD_FIRST = 0,
 			LOAD_SECOND = 1,
-			LOAD_THIRD = 2,
+			LOAD_THIDE = 2,
 			COMPLETE = 3
 		};
 		
@@ -57,7 +57,7 @@ namespace Brimeno.Promo
 					bannerData.updateBanners(true);
 					createMessageForDownload(BannerData.MODE_NONE);
 				}
-				else if (state == STATE.LOAD_THIRD)
+				else if (state == STATE.LOAD_THIDE)
 				{
 					createMessageForDownload(BannerData.MODE_2x);
 				}
