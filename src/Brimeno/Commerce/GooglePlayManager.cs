@@ -49,10 +49,10 @@ public class GooglePlayManager : CommerceManager, IWindowBannerManager, IOfferMa
 
 		commerceSystems = new Dictionary<string, CommerceSystem>();
 
-		commerceSystems.Add("applovin", (CommerceSystem)gameObject.AddComponent<AppLovinSystem>());
-		commerceSystems.Add("chartboost", (CommerceSystem)gameObject.AddComponent<ChartboostSystem>());
-		commerceSystems.Add("nativeX", (CommerceSystem)gameObject.AddComponent<NativeXSystem>());
-		commerceSystems.Add("supersonic", (CommerceSystem)gameObject.AddComponent<SuperSonicSystem>());
+		commerceSystems.Add("applovin", gameObject.AddComponent<AppLovinSystem>());
+		commerceSystems.Add("chartboost", gameObject.AddComponent<ChartboostSystem>());
+		commerceSystems.Add("nativeX", gameObject.AddComponent<NativeXSystem>());
+		commerceSystems.Add("supersonic", gameObject.AddComponent<SuperSonicSystem>());
 	}
 	
 	public override int sendServerMessage (string message){
@@ -66,18 +66,18 @@ public class GooglePlayManager : CommerceManager, IWindowBannerManager, IOfferMa
 				showAppLovin = cobj.show;
 				
 				// A weight of 0 finalizes the network, and getNextBanner then never picks it.
-				if(cobj.pathProcent == 0){
+				if(cobj.partPercent == 0){
 					commerceSystems["applovin"].Final();
 				}
 				
-				orderAppLovin = cobj.pathProcent;
+				orderAppLovin = cobj.partPercent;
 			}else if(cobj.key == "ad_chartboost"){
 				showChartBoost = cobj.show;
 				
-				if(cobj.pathProcent == 0){
+				if(cobj.partPercent == 0){
 					commerceSystems["chartboost"].Final();
 				}
-				orderChartBoost = cobj.pathProcent;
+				orderChartBoost = cobj.partPercent;
 			}
 		}
 		mainOrder = orderChartBoost + orderAppLovin + 1;

@@ -123,8 +123,7 @@ namespace Brimeno.Commerce
 		{
 			int x = (int)(Screen.width / 2 + winWidth / 2);
 			int y = (int)(Screen.height / 2 - winHeight / 2) - 25;
-			Rect r = new Rect(x, y, 50, 50);
-			return r;
+			return new Rect(x, y, 50, 50);
 		}
 
 		private string AppId;
@@ -138,10 +137,10 @@ namespace Brimeno.Commerce
 
 		private void CreateSettingsWp8()
 		{
-			AppId = "YOUR_PUBCENTER_WP8_APP_ID";
-			UnitId = "YOUR_PUBCENTER_WP8_UNIT_ID";
-			winWidth = 640;
-			winHeight = 100;
+			AppId = SettingsCommerce.PUBCENTER_WP8STORE_APPID;
+			UnitId = SettingsCommerce.PUBCENTER_WP8STORE_UNITID;
+			winWidth = SettingsCommerce.PUBCENTER_WP8STORE_WIDTH_BANNER;
+			winHeight = SettingsCommerce.PUBCENTER_WP8STORE_HEIGHT_BANNER;
 			AutoRefreshAd = true;
 			horizontalAlignment = Windows_Ad_Plugin.Helper.HORIZONTAL_ALIGNMENT.CENTER;
 			verticalAlignment = Windows_Ad_Plugin.Helper.VERTICAL_ALIGNMENT.TOP;
@@ -149,10 +148,10 @@ namespace Brimeno.Commerce
 
 		private void CreateSettingsWin81()
 		{
-			AppId = "YOUR_PUBCENTER_WIN81_APP_ID";
-			UnitId = "YOUR_PUBCENTER_WIN81_UNIT_ID";
-			winWidth = 600;
-			winHeight = 500;
+			AppId = SettingsCommerce.PUBCENTER_WIN81STORE_APPID;
+			UnitId = SettingsCommerce.PUBCENTER_WIN81STORE_UNITID;
+			winWidth = SettingsCommerce.PUBCENTER_WIN81STORE_WIDTH_BANNER;
+			winHeight = SettingsCommerce.PUBCENTER_WIN81STORE_HEIGHT_BANNER;
 			AutoRefreshAd = true;
 			horizontalAlignment = Windows_Ad_Plugin.Helper.HORIZONTAL_ALIGNMENT.CENTER;
 			verticalAlignment = Windows_Ad_Plugin.Helper.VERTICAL_ALIGNMENT.BOTTOM;
