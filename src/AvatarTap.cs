@@ -14,9 +14,9 @@ public class AvatarTap : MonoBehaviour {
 	
 	private void Click(Vector2 pos){
 		if (ConditionsForAvatar(pos) && !Singleton<SocialPlayer>.GetSingleton().instpanel){
-			GameObject AvatrsPrefab = (GameObject)Resources.Load("Social/Avatrs", typeof(GameObject));
+			GameObject avatarsPrefab = (GameObject)Resources.Load("Social/Avatrs", typeof(GameObject));
 			// The avatar picker comes from Resources; z -55 places it in front.
-			GameObject instance = (GameObject)Instantiate(AvatrsPrefab, new Vector3(0f, 0f, -55f), Quaternion.identity);
+			GameObject instance = (GameObject)Instantiate(avatarsPrefab, new Vector3(0f, 0f, -55f), Quaternion.identity);
 			if(!DeviceManager.isScreenHD()){
 				instance.transform.localScale = Vector3.one * 0.5f;
 			}else{

@@ -89,8 +89,8 @@ public class FriendInit : MonoBehaviour {
                 yield return StartCoroutine(Singleton<DbHandler>.GetSingleton().getWishListCor(friendData.getSmallId()));
                 WishlistData wishList = Singleton<DbHandler>.GetSingleton().wishlist;
 
-                GameObject AvatrsPrefab = (GameObject)Resources.Load("Social/FriendWindow", typeof(GameObject));
-				GameObject instance = (GameObject)Instantiate(AvatrsPrefab, new Vector3(0f, 0f, -55f), Quaternion.identity);
+                GameObject friendWindowPrefab = (GameObject)Resources.Load("Social/FriendWindow", typeof(GameObject));
+				GameObject instance = (GameObject)Instantiate(friendWindowPrefab, new Vector3(0f, 0f, -55f), Quaternion.identity);
 				instance.GetComponent<FriendDataWindow>().InitFriendData(friendData, wishList);
 				if (!DeviceManager.isScreenHD())
 				{

@@ -23,8 +23,8 @@ IEnumerator corCheckInternetConnect() {
         yield return www; 		
         if (www.error == null)
 		{
-			GameObject AvatrsPrefab = PrefabsHolder.GetSocialWindowPrefab();
-			GameObject instance = (GameObject)Instantiate(AvatrsPrefab);			
+			GameObject socialWindowPrefab = PrefabsHolder.GetSocialWindowPrefab();
+			GameObject instance = (GameObject)Instantiate(socialWindowPrefab);			
 			instance.GetComponent<SocialWindowController>().Init();
 			if(!DeviceManager.isScreenHD()){
 				instance.transform.localScale = Vector3.one * 0.5f;
