@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public class DbHandler : Singleton<DbHandler>
 {
-	public PlayerData getPlayer;
+	public PlayerData player;
 	public int playerCountInSmallId;
 	public WishlistData wishlist;
 	public List<GiftData> giftList = new List<GiftData>();
@@ -31,18 +31,18 @@ public class DbHandler : Singleton<DbHandler>
 
 	public IEnumerator getPlayerOnSmallIdCor(string smallId)
 	{
-		getPlayer = null;
+		player = null;
 		WWW www = Post("get_player", smallId);
 		yield return www;
 		if (www.error == null && www.text.Trim().Length > 0)
 		{
 			JsonElement p = JsonDocument.Parse(www.text).RootElement;
-			getPlayer = new PlayerData(p.GetProperty("db_id").GetString(), p.GetProperty("fb_id").GetString(), p.GetProperty("small_id").GetString(),
+			player = new PlayerData(p.GetProperty("db_id").GetString(), p.GetProperty("fb_id").GetString(), p.GetProperty("small_id").GetString(),
 				p.GetProperty("avatar").GetString(), p.GetProperty("name").GetString(), p.GetProperty("level").GetInt32(), p.GetProperty("exp").GetInt32(),
 				p.GetProperty("silver").GetInt32(), p.GetProperty("gold").GetInt32(), p.GetProperty("time").GetInt64(), p.GetProperty("real_silver").GetInt32(),
 				p.GetProperty("false_silver").GetInt32(), p.GetProperty("real_gold").GetInt32(), p.GetProperty("false_gold").GetInt32());
-			getPlayer.setWishList(new WishlistData(smallId, p.GetProperty("wish_list").GetString()).getWishes());
-			PlayerFriendsAPI.setFriendData(getPlayer);
+			player.setWishList(new WishlistData(smallId, p.GetProperty("wish_list").GetString()).getWishes());
+			PlayerFriendsAPI.setFriendData(player);
 		}
 	}
 

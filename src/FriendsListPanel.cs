@@ -16,7 +16,7 @@ public class FriendsListPanel : Singleton<FriendsListPanel> {
 		foreach (string friend in new List<string>(GS.Player.FriendsList)) {
 			Debug.Log("friend = " + friend);
 			yield return StartCoroutine(DbHandler.GetSingleton().getPlayerOnSmallIdCor(friend));
-			AddFriendToList(DbHandler.GetSingleton().getPlayer);
+			AddFriendToList(DbHandler.GetSingleton().player);
 		}
 	}
 	

@@ -36,10 +36,10 @@ public class SendItemWindow : MonoBehaviour
 
 		foreach(string receiver in GS.Player.FriendsList){
 			Debug.Log("friend = " + receiver);
-			// Each lookup must finish before getPlayer is read, because that property holds the
+			// Each lookup must finish before player is read, because that field holds the
 			// result of the latest request.
 			yield return StartCoroutine(Singleton<DbHandler>.GetSingleton().getPlayerOnSmallIdCor(receiver));
-			AddReceiverToList(Singleton<DbHandler>.GetSingleton().getPlayer);
+			AddReceiverToList(Singleton<DbHandler>.GetSingleton().player);
 		}
 	}
 

@@ -46,7 +46,7 @@ public class AddFriend : MonoBehaviour {
 					GS.Player.AddFriend(TextCodeFriend.Text.ToUpper());
               
                     yield return StartCoroutine(Singleton<DbHandler>.GetSingleton().getPlayerOnSmallIdCor(TextCodeFriend.Text));                    
-                    Singleton<FriendsListPanel>.GetSingleton().AddFriendToList(Singleton<DbHandler>.GetSingleton().getPlayer);
+                    Singleton<FriendsListPanel>.GetSingleton().AddFriendToList(Singleton<DbHandler>.GetSingleton().player);
                     // Keeps the wait overlay up for a second before unlocking.
                     yield return new WaitForSeconds(1f);
 
