@@ -27,15 +27,15 @@ public class FriendsListPanel : Singleton<FriendsListPanel> {
 	
 	public void AddFriendToList(PlayerData friendData) {
 		if (friendData != null) {
-			GameObject SingleObject = (GameObject)Resources.Load ("Social/Friend");
-			GameObject FriendList_object = (GameObject)Instantiate(SingleObject);
-			FriendList_object.GetComponent<FriendInit>().Setup(friendData);
+			GameObject friendPrefab = (GameObject)Resources.Load ("Social/Friend");
+			GameObject friendObject = (GameObject)Instantiate(friendPrefab);
+			friendObject.GetComponent<FriendInit>().Setup(friendData);
 			if(!DeviceManager.isScreenHD()){
-				FriendList_object.transform.localScale = Vector3.one * 0.5f;
+				friendObject.transform.localScale = Vector3.one * 0.5f;
 			}else{
-				FriendList_object.transform.localScale = Vector3.one;
+				friendObject.transform.localScale = Vector3.one;
 			}
-			friendScroll.AddItem(FriendList_object);	
+			friendScroll.AddItem(friendObject);	
 			friendScroll.PositionItems();
 		}	
 	}

@@ -83,15 +83,15 @@ public class SocialGift : MonoBehaviour
 	{
 		if(giftlist != null) {
 			foreach(GiftData giftData in giftlist) {
-	            GameObject SingleObject = (GameObject)Resources.Load("Items/CollectionItems/" + giftData.getItem(), typeof(GameObject));
-				GameObject Gifts_object = (GameObject)Instantiate(SingleObject);
-				Gifts_object.GetComponent<UIListItem>().SetSize(228,228);
+	            GameObject giftPrefab = (GameObject)Resources.Load("Items/CollectionItems/" + giftData.getItem(), typeof(GameObject));
+				GameObject giftObject = (GameObject)Instantiate(giftPrefab);
+				giftObject.GetComponent<UIListItem>().SetSize(228,228);
 				if(!DeviceManager.isScreenHD()){
-					Gifts_object.transform.localScale = Vector3.one * 0.5f;
+					giftObject.transform.localScale = Vector3.one * 0.5f;
 				}else{
-					Gifts_object.transform.localScale = Vector3.one;
+					giftObject.transform.localScale = Vector3.one;
 				}	
-				GiftsScrollList.AddItem(Gifts_object);
+				GiftsScrollList.AddItem(giftObject);
 				GiftsScrollList.PositionItems();
 			}	
 		}	

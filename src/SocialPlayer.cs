@@ -75,11 +75,11 @@ public class SocialPlayer : Singleton<SocialPlayer>
 	{
 		nametext.GetComponent<SpriteText>().Text = GS.Player.getName();
 		
-		Texture2D iconSprite = (Texture2D)Resources.Load("Social/avatars/" + GS.Player.getAvatar(), typeof(Texture2D));
+		Texture2D avatarTexture = (Texture2D)Resources.Load("Social/avatars/" + GS.Player.getAvatar(), typeof(Texture2D));
 		
 		if(material) Destroy(material);
 		material = new Material(Shader.Find("Sprite/Vertex Colored, Fast"));
 		AvatarIcon.GetComponent<SpriteBase>().SetMaterial(material);
-		AvatarIcon.GetComponent<SpriteBase>().SetTexture(iconSprite);
+		AvatarIcon.GetComponent<SpriteBase>().SetTexture(avatarTexture);
 	}
 }

@@ -36,9 +36,9 @@ public class SocialWindowController : Singleton<SocialWindowController> {
 
     public void CreateDarkTexture()
     {
-        GameObject DarkTextureObj = (GameObject)Resources.Load("DarkTexture", typeof(GameObject));
+        GameObject darkTexturePrefab = (GameObject)Resources.Load("DarkTexture", typeof(GameObject));
 
-        GameObject darkTextureInstance = (GameObject)Instantiate(DarkTextureObj);
+        GameObject darkTextureInstance = (GameObject)Instantiate(darkTexturePrefab);
 
         darkTextureInstance.transform.parent = transform;
         // Slightly behind the window's own content in local z.
