@@ -50,21 +50,21 @@ public class SocialTopPanel : MonoBehaviour
 
 		if(PlayerFriendsAPI.existFriend1st())
 		{					
-			FriendData frieData = PlayerFriendsAPI.getFriend1st();
-			top_1.Setup(frieData);			
+			FriendData friendData = PlayerFriendsAPI.getFriend1st();
+			top_1.Setup(friendData);			
 		}
 		
 		if(PlayerFriendsAPI.existFriend2nd())
 		{
 			
-			FriendData frieData = PlayerFriendsAPI.getFriend2nd();
-			top_2.Setup(frieData);
+			FriendData friendData = PlayerFriendsAPI.getFriend2nd();
+			top_2.Setup(friendData);
 		}
 		
 		if(PlayerFriendsAPI.existFriend3rd())
 		{
-			FriendData frieData = PlayerFriendsAPI.getFriend3rd();
-			top_3.Setup(frieData);
+			FriendData friendData = PlayerFriendsAPI.getFriend3rd();
+			top_3.Setup(friendData);
 		}
 		
 		LoadPage(currentPage);
