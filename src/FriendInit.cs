@@ -12,7 +12,7 @@ public class FriendInit : MonoBehaviour {
 	/// <summary>
 	/// Blocks overlapping loads until the window opens or the fail window is closed.
 	/// </summary>
-	private bool serverFlag = false;
+	private bool loadingFriendWindow = false;
 	
 	private PlayerData friendData;
 	
@@ -77,10 +77,10 @@ public class FriendInit : MonoBehaviour {
 
     IEnumerator ShowFriendWindow()
     {
-		if (!serverFlag)
+		if (!loadingFriendWindow)
 		{
             Utility.CreateWaitTexture();
-			serverFlag = true;
+			loadingFriendWindow = true;
             WWW www = new WWW(HelperWWW.ServerUrl + "/phpmyadmin/index.php");
 			yield return www;
 			if (www.error == null)
@@ -102,7 +102,7 @@ public class FriendInit : MonoBehaviour {
 				}
 				Utility.DestroyWaitTexture();
 				Singleton<SocialWindowController>.GetSingleton().DarkTextureMove(-10f);
-				serverFlag = false;
+				loadingFriendWindow = false;
 			}
 			else
 			{
@@ -119,7 +119,7 @@ public class FriendInit : MonoBehaviour {
             Localizator.getText("static_need_connection"), 
              () => {
                  Utility.DestroyWaitTexture();
-                 serverFlag = false;
+                 loadingFriendWindow = false;
              }
          );
         window.GetComponent<TextInfoWindow>().setButtonText("Ok");

@@ -13,7 +13,7 @@ public class FriendReceiver : MonoBehaviour
     public UIButton receiverItem;
     private PlayerData receiverData;
     private InventoryObjectInfo objectInfo;
-    private bool serverFlag = false;
+    private bool sendingGift = false;
 
     public void Init(PlayerData friend, InventoryObjectInfo objectInf)
     {
@@ -57,15 +57,15 @@ public class FriendReceiver : MonoBehaviour
     }
 
     /// <summary>
-    /// serverFlag blocks a second request while one is in flight; it is cleared on success or when
+    /// sendingGift blocks a second request while one is in flight; it is cleared on success or when
     /// the failure window is dismissed.
     /// </summary>
     private IEnumerator SendGift()
     {
-        if(!serverFlag)
+        if(!sendingGift)
         {
             Utility.CreateWaitTexture();
-            serverFlag = true;
+            sendingGift = true;
             // The one-second wait happens after the flag is set, so taps during it are ignored
             // too.
             yield return new WaitForSeconds(1);
@@ -83,7 +83,7 @@ public class FriendReceiver : MonoBehaviour
                 GS.Player.ModifyInventoryItemCount(objectInfo.getPrefabId().Trim(), -1);
                 LocalSaver.save();
                 Utility.DestroyWaitTexture();
-                serverFlag = false;
+                sendingGift = false;
             }
             else
             {
@@ -102,7 +102,7 @@ public class FriendReceiver : MonoBehaviour
         GameObject textInfoWindow = (GameObject)Instantiate(prefab, new Vector3(0, 0, -420), Quaternion.identity);
         textInfoWindow.GetComponent<TextInfoWindow>().initWithText(Localizator.getText("static_need_connection"), delegate {
             Utility.DestroyWaitTexture();
-            serverFlag = false;
+            sendingGift = false;
         });
         textInfoWindow.GetComponent<TextInfoWindow>().setButtonText("Ok");
     }

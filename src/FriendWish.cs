@@ -29,7 +29,7 @@ public class FriendWish : MonoBehaviour
 	public WishlistData friendWishes;
 	private string friendSmall_id;
 	
-	public bool serverFlag = false;
+	public bool sendingGift = false;
 	
 	public void Reset()
 	{
@@ -138,10 +138,10 @@ public class FriendWish : MonoBehaviour
 	
 	IEnumerator SendGift(WishInfo wi) 
 	{
-		if(serverFlag == false) 
+		if(sendingGift == false) 
 		{
 			Utility.CreateWaitTexture();
-			serverFlag = true;					
+			sendingGift = true;					
 
 			yield return new WaitForSeconds(1);
 			
@@ -157,7 +157,7 @@ public class FriendWish : MonoBehaviour
 				LocalSaver.save();	
 				wi.UpdateYouHaveText();
 				Utility.DestroyWaitTexture();
-				serverFlag = false;
+				sendingGift = false;
 			} else {
 				showFailWindow();				
 			}		
@@ -169,7 +169,7 @@ public class FriendWish : MonoBehaviour
 		GameObject popup = (GameObject) Instantiate(popupPrefab, new Vector3(0, 0, -420), Quaternion.identity);
 		popup.GetComponent<TextInfoWindow>().initWithText(Localizator.getText("static_need_connection"), delegate {			
 			Utility.DestroyWaitTexture();
-			serverFlag = false;
+			sendingGift = false;
 		});
 		popup.GetComponent<TextInfoWindow>().setButtonText("Ok");	
 	}
