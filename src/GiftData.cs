@@ -13,7 +13,7 @@ public class GiftData
         small_id = pSmall_id;
         item = pItem;
     }
-    public string getSmall_id()
+    public string getSmallId()
     {
         return small_id;
     }

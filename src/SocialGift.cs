@@ -34,7 +34,7 @@ public class SocialGift : MonoBehaviour
 				giftlist = DbHandler.GetSingleton().giftList;
 				foreach(var gift in giftlist)
 				{
-					Debug.Log("small_id = " + gift.getSmall_id() + " gift = " + gift.getItem());
+					Debug.Log("small_id = " + gift.getSmallId() + " gift = " + gift.getItem());
 				}
 				yield return new WaitForSeconds(1);
 				updateServer = true;
