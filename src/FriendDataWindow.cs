@@ -30,9 +30,9 @@ public class FriendDataWindow : MonoBehaviour {
         
 	}
 	
-	public void InitFriendData(PlayerData friend, WishlistData wishs){
+	public void InitFriendData(PlayerData friend, WishlistData wishes){
 		friendData = friend;
-		friendWishList = wishs;
+		friendWishList = wishes;
 		
 		friendWishes.Setup(friendWishList, friendData.getSmallId());
 		setAvatar(friendData.getAvatar());
@@ -43,9 +43,9 @@ public class FriendDataWindow : MonoBehaviour {
 		friendName.Text  = friendData.getName();
 	}
 	
-	private void setAvatar(string ava_ID){
+	private void setAvatar(string avatarId){
 		
-		Texture2D myTexture = (Texture2D)Resources.Load("Social/avatars/" + ava_ID, typeof(Texture2D));
+		Texture2D myTexture = (Texture2D)Resources.Load("Social/avatars/" + avatarId, typeof(Texture2D));
 		
 		// Each call allocates a new material, destroyed with the window.
 		mat = new Material(Shader.Find("Sprite/Vertex Colored, Fast"));

@@ -75,24 +75,24 @@ public class FriendWishListPanel : MonoBehaviour {
 	{		
 		if(GS.Player != null)
 		{	
-			List<FriendData> arr = PlayerFriendsAPI.getFriends();
+			List<FriendData> friends = PlayerFriendsAPI.getFriends();
 			
 			//если нет друзей из приложения
-			if(arr == null)
+			if(friends == null)
 			{
 				SetViewsToDefault();
 				return;
 			}
 			else
 			{
-				if(arr.Count > 0)
+				if(friends.Count > 0)
 				{
 					// For example, page 1 with 3 friends shows index 2 in view 0 and resets view
 					// 1. wishViews needs at least NUMBER_FRIENDS_ON_PAGE entries.
-					int last = System.Math.Min((page + 1) * NUMBER_FRIENDS_ON_PAGE, arr.Count);
+					int last = System.Math.Min((page + 1) * NUMBER_FRIENDS_ON_PAGE, friends.Count);
 					for(int i = page * NUMBER_FRIENDS_ON_PAGE; i < last; i ++)
 					{
-						wishViews[i - page * NUMBER_FRIENDS_ON_PAGE].Setup(arr[i]);
+						wishViews[i - page * NUMBER_FRIENDS_ON_PAGE].Setup(friends[i]);
 					}
 					for(int i = System.Math.Max(last - page * NUMBER_FRIENDS_ON_PAGE, 0); i < wishViews.Length; i ++)
 					{
