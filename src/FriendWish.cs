@@ -66,7 +66,7 @@ public class FriendWish : MonoBehaviour
 				wishesInfo[i].itemImage.transform.localPosition = wishesInfo[i].singleWishView.localPositionOfWishImage;
 				wishesInfo[i].itemImage.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f, 1));
 				
-				wishesInfo[i].youHaveText.Text = Localizator.getText("static_you_have_text") + " " + GS.Player.GetItemsCount(currentWish[i]).ToString();;
+				wishesInfo[i].youHaveText.Text = Localizator.getText("static_you_have_text") + " " + GS.Player.GetItemsCount(currentWish[i]).ToString();
 				wishesInfo[i].itemId = currentWish[i];
 				wishesInfo[i].giftButton.SetValueChangedDelegate(GiftButton);
 			}else {

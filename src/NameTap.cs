@@ -20,7 +20,7 @@ public class NameTap : MonoBehaviour
 		if(ConditionsForText(pos))
 		{
 			GameObject prefab = (GameObject) Resources.Load("Social/EnterNameWindow", typeof(GameObject));
-			GameObject popup = (GameObject) Instantiate(prefab, new Vector3(0, 0, -55), Quaternion.identity);
+			Instantiate(prefab, new Vector3(0, 0, -55), Quaternion.identity);
 		}
 	}
 }

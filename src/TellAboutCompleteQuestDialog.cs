@@ -21,8 +21,7 @@ public class TellAboutCompleteQuestDialog : MonoBehaviour
         {
             // No space is added before the second text, so any separator has to come from the
             // localized string.
-            var text = "you_have_finished_quest_text".getText().Trim() + " " + questData.getName() + "do_you_want_tell_to_friends_text".getText();
-            this.dialogText.Text = text;
+            this.dialogText.Text = "you_have_finished_quest_text".getText().Trim() + " " + questData.getName() + "do_you_want_tell_to_friends_text".getText();
         }
         else
         {
@@ -39,8 +38,7 @@ public class TellAboutCompleteQuestDialog : MonoBehaviour
         this.mQuest = questData;
         if (questData != null)
         {
-            var text = "you_have_finished_quest_text".getText().Trim() + " " + questData.getName() + "do_you_want_tell_to_friends_text".getText();
-            this.dialogText.Text = text;
+            this.dialogText.Text = "you_have_finished_quest_text".getText().Trim() + " " + questData.getName() + "do_you_want_tell_to_friends_text".getText();
         }
         else
         {
