@@ -181,11 +181,11 @@ public class SocialController : Singleton<SocialController>
     /// <summary>
     /// Stores the message and its action, then posts them at once.
     /// </summary>
-    public void PostMessage(string msg, string action, SocialPlatform type = SocialPlatform.FACEBOOK)
+    public void PostMessage(string msg, string action, SocialPlatform platform = SocialPlatform.FACEBOOK)
     {        
         this.currentMessage = msg;
         this.currentAction = action;
-        social_platform = type;
+        social_platform = platform;
         this.socialAction = SocialAction.POST_MESSAGE;
         PostData();
     }
