@@ -67,7 +67,7 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 			}
 			else
 			{
-				if ((bool)Singleton<SearchRoomTimer>.GetSingleton(false))
+				if (Singleton<SearchRoomTimer>.GetSingleton(false))
 				{
 					Singleton<SearchRoomTimer>.GetSingleton(false).DisableTimer();
 				}
@@ -92,9 +92,9 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 		{
 			return;
 		}
-		if ((bool)bankPanelInst)
+		if (bankPanelInst)
 		{
-			if ((bool)Singleton<SearchRoomTimer>.GetSingleton(false))
+			if (Singleton<SearchRoomTimer>.GetSingleton(false))
 			{
 				Singleton<SearchRoomTimer>.GetSingleton(false).EnableTimer();
 			}
@@ -114,7 +114,7 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 		}
 		else
 		{
-			if ((bool)Singleton<SearchRoomTimer>.GetSingleton(false))
+			if (Singleton<SearchRoomTimer>.GetSingleton(false))
 			{
 				Singleton<SearchRoomTimer>.GetSingleton(false).EnableTimer();
 			}
@@ -131,7 +131,7 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 	private void createDarkTexture(GameObject pnl)
 	{
 		GameObject darkTexturePrefab = PrefabsHolder.getDarkTexturePrefab();
-		if ((bool)darkTexturePrefab)
+		if (darkTexturePrefab)
 		{
 			darkTexture = (GameObject)Object.Instantiate(darkTexturePrefab);
 			darkTexture.transform.parent = pnl.transform;
@@ -143,7 +143,7 @@ public class BankController : Singleton<BankController>, IOfferSubcriber, IGameB
 
 	private void destroyDarkTexture()
 	{
-		if ((bool)darkTexture)
+		if (darkTexture)
 		{
 			Object.Destroy(darkTexture);
 			darkTexture = null;

@@ -14,7 +14,7 @@ public class BankPanel : MonoBehaviour
 
 	public SpriteText playerGoldCount;
 
-	private int offsersSelector;
+	private int offersSelector;
 
 	public BankView[] mBankViews;
 
@@ -61,16 +61,16 @@ public class BankPanel : MonoBehaviour
 	{
 		if (Singleton<BankStockController>.GetSingleton(false).IsActionValid())
 		{
-			GameObject x = null;
-			Utility.LoadPrefabIdNeeded(ref x, "StockBankView");
-			GameObject gameObject = Object.Instantiate(x) as GameObject;
-			gameObject.GetComponent<StockBankView>().SetupView();
-			gameObject.transform.parent = base.transform;
+			GameObject prefab = null;
+			Utility.LoadPrefabIdNeeded(ref prefab, "StockBankView");
+			GameObject stockView = Object.Instantiate(prefab) as GameObject;
+			stockView.GetComponent<StockBankView>().SetupView();
+			stockView.transform.parent = base.transform;
 			if (DeviceManager.isScreenHD())
 			{
-				gameObject.transform.localScale = Vector3.one * 2f;
+				stockView.transform.localScale = Vector3.one * 2f;
 			}
-			gameObject.transform.localPosition = mLocalStockBankViewPosition;
+			stockView.transform.localPosition = mLocalStockBankViewPosition;
 		}
 	}
 

@@ -6,7 +6,7 @@ using UnityEngine;
 [AddComponentMenu("FC/Windows/BankPanel")]
 public class BankPanelNew : MonoBehaviour
 {
-	private int offsersSelector;
+	private int offersSelector;
 
 	public BankView[] mBankViews;
 
@@ -26,19 +26,19 @@ public class BankPanelNew : MonoBehaviour
 	{
 		if (Singleton<BankStockController>.GetSingleton(false).IsActionValid())
 		{
-			GameObject x = null;
-			Utility.LoadPrefabIdNeeded(ref x, "StockBankView");
-			GameObject gameObject = Object.Instantiate(x) as GameObject;
-			gameObject.GetComponent<StockBankView>().SetupView();
-			gameObject.transform.parent = base.transform;
+			GameObject prefab = null;
+			Utility.LoadPrefabIdNeeded(ref prefab, "StockBankView");
+			GameObject stockView = Object.Instantiate(prefab) as GameObject;
+			stockView.GetComponent<StockBankView>().SetupView();
+			stockView.transform.parent = base.transform;
 			// HD doubles the scale, so the local position is also moved to roughly twice the SD
 			// offset.
 			if (DeviceManager.isScreenHD())
 			{
-				gameObject.transform.localScale = Vector3.one * 2f;
+				stockView.transform.localScale = Vector3.one * 2f;
 				mLocalStockBankViewPosition = new Vector3(-236.7f, 330f, -0.2f);
 			}
-			gameObject.transform.localPosition = mLocalStockBankViewPosition;
+			stockView.transform.localPosition = mLocalStockBankViewPosition;
 		}
 	}
 

@@ -63,12 +63,12 @@ public class BankView : MonoBehaviour
 	private void ResetView()
 	{
 		countText.Text = string.Empty;
-		if ((bool)coinIcon)
+		if (coinIcon)
 		{
 			Object.Destroy(coinIcon);
 			coinIcon = null;
 		}
-		if ((bool)mStockFrameInstance)
+		if (mStockFrameInstance)
 		{
 			Object.Destroy(mStockFrameInstance);
 			mStockFrameInstance = null;
@@ -119,18 +119,17 @@ public class BankView : MonoBehaviour
 		// active.
 		if (isStock && Singleton<BankStockController>.GetSingleton(false).IsActionValid() && Singleton<BankStockController>.GetSingleton().GetActiveStockType() == BankStockController.StockType.BST_ActionBank)
 		{
-			Vector3 lOCAL_POSITION_OF_STOCK_RED_FRAME = LOCAL_POSITION_OF_STOCK_RED_FRAME;
-			GameObject original = Resources.Load("StockProductFrame", typeof(GameObject)) as GameObject;
-			mStockFrameInstance = Object.Instantiate(original) as GameObject;
+			GameObject framePrefab = Resources.Load("StockProductFrame", typeof(GameObject)) as GameObject;
+			mStockFrameInstance = Object.Instantiate(framePrefab) as GameObject;
 			mStockFrameInstance.transform.parent = base.transform;
-			mStockFrameInstance.transform.localPosition = lOCAL_POSITION_OF_STOCK_RED_FRAME;
+			mStockFrameInstance.transform.localPosition = LOCAL_POSITION_OF_STOCK_RED_FRAME;
 			if (DeviceManager.isScreenHD())
 			{
 				mStockFrameInstance.transform.localScale = Vector3.one * 2f;
 			}
 			forText.transform.localPosition = LOCAL_POSITION_OF_STOCK_FOR_TEXT;
 		}
-		BankStockController singleton = Singleton<BankStockController>.GetSingleton();
+		Singleton<BankStockController>.GetSingleton();
 	}
 
 	private void CreateCoinsIcon()
@@ -145,7 +144,7 @@ public class BankView : MonoBehaviour
 			Utility.LoadPrefabIdNeeded(ref result, "Items/GoldCoins");
 			break;
 		}
-		if ((bool)result)
+		if (result)
 		{
 			coinIcon = Object.Instantiate(result) as GameObject;
 			coinIcon.transform.parent = base.transform;
@@ -170,7 +169,7 @@ public class BankView : MonoBehaviour
 		// Purchases are blocked while a modal dialog is open or no player is loaded.
 		if (!Utility.ExistModalDialog && GS.Player != null)
 		{
-			if ((bool)SoundController.Instance)
+			if (SoundController.Instance)
 			{
 				SoundController.Instance.BuyItem();
 			}

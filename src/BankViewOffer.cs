@@ -66,22 +66,22 @@ public class BankViewOffer : MonoBehaviour
 			Utility.LoadPrefabIdNeeded(ref result, "Items/GoldCoins");
 			break;
 		}
-		if ((bool)result)
+		if (result)
 		{
-			Vector3 zero = Vector3.zero;
+			Vector3 coinPosition = Vector3.zero;
 			coinIcon = Object.Instantiate(result) as GameObject;
 			coinIcon.transform.parent = base.transform;
 			if (!DeviceManager.isScreenHD())
 			{
-				zero = new Vector3(-440f, 0f, -0.6f);
+				coinPosition = new Vector3(-440f, 0f, -0.6f);
 				coinIcon.GetComponent<SpriteBase>().SetSize(58f, 40f);
 			}
 			else
 			{
-				zero = new Vector3(-440f, 0f, -0.6f);
+				coinPosition = new Vector3(-440f, 0f, -0.6f);
 				coinIcon.GetComponent<SpriteBase>().SetSize(96f, 64f);
 			}
-			coinIcon.transform.localPosition = zero;
+			coinIcon.transform.localPosition = coinPosition;
 		}
 	}
 
@@ -89,7 +89,7 @@ public class BankViewOffer : MonoBehaviour
 	{
 		if (!Utility.ExistModalDialog && GS.Player != null)
 		{
-			if ((bool)SoundController.Instance)
+			if (SoundController.Instance)
 			{
 				SoundController.Instance.BuyItem();
 			}

@@ -38,7 +38,7 @@ public class DealFrame : MonoBehaviour, IDataView<DealFrameInitData>
 
 	public void ResetView()
 	{
-		if ((bool)dataView)
+		if (dataView)
 		{
 			Object.Destroy(dataView);
 			dataView = null;
