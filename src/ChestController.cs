@@ -10,7 +10,7 @@ public class ChestController : MonoBehaviour {
 	public string inName;
 	public int inAmountKillMob;
 	public string[] inReward;
-	private GameObject temps;
+	private GameObject chestModel;
 	public GameObject ParticaleChest;
 		
 	// Use this for initialization
@@ -55,19 +55,19 @@ public class ChestController : MonoBehaviour {
 		else		
 		{		
 			// Removes the previous chest model so that reloading after an opening leaves just one.
-			if (temps) Destroy(temps); 
+			if (chestModel) Destroy(chestModel); 
 			 
 			GetComponent<UIButton>().SetValueChangedDelegate(OnClick);
 			Singleton<GS>.GetSingleton().GetLvlChest();
 			
-			temps = GameObject.Instantiate(Chest[PlayerPrefs.GetInt("CHEST_LVL")], 
+			chestModel = GameObject.Instantiate(Chest[PlayerPrefs.GetInt("CHEST_LVL")], 
 					transform.position, transform.rotation) as GameObject;
-			temps.transform.parent = transform;
-			temps.transform.localScale = new Vector3(1, 1, temps.transform.localScale.z);
-			inName = temps.GetComponent<ChestInfo>().Name;
-			inAmountKillMob = temps.GetComponent<ChestInfo>().AmountKillMob;
-			inReward = temps.GetComponent<ChestInfo>().reward; 
-			inpcId = temps.GetComponent<ChestInfo>().npcId;
+			chestModel.transform.parent = transform;
+			chestModel.transform.localScale = new Vector3(1, 1, chestModel.transform.localScale.z);
+			inName = chestModel.GetComponent<ChestInfo>().Name;
+			inAmountKillMob = chestModel.GetComponent<ChestInfo>().AmountKillMob;
+			inReward = chestModel.GetComponent<ChestInfo>().reward; 
+			inpcId = chestModel.GetComponent<ChestInfo>().npcId;
 			
 			// The particle effect marks a chest that has reached its kill count and can be opened.
 			if (PlayerPrefs.GetInt("KILL_MOB")>=inAmountKillMob)
@@ -91,15 +91,15 @@ public class ChestController : MonoBehaviour {
 		// WP8 always uses the HD window, with a y offset of 100.
 		if (DeviceManager.getCurrentPlatform() == "WP8")
 		{
-			GameObject tempo = GameObject.Instantiate(WindowInfoHD, new Vector3(0 ,100, -30), transform.rotation) as GameObject;
+			GameObject.Instantiate(WindowInfoHD, new Vector3(0 ,100, -30), transform.rotation);
 		}
 		
 		else if(!DeviceManager.isScreenHD()){
-			GameObject tempo = GameObject.Instantiate(WindowInfo, new Vector3(0 ,0, -30), transform.rotation) as GameObject;
+			GameObject.Instantiate(WindowInfo, new Vector3(0 ,0, -30), transform.rotation);
 		}
 		else
 		{
-			GameObject tempo = GameObject.Instantiate(WindowInfoHD, new Vector3(0 ,0, -30), transform.rotation) as GameObject;
+			GameObject.Instantiate(WindowInfoHD, new Vector3(0 ,0, -30), transform.rotation);
 		}		
 	}
 	

@@ -76,22 +76,22 @@ public class ChestDropWindow : MonoBehaviour
             {
                 // Each drop needs a matching prefab under Items/ChestDrop that has a ChestDropName
                 // component.
-                GameObject chestDropPrefab = (GameObject)Resources.Load("Items/ChestDrop/" + chestDropItem.ToString(), typeof(GameObject));
-                string chestDropName = Localizator.getText(chestDropItem.ToString() + "_name");
+                GameObject chestDropPrefab = (GameObject)Resources.Load("Items/ChestDrop/" + chestDropItem, typeof(GameObject));
+                string chestDropName = Localizator.getText(chestDropItem + "_name");
                 // The prefab asset itself is relabelled before CreateItem copies it into the list.
-                chestDropPrefab.GetComponent<ChestDropName>().DropName(chestDropName.ToString());
+                chestDropPrefab.GetComponent<ChestDropName>().DropName(chestDropName);
 
                 dropList.CreateItem(chestDropPrefab);
                 dropList.PositionItems();
 
                 // A drop with stuff data (S, CR, CH) goes to the stuff only; every other drop
                 // goes to the inventory.
-                if (GS.resourceParser.getStuffData(chestDropItem.ToString()) != null) 
+                if (GS.resourceParser.getStuffData(chestDropItem) != null) 
                 {
-                    PlayerStuffAPI.addItem(chestDropItem.ToString(), 1);
+                    PlayerStuffAPI.addItem(chestDropItem, 1);
                 }
                 else
-                    GS.Player.AddInventoryItem(chestDropItem.ToString());
+                    GS.Player.AddInventoryItem(chestDropItem);
 
             }
         }

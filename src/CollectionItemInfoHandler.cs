@@ -26,14 +26,14 @@ public class CollectionItemInfoHandler : MonoBehaviour
 			
 				if (info != null)
 				{
-					float width  = transform.position.x;
-					float height = GetComponent<SpriteBase>().width;
+					float x      = transform.position.x;
+					float width  = GetComponent<SpriteBase>().width;
 					// Raises the hint by half of (178 + sprite width); for a width of 100 that is
 					// 139 above the object.
-					float x      = transform.position.y + (178 + height) * 0.5f;
-					float y      = - 50;
+					float y      = transform.position.y + (HintWindow.HINT_WINDOW_HEIGHT + width) * 0.5f;
+					float z      = - 50;
 				
-					Vector3 hintPos = new Vector3(width, x, y);
+					Vector3 hintPos = new Vector3(x, y, z);
 			
 					HintWindow.Show(info.getNameLoc(), string.Empty, hintPos);
 				}

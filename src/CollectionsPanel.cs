@@ -25,7 +25,7 @@ public class CollectionsPanel: MonoBehaviour
     /// <summary>
     /// Static, so the last page shown outlives this panel instance.
     /// </summary>
-    public static int collectionNamberPage = 0;
+    public static int collectionNumberPage = 0;
 
 	public CollectionSlotObject c0;
     public MovingParticlesInfo movingParticlesInfo;
@@ -127,12 +127,12 @@ public class CollectionsPanel: MonoBehaviour
             ChargersB.Initialize(chargers);
             c0.Initialize(coll);
 			
-            collectionNamberPage = page;
+            collectionNumberPage = page;
             
 		}
 
-        // Runs outside the guard; CheckMergheCollection itself waits for the player and the data.
-        CheckMergheCollection();
+        // Runs outside the guard; CheckMergeCollection itself waits for the player and the data.
+        CheckMergeCollection();
 	}
 
     /// <summary>
@@ -174,7 +174,7 @@ public class CollectionsPanel: MonoBehaviour
         {
 			firstLoaded = true;
             LoadCurrent();
-            CheckMergheCollection();
+            CheckMergeCollection();
         }
 	}
 
@@ -228,7 +228,7 @@ public class CollectionsPanel: MonoBehaviour
     /// inEffect stays set until the coroutine ends, so a second charge during the effect is
     /// refused.
     /// </summary>
-    void CEffect()
+    void StartCollectionEffect()
     {
         inEffect = true;
         StartCoroutine(CreateCollectionEffect());
@@ -295,30 +295,30 @@ public class CollectionsPanel: MonoBehaviour
             PlayerStuffAPI.removeItem(ChargersA.GetChargerInfo().ChargersA, ChargersA.GetChargerInfo().NeedChargersA);
             PlayerStuffAPI.removeItem(ChargersB.GetChargerInfo().ChargersB, ChargersB.GetChargerInfo().NeedChargersB);
             CollectionsPanelController.Instance.AddCollectionEffect(c0.GetCollection().Effect);
-            CEffect();
+            StartCollectionEffect();
 
             var newUserCollectionCount = GS.Player.userCollections.Count;
             GS.FirstCollectionAchievment();
             GS.CollectionsAchivment(oldUserCollectionCount, newUserCollectionCount);                        
             // The assembled window appears after 1.8 s, after the 1 s particle effect and page
             // reload.
-            StartCoroutine(ShowAsseblyColiction());
+            StartCoroutine(ShowAssembledCollection());
 
             Singleton<GS>.GetSingleton().SendStatisticInfo("charge_collection_"+ ColcetionSlot.GetComponent<CollectionSlotObject>().collection.Id);
 		}
 		else
 		{
-            TreadeButtons();
+            ShowChargersStore();
 		}
 	}
 
     void SendChargeMessage(Collection pCollection)
     {
-        var collectionChargedHanlders = GS.FindObjs<CollectionChargedHandler>();
-        for (int i = 0; i < collectionChargedHanlders.Length; ++i)
+        var collectionChargedHandlers = GS.FindObjs<CollectionChargedHandler>();
+        for (int i = 0; i < collectionChargedHandlers.Length; ++i)
         {
-            collectionChargedHanlders[i].OnCollectionCharged(pCollection);
-            print("Founded collection charged handler: " + collectionChargedHanlders[i].name);
+            collectionChargedHandlers[i].OnCollectionCharged(pCollection);
+            print("Founded collection charged handler: " + collectionChargedHandlers[i].name);
         }
     }
     #endregion
@@ -337,23 +337,23 @@ public class CollectionsPanel: MonoBehaviour
     /// Opens the store for charger B only when the player and B's charger data exist; always
     /// returns null.
     /// </summary>
-    public GameObject TreadeButtons()
+    public GameObject ShowChargersStore()
     {
         if (GS.Player == null)
             return null;
         if (ChargersB.GetComponent<ChargersObjectB>().chargerInfo== null)
             return null;        
         GameObject changeStorePrefab = PrefabsHolder.getChangersStorePrefab();
-        GameObject gameObject =
+        GameObject store =
             (GameObject)GameObject.Instantiate(changeStorePrefab, new Vector3(0, 0, -50), Quaternion.identity);
 
 
-        gameObject.GetComponent<ChargersStore>().Init(ChargersB.GetComponent<ChargersObjectB>().chargerInfo);
+        store.GetComponent<ChargersStore>().Init(ChargersB.GetComponent<ChargersObjectB>().chargerInfo);
         
         return null;
     }
 
-    IEnumerator ShowAsseblyColiction()
+    IEnumerator ShowAssembledCollection()
     {
         yield return new WaitForSeconds(1.8f);
         if (!Utility.ExistModalDialog)
@@ -375,7 +375,7 @@ public class CollectionsPanel: MonoBehaviour
     /// <summary>
     /// Same test as charging, used only to switch the button label between "charge" and "trade".
     /// </summary>
-    private void CheckMergheCollection()
+    private void CheckMergeCollection()
     {
         if (GS.resourceParser == null || GS.Player == null)
             return;

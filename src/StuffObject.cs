@@ -74,7 +74,7 @@ public class StuffObject : LootObject
       // The item is added before any tap, so it is kept even if the player never collects it.
       PlayerStuffAPI.addItem(currentObjectInfo.getId(), 1);
 
-        CollectionsUtils.InstanceOf<CollectionsPanel>().LoadPage(CollectionsPanel.collectionNamberPage);
+        CollectionsUtils.InstanceOf<CollectionsPanel>().LoadPage(CollectionsPanel.collectionNumberPage);
 
         LocalSaver.save();
 
