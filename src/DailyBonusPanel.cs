@@ -103,7 +103,7 @@ public class DailyBonusPanel : MonoBehaviour
             }
             // The dialogs are cleared, the callback runs and the panel is destroyed only after the
             // dismiss animation ends, so the callback sees the panel already closed.
-            GetComponent<UIPanel>().AddTempTransitionDelegate((panel, wheel) => {
+            GetComponent<UIPanel>().AddTempTransitionDelegate((panel, transition) => {
                 Utility.DisableActiveDialog();
                 Utility.DisableModalDialog();
                 if (whenAccepted != null)

@@ -41,13 +41,13 @@ public class InventoryBonusView : MonoBehaviour
 			
 			// Hint x follows the touch point in world space; y sits 89 above the sprite's top
 			// edge.
-			Vector3 widt = Camera.main.ScreenToWorldPoint((Vector3)pos);
-			float width  = widt.x;
+			Vector3 touchPosition = Camera.main.ScreenToWorldPoint(pos);
+			float x      = touchPosition.x;
 			
-			float height = transform.position.y + (GetComponent<SpriteBase>().height * 0.5f ) + 89;
-			float y      = - 50;
+			float y      = transform.position.y + (GetComponent<SpriteBase>().height * 0.5f ) + 89;
+			float z      = - 50;
 			
-			Vector3 hintPos = new Vector3(width, height, y);
+			Vector3 hintPos = new Vector3(x, y, z);
 			
 			// Duration is BonusTime followed by the localized minutes word.
 			string desc = objectInfo.getBonusDescriptionLoc() + "\n\n" + Localizator.getText("duration_text") +" "+ objectInfo.BonusTime.ToString()+ " "+Localizator.getText("min_text");
@@ -86,7 +86,7 @@ public class InventoryBonusView : MonoBehaviour
 				useButtonInstance = CreateUseButton();
 				useButtonInstance.GetComponent<UIButton>().SetValueChangedDelegate( o1 => {
 					if(!TutorialController.TutorialEnabled())
-						Singleton<GS>.GetSingleton().SendStatisticInfo("use_item_bonus_"+itemView.name.ToString().Substring(0,itemView.name.ToString().Length - 7));
+						Singleton<GS>.GetSingleton().SendStatisticInfo("use_item_bonus_"+itemView.name.Substring(0,itemView.name.Length - 7));
 				
 					// Checked again on click because the count may have changed since the button
 					// was built.

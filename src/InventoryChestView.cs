@@ -48,7 +48,7 @@ public class InventoryChestView : MonoBehaviour
     public void Init (ChestData chest)
 	{
 		// Reset first so a reused slot drops its old icon and button; data must be assigned before
-		// UpdateButton and CreateEnergyView read it.
+		// UpdateButton and CreateChestView read it.
 		Reset();
 
         data = chest;
@@ -59,7 +59,7 @@ public class InventoryChestView : MonoBehaviour
 
 		UpdateButton();
 		
-		itemView    = CreateEnergyView();
+		itemView    = CreateChestView();
 
 	    GetComponent<TapReceiver>().tapAction = Tap;
 	}
@@ -97,14 +97,14 @@ public class InventoryChestView : MonoBehaviour
         if (Utility.MCObjName(pos) == name && data != null && !Utility.ExistModalDialog)
         {
 
-            float width  = transform.position.x;
+            float x      = transform.position.x;
             // Hint sits 89 above the sprite's top edge; a sprite 100 high at y 0 puts it at 139.
-            float height = transform.position.y + GetComponent<SpriteBase>().height * 0.5f + 89;
-            float y      = - 50;
+            float y      = transform.position.y + GetComponent<SpriteBase>().height * 0.5f + 89;
+            float z      = - 50;
 
             string desc = data.getDescription();
 
-            Vector3 hintPos = new Vector3(width, height, y);
+            Vector3 hintPos = new Vector3(x, y, z);
 
             HintWindow.Show(data.getName(), desc, hintPos);
         }
@@ -123,7 +123,7 @@ public class InventoryChestView : MonoBehaviour
                 useButtonInstance.GetComponent<UIButton>().SetValueChangedDelegate ( o1 => {
                     // Removes the 7-character "(Clone)" suffix Unity gives instantiated objects,
                     // so the stat uses the prefab name.
-                    Singleton<GS>.GetSingleton().SendStatisticInfo("use_item_chest_"+itemView.name.ToString().Substring(0,itemView.name.ToString().Length - 7));
+                    Singleton<GS>.GetSingleton().SendStatisticInfo("use_item_chest_"+itemView.name.Substring(0,itemView.name.Length - 7));
                 
                     // Checked again on click since the count may have dropped after the button was
                     // built.
@@ -132,7 +132,7 @@ public class InventoryChestView : MonoBehaviour
 
                         // Must run before LoadCurrent, because the reload resets this slot and
                         // sets data to null; the drop window keeps its own reference.
-                        CreadChestWindow();
+                        CreateChestWindow();
 
                         GS.Player.getChestItemManager().removeItem(data.getChestId(), 1);
                         // Rebuilds the page, destroying this button; Destroy is deferred, so the
@@ -146,7 +146,7 @@ public class InventoryChestView : MonoBehaviour
     /**
      * Opens the chest drop window for the current chest.
      */
-    private GameObject CreadChestWindow ()
+    private GameObject CreateChestWindow ()
     {
         if(GS.Player == null)
             return null;
@@ -174,7 +174,7 @@ public class InventoryChestView : MonoBehaviour
     /**
      * Creates the item view based on the model.
      */
-    private GameObject CreateEnergyView ()
+    private GameObject CreateChestView ()
     {
         if (data != null)
         {

@@ -57,10 +57,10 @@ public class InventoryEnergyTab : MonoBehaviour
         
         int count = 0;
         
-        foreach (var objectInfo in GS.Player.InventoryItems)
+        foreach (var item in GS.Player.InventoryItems)
         {
             // Entries without objectInfo are not counted.
-            if (objectInfo.objectInfo != null && objectInfo.objectInfo.ObjectType == InventoryObjectType.ConsumableItems)
+            if (item.objectInfo != null && item.objectInfo.ObjectType == InventoryObjectType.ConsumableItems)
             {
                 ++count;
             }

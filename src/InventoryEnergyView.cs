@@ -61,12 +61,12 @@ public partial class InventoryEnergyView : MonoBehaviour
 	{
 		if (Utility.MCObjName(pos) == name && objectInfo != null && !Utility.ExistModalDialog)
 		{
-			float width  = transform.position.x;
+			float x      = transform.position.x;
 			// Hint y is 89 above the sprite's top edge, e.g. y 0 with height 100 gives 139.
-			float height = transform.position.y + (GetComponent<SpriteBase>().height * 0.5f ) + 89;
-			float y      = - 50;
+			float y      = transform.position.y + (GetComponent<SpriteBase>().height * 0.5f ) + 89;
+			float z      = - 50;
 
-			Vector3 hintPos = new Vector3(width, height, y);
+			Vector3 hintPos = new Vector3(x, y, z);
 
 			HintWindow.Show(objectInfo.getNameLoc(), objectInfo.getConsumableDescriptionLoc(), hintPos);
 		}
@@ -80,7 +80,7 @@ public partial class InventoryEnergyView : MonoBehaviour
 				useButtonInstance.GetComponent<UIButton>().SetValueChangedDelegate( o1 => {
 					// Strips the 7-character "(Clone)" suffix Unity adds to instances; itemView
 					// exists by the time this runs.
-					Singleton<GS>.GetSingleton().SendStatisticInfo("use_item_energy_"+itemView.name.ToString().Substring(0,itemView.name.ToString().Length - 7));
+					Singleton<GS>.GetSingleton().SendStatisticInfo("use_item_energy_"+itemView.name.Substring(0,itemView.name.Length - 7));
                     // Checked again because the count may change between the button's creation and the
                     // click.
                     if (GS.Player.ContainsInventoryItem (objectInfo.PrefabId))

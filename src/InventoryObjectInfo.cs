@@ -70,7 +70,7 @@ public class InventoryObjectInfo
 		
 		#region Inventory data
 
-		private string m_weapDescription = String.Empty;
+		private string mWeaponDescription = String.Empty;
 		
 		 /// <summary>
         /// Gets or sets the inventory id.
@@ -200,12 +200,12 @@ public class InventoryObjectInfo
 
 		public string getWeaponDescriptionLoc()
 		{
-		    return Localizator.getText(m_weapDescription);
+		    return Localizator.getText(mWeaponDescription);
 		}
 
 		public void setWeaponDescriptionLoc(string desc)
 		{
-		    m_weapDescription = desc;
+		    mWeaponDescription = desc;
 		}
 
 		public string getBonusDescriptionLoc()

@@ -114,10 +114,10 @@ public class StoreInventoryController : MonoBehaviour
 	public void ShowToolSearchPanel(){
 		if (Utility.WindowStackIsEmpty) {
 			mToolSearchPanelPrefab = PrefabsHolder.GetStoreSearchToolPanelPrefab();
-			GameObject GO = Instantiate (mToolSearchPanelPrefab, new Vector3 (5000f, 5000f, -25f), Quaternion.identity) as GameObject;
-			Utility.AddToStack (GO);
-			GO.GetComponent<UIPanel> ().StartTransition ("Bring In Forward");
-			GO.GetComponent<StoreSearchToolPanel> ().SetupPanel ();
+			GameObject panel = Instantiate (mToolSearchPanelPrefab, new Vector3 (5000f, 5000f, -25f), Quaternion.identity) as GameObject;
+			Utility.AddToStack (panel);
+			panel.GetComponent<UIPanel> ().StartTransition ("Bring In Forward");
+			panel.GetComponent<StoreSearchToolPanel> ().SetupPanel ();
 		}
 	}
 	

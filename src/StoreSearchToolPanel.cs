@@ -151,7 +151,7 @@ public class StoreSearchToolPanel : Singleton<StoreSearchToolPanel>
         if (!Utility.ExistModalDialog)
         {
             Utility.RemoveFromStack();
-            GetComponent<UIPanel>().AddTempTransitionDelegate((panel, wheel) =>
+            GetComponent<UIPanel>().AddTempTransitionDelegate((panel, transition) =>
             {
 				Destroy(gameObject);
 			});
@@ -182,7 +182,7 @@ public class StoreSearchToolPanel : Singleton<StoreSearchToolPanel>
         if (!Utility.ExistModalDialog)
         {
             Utility.RemoveFromStack();
-            GetComponent<UIPanel>().AddTempTransitionDelegate((panel, wheel) => {
+            GetComponent<UIPanel>().AddTempTransitionDelegate((panel, transition) => {
 				if (pAction != null)
                 {
                     pAction();

@@ -117,7 +117,7 @@ public class StoreSearchToolView : MonoBehaviour {
             float dx            = transform.position.x;
             // The hint is placed above the slot: half of the sprite height plus 178, so a height
             // of 100 lifts it by 139. A z of -50 keeps it in front.
-            float dy            = transform.position.y + (GetComponent<SpriteBase>().height + 178) * 0.5f;
+            float dy            = transform.position.y + (GetComponent<SpriteBase>().height + HintWindow.HINT_WINDOW_HEIGHT) * 0.5f;
             float z             = -50f;
             Vector3 pHintPos    = new Vector3(dx, dy , z);
             string pDesc        = mObjectInfo.getToolDescriptionLoc();

@@ -68,7 +68,7 @@ public class StoreWeaponsTab : MonoBehaviour
 		{
 			StoreWeaponsView[] arr = ViewArray;
 			page = ClampIndex(page);
-			for (int i = (int)(3 * page); i < Math.Min(3 * (page + 1), GetWeaponsCount ()); ++i) {
+			for (int i = 3 * page; i < Math.Min(3 * (page + 1), GetWeaponsCount ()); ++i) {
 				arr [i - (3 * page)].Setup (GS.resourceParser.Weapons [i], 10);
 				arr [i + 3 - (3 * page)].Setup (GS.resourceParser.Weapons [i], 100);
 			}

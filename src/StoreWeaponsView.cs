@@ -25,7 +25,7 @@ public class StoreWeaponsView : MonoBehaviour {
 		return viewObject;
 	}
 	
-	private UIButton GetBuyButton (int cena)
+	private UIButton GetBuyButton (int price)
 	{
 		if (objectInfo == null)
 			return null;
@@ -43,7 +43,7 @@ public class StoreWeaponsView : MonoBehaviour {
 			localBuyButtonPosition = new Vector3 (0f, -130f, -0.2f);
 			buttonObject.transform.localPosition = localBuyButtonPosition;
 			buttonObject.transform.localScale = Vector3.one;
-			buttonObject.GetComponent<UIButton> ().Text = cena.ToString ();
+			buttonObject.GetComponent<UIButton> ().Text = price.ToString ();
 		}
 
 		return buttonObject.GetComponent<UIButton> ();
