@@ -18,9 +18,9 @@ public class EnergyCounter : Singleton<EnergyCounter>
     {
         get
         {
-            float yola = deltaEnergy % 1;
-            int result = (int)(deltaEnergy - yola);
-            deltaEnergy = yola;
+            float fraction = deltaEnergy % 1;
+            int result = (int)(deltaEnergy - fraction);
+            deltaEnergy = fraction;
             return result;
         }
         set

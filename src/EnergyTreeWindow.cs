@@ -43,18 +43,18 @@ public class EnergyTreeWindow : MonoBehaviour {
     /// <summary>
     /// Labels are filled from the passed values, then refreshed from the controller by Refresh.
     /// </summary>
-    public void Setup(string nme, int lvl, int enr, int menr)
+    public void Setup(string name, int treeLevel, int treeEnergy, int treeMaxEnergy)
     {
-        lb_level.Text = Localizator.getText("Level_tree") + lvl.ToString();
-        lb_energy.Text = Localizator.getText("Take_Energy_Btn") + enr.ToString();
-        lb_maxenergy.Text = Localizator.getText("MaxEnergy") + menr.ToString();
+        lb_level.Text = Localizator.getText("Level_tree") + treeLevel.ToString();
+        lb_energy.Text = Localizator.getText("Take_Energy_Btn") + treeEnergy.ToString();
+        lb_maxenergy.Text = Localizator.getText("MaxEnergy") + treeMaxEnergy.ToString();
 
-        level = lvl;
-        energy = enr;
-        maxEnergy = menr;
-        treeName = nme;
+        level = treeLevel;
+        energy = treeEnergy;
+        maxEnergy = treeMaxEnergy;
+        treeName = name;
 
-        UpdateView(lvl);
+        UpdateView(treeLevel);
 
         UpgradeBtn.SetValueChangedDelegate(OnUpgradeBtn);
         GetEnergyBtn.SetValueChangedDelegate(OnGetEnergyBtn);

@@ -23,13 +23,13 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
 		if ((TreeUpdateController.updTree)&&(PlayerPrefs.GetInt("MC_UPDATE_TREE")==0)){
 			int playerLVL = PlayerPrefs.GetInt("MC_PLAYER_LEVEL");
 			// Worked example: level 10 gives all = 120, allTree = 24, numberOfTree = 1 (the one
-			// tree), reminder = 0, newEnergy = 120.
+			// tree), remainder = 0, newEnergy = 120.
 			int all = 60+playerLVL*6;
 			int allTree = all/5;
 			// Only as many trees as oldTrees holds are filled; with every tree full no partly built
 			// one is left.
 			numberOfTree = Mathf.Min(allTree/4, oldTrees.Length);
-			int reminder = numberOfTree < oldTrees.Length ? allTree%4 : 0;
+			int remainder = numberOfTree < oldTrees.Length ? allTree%4 : 0;
 			int newEnergy = allTree*5;
 			
 			// Max energy is reset to zero before the loops rebuild it through MaxEnergyLevelUP
@@ -52,21 +52,21 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
 			
 			// The remainder of allTree/4 selects how a partly built tree is levelled: 1 gives
 			// level 1, 2 gives level 2, 3 gives one tree at level 1 and the next at level 2.
-			if (reminder==1){
+			if (remainder==1){
 				oldTrees[numberOfTree].TreeLevel=1;
 				oldTrees[numberOfTree].TreeEnergy = oldTrees[numberOfTree].MaxEnergy;
 				GS.Player.MaxEnergyLevelUP(1);
 				GS.Player.SetEnergy(GS.Player.GetEnergy()-1);
 				GS.Player.SetEnergy(GS.Player.GetEnergy()+1);
 			}
-			if (reminder==2){
+			if (remainder==2){
 				oldTrees[numberOfTree].TreeLevel=2;
 				oldTrees[numberOfTree].TreeEnergy = oldTrees[numberOfTree].MaxEnergy;
 				GS.Player.MaxEnergyLevelUP(3);
 				GS.Player.SetEnergy(GS.Player.GetEnergy()-1);
 				GS.Player.SetEnergy(GS.Player.GetEnergy()+1);
 			}
-			if (reminder==3){
+			if (remainder==3){
 				oldTrees[numberOfTree].TreeLevel=1;
 				oldTrees[numberOfTree].TreeEnergy = oldTrees[numberOfTree].MaxEnergy;
 				GS.Player.MaxEnergyLevelUP(1);
@@ -184,11 +184,11 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
     /// <summary>
     /// Повышение уровня дерева.
     /// </summary>
-    /// <param name="nme">Имя объекта.</param>
-    public void UpgradeTree(string nme) {
+    /// <param name="name">Имя объекта.</param>
+    public void UpgradeTree(string name) {
         EnTree[] trees = new EnTree[1] {FarmTree1};
         foreach (EnTree et in trees) {
-            if (et.TreeObjname == nme) {
+            if (et.TreeObjname == name) {
                 et.TreeLevel += 1;
             }
         }
@@ -197,11 +197,11 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
     /// <summary>
     /// Забрать энергию.
     /// </summary>
-    /// <param name="nme">Имя объекта.</param>
-    public void TakeAwayEnergy(string nme) {
+    /// <param name="name">Имя объекта.</param>
+    public void TakeAwayEnergy(string name) {
         EnTree[] trees = new EnTree[1] {FarmTree1};
         foreach (EnTree et in trees) {
-            if (et.TreeObjname == nme) {
+            if (et.TreeObjname == name) {
                 float fractionpart = et.TreeEnergy % 1;
                 int intpart = (int)(et.TreeEnergy - fractionpart);
                 // The player takes only as much as fits under their maximum; e.g. tree 12, room 5
@@ -226,26 +226,26 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
 	/// Adds 0.01 energy per tick, so one whole unit takes 100 ticks: 540 s normally, 270 s with
 	/// B00009, 291 s with B00008. B00008 is checked first.
 	/// </summary>
-	IEnumerator cor_EnergyCounter(EnTree temp)
+	IEnumerator cor_EnergyCounter(EnTree tree)
 	{
-		Debug.LogError(temp.TreeEnergy);
+		Debug.LogError(tree.TreeEnergy);
         if (PlayerBonusAPI.hasActiveBonus("B00008")){
-			Debug.Log("energy "+temp.TreeObjname+" "+temp.TreeEnergy);
+			Debug.Log("energy "+tree.TreeObjname+" "+tree.TreeEnergy);
             yield return new WaitForSeconds(2.91f);
-            temp.TreeEnergy += 0.01f;
+            tree.TreeEnergy += 0.01f;
         }
 		else if (PlayerBonusAPI.hasActiveBonus("B00009")){
-			Debug.Log("energy "+temp.TreeObjname+" "+temp.TreeEnergy);
+			Debug.Log("energy "+tree.TreeObjname+" "+tree.TreeEnergy);
             yield return new WaitForSeconds(2.7f);
-            temp.TreeEnergy += 0.01f;
+            tree.TreeEnergy += 0.01f;
         }
         else
         {
             yield return new WaitForSeconds(5.4f);
-            temp.TreeEnergy += 0.01f;
+            tree.TreeEnergy += 0.01f;
         }
 		UpdateEnergyCounter();
-        StartCoroutine(cor_EnergyCounter(temp));
+        StartCoroutine(cor_EnergyCounter(tree));
 	}
 
 
@@ -256,10 +256,10 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
         // DeltaEnergy is cut down to whole units before being added to every tree.
         int energySec = (int)Singleton<EnergyCounter>.GetSingleton().DeltaEnergy;
 
-        EnTree[] tempenergy = new EnTree[1] {FarmTree1 };
+        EnTree[] trees = new EnTree[1] {FarmTree1 };
 
-        foreach (EnTree et in tempenergy) {
-            et.TreeEnergy += (float)energySec;
+        foreach (EnTree et in trees) {
+            et.TreeEnergy += energySec;
         }
 		UpdateEnergyCounter();
     }
@@ -303,10 +303,10 @@ public class EnergyWoodController : Singleton<EnergyWoodController>
 	private void UpdateEnergyCounter() {
         EnTree[] trees = new EnTree[1] {FarmTree1};
         foreach (EnTree et in trees) {
-            SpriteText ts = et.TreeObj.transform.Find("counterText").gameObject.GetComponent<SpriteText>();
+            SpriteText counterText = et.TreeObj.transform.Find("counterText").gameObject.GetComponent<SpriteText>();
             float fractionpart = et.TreeEnergy % 1;
             int intpart = (int)(et.TreeEnergy - fractionpart);
-            ts.Text = intpart.ToString();
+            counterText.Text = intpart.ToString();
         }
     }
 

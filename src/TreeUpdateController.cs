@@ -10,8 +10,7 @@ public class TreeUpdateController : MonoBehaviour {
 		// the tree migration from running, and the tree lesson starts.
 		if (PlayerPrefs.GetInt("MC_PLAYER_LEVEL")>1)
 		{
-			bool temp = PlayerPrefs.HasKey("MC_UPDATE_TREE");
-			if (!temp)
+			if (!PlayerPrefs.HasKey("MC_UPDATE_TREE"))
 			{
 				PlayerPrefs.SetInt("MC_UPDATE_TREE",1);
 				Debug.LogError("NEW ");
