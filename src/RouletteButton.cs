@@ -27,7 +27,7 @@ public class RouletteButton:Singleton<RouletteButton>
 	void OnStartButton(IUIObject btn)
 	{
 		
-		GameObject Roullet =  (GameObject)Instantiate (RolleteWindowHd);	
+		Instantiate (RolleteWindowHd);	
 	}
 
 	/// <summary>
@@ -65,9 +65,9 @@ public class RouletteButton:Singleton<RouletteButton>
 	/// Each id both queues visual pickups and credits the player; the pickups do not credit
 	/// anything themselves.
 	/// </summary>
-	public void Addreward(string[] temp)
+	public void Addreward(string[] rewards)
 	{
-		foreach (var product in temp) 
+		foreach (var product in rewards) 
 		{
 			AddItemList(product);
 

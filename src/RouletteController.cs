@@ -92,7 +92,7 @@ public class RouletteController:MonoBehaviour
 		MidleSilverB.gameObject.renderer.material.color = baseColor;
 		BaseBetType = BetType.Smol;
 		SilverCount = 5000;
-		CheckMany();
+		CheckMoney();
 		
 		SetCheangeSpriteLot();
 	}
@@ -106,7 +106,7 @@ public class RouletteController:MonoBehaviour
 		MidleSilverB.gameObject.renderer.material.color = lightColor;
 		BaseBetType = BetType.Midle;
 		SilverCount =  10000;
-		CheckMany();
+		CheckMoney();
 		
 		SetCheangeSpriteLot();
 	}
@@ -120,14 +120,14 @@ public class RouletteController:MonoBehaviour
 		MidleSilverB.gameObject.renderer.material.color = baseColor;
 		BaseBetType = BetType.Big;
 		SilverCount =  25000;
-		CheckMany();
+		CheckMoney();
 		
 		SetCheangeSpriteLot();
 	}
 
 	void OnStartButton(IUIObject btn)
 	{
-		CheckMany();
+		CheckMoney();
 		// Silver is removed right after the spin starts, so the balance test must come first; if
 		// it fails the bank opens and no spin happens.
 		if(Game.getMonetaryManager().TotalSilver >= SilverCount) 
@@ -157,9 +157,9 @@ public class RouletteController:MonoBehaviour
 	/// <summary>
 	/// Bet buttons are unbound during a spin so the stake cannot change mid-spin.
 	/// </summary>
-	void InstalActionButton(bool temp)
+	void InstalActionButton(bool bind)
 	{
-		if(temp)
+		if(bind)
 		{
 			SmolSilverB.SetValueChangedDelegate(this.OnSmolsButton);
 			MidleSilverB.SetValueChangedDelegate(this.OnMidleButton);
@@ -196,16 +196,16 @@ public class RouletteController:MonoBehaviour
 
 	void createDarkTexture()
 	{
-		GameObject textInstance = PrefabsHolder.getDarkTexturePrefab();
-		if(textInstance)
+		GameObject darkTexturePrefab = PrefabsHolder.getDarkTexturePrefab();
+		if(darkTexturePrefab)
 		{
-			darkTexture = (GameObject)Instantiate(textInstance);
+			darkTexture = (GameObject)Instantiate(darkTexturePrefab);
 			darkTexture.transform.parent = transform; 
 			darkTexture.transform.localPosition = new Vector3(0f, 0f, 0.2f);
 		}
 	}
 	
-	void CheckMany()
+	void CheckMoney()
 	{
 		lotWinText.Text = " ";
 		

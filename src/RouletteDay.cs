@@ -45,8 +45,7 @@ public class RouletteDay:MonoBehaviour
 			}
 			else
 			{
-				string TempString = Localizator.getText(RewardsList[getNumberLot()].Substring(0, RewardsList[getNumberLot()].Length - 2)+"_name");
-				return TempString;
+				return Localizator.getText(RewardsList[getNumberLot()].Substring(0, RewardsList[getNumberLot()].Length - 2)+"_name");
 			}
 		}
 	}
@@ -77,9 +76,9 @@ public class RouletteDay:MonoBehaviour
 		Singleton<RouletteButton>.GetSingleton().CreatItems();
 	}
 	
-   void ShowRewardText(string masage)
+   void ShowRewardText(string message)
 	{
-		Utility.ShowUniversalDialog("0", masage, null,
+		Utility.ShowUniversalDialog("0", message, null,
                                    () => { }, () => {return;});
 	}
 	
@@ -107,10 +106,10 @@ public class RouletteDay:MonoBehaviour
 		Singleton<RouletteButton>.GetSingleton().Addreward(tempReward);
 	}
 
-	void HideButton(bool temp)
+	void HideButton(bool hide)
 	{
-		startbutton.gameObject.SetActive(!temp);
-		closeButton.gameObject.SetActive(!temp);
+		startbutton.gameObject.SetActive(!hide);
+		closeButton.gameObject.SetActive(!hide);
 		
 		startbutton.SetValueChangedDelegate(this.OnStartButton);
 		closeButton.SetValueChangedDelegate(this.OnCloseWindow);
@@ -118,10 +117,10 @@ public class RouletteDay:MonoBehaviour
 
 	void createDarkTexture()
 	{
-		GameObject textInstance = PrefabsHolder.getDarkTexturePrefab();
-		if(textInstance)
+		GameObject darkTexturePrefab = PrefabsHolder.getDarkTexturePrefab();
+		if(darkTexturePrefab)
 		{
-			darkTexture = (GameObject)Instantiate(textInstance);
+			darkTexture = (GameObject)Instantiate(darkTexturePrefab);
 			darkTexture.transform.parent = transform; 
 			darkTexture.transform.localPosition = new Vector3(0f, 0f, 0.2f);
 		}
