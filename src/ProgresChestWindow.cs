@@ -52,55 +52,55 @@ public class ProgresChestWindow : MonoBehaviour {
 		// Each reward code is an item id plus a two-digit amount, e.g. "XYZ05" means item XYZ with
 		// amount 5; a code shorter than 2 characters would fail Substring.
 		items = ChestController.GetComponent<ChestController>().inReward;
-		int count;
+		int iconX;
 		// Icons start at x -200 (SD) or -400 (HD) and move by 100 or 200 per item.
-		if (!DeviceManager.isScreenHD()){count = -200;}else{count = -400;}
+		if (!DeviceManager.isScreenHD()){iconX = -200;}else{iconX = -400;}
 		foreach(string s in items)
 		{
-			GameObject temp;
+			GameObject icon;
 			if (DeviceManager.getCurrentPlatform() == "WP8")
 			{
-				temp = GameObject.Instantiate(Resources.Load("Items/"+s.Substring(0,s.Length-2)), new Vector3(count, -120, -34), transform.rotation) as GameObject;
+				icon = GameObject.Instantiate(Resources.Load("Items/"+s.Substring(0,s.Length-2)), new Vector3(iconX, -120, -34), transform.rotation) as GameObject;
 			}
 			else if(!DeviceManager.isScreenHD()){
-				temp = GameObject.Instantiate(Resources.Load("Items/"+s.Substring(0,s.Length-2)), new Vector3(count, -100, -34), transform.rotation) as GameObject;
+				icon = GameObject.Instantiate(Resources.Load("Items/"+s.Substring(0,s.Length-2)), new Vector3(iconX, -100, -34), transform.rotation) as GameObject;
 			}
 			else{
-				temp = GameObject.Instantiate(Resources.Load("Items/"+s.Substring(0,s.Length-2)), new Vector3(count, -220, -34), transform.rotation) as GameObject;
+				icon = GameObject.Instantiate(Resources.Load("Items/"+s.Substring(0,s.Length-2)), new Vector3(iconX, -220, -34), transform.rotation) as GameObject;
 			}
 			
 			 
 			// Item prefabs whose name starts with B have their children removed, so only the icon
 			// is left.
-			if (temp.name.Substring(0,1)=="B")
-			foreach(Transform t in temp.transform)
+			if (icon.name.Substring(0,1)=="B")
+			foreach(Transform t in icon.transform)
 			{
 				Destroy(t.gameObject);
 			}
 			if (!DeviceManager.isScreenHD()){
-			temp.GetComponent<PackedSprite>().width = 60;
-			temp.GetComponent<PackedSprite>().height = 60;
-			count += 100;
+			icon.GetComponent<PackedSprite>().width = 60;
+			icon.GetComponent<PackedSprite>().height = 60;
+			iconX += 100;
 			}
 			else
 			{
-				temp.GetComponent<PackedSprite>().width = 130;
-				temp.GetComponent<PackedSprite>().height = 130;
-				count += 200;
+				icon.GetComponent<PackedSprite>().width = 130;
+				icon.GetComponent<PackedSprite>().height = 130;
+				iconX += 200;
 			}
-			temp.transform.parent = transform;
+			icon.transform.parent = transform;
 			int amount = int.Parse(s.Substring(s.Length-2, 2));
-			GameObject count1;
+			GameObject countLabel;
 			if (!DeviceManager.isScreenHD()){
-				count1 = GameObject.Instantiate(Resources.Load("Count"), (new Vector3(temp.transform.position.x+15,temp.transform.position.y-30,-35)), transform.rotation) as GameObject;
-			count1.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+				countLabel = GameObject.Instantiate(Resources.Load("Count"), (new Vector3(icon.transform.position.x+15,icon.transform.position.y-30,-35)), transform.rotation) as GameObject;
+			countLabel.transform.localScale = new Vector3(0.5f, 0.5f, 1);
 			}
 			else
 			{
-				count1 = GameObject.Instantiate(Resources.Load("Count"), (new Vector3(temp.transform.position.x+40,temp.transform.position.y-50,-35)), transform.rotation) as GameObject;
+				countLabel = GameObject.Instantiate(Resources.Load("Count"), (new Vector3(icon.transform.position.x+40,icon.transform.position.y-50,-35)), transform.rotation) as GameObject;
 			}
-			count1.transform.parent = temp.transform;
-			count1.GetComponent<SpriteText>().text = "x"+amount;
+			countLabel.transform.parent = icon.transform;
+			countLabel.GetComponent<SpriteText>().text = "x"+amount;
 			
 			// Rewards are granted as soon as this window opens, not when OK is pressed. The first
 			// letter picks the store: W goes to weapons; T, B and C to inventory one at a time; S,

@@ -24,10 +24,10 @@ public class XCODE : Singleton<XCODE> {
 		onIncreaseSession(null);
 	}
 	
-	public void onEnergyInterval (string obj) {
-		if (obj != null) {
+	public void onEnergyInterval (string seconds) {
+		if (seconds != null) {
 			float res = 0;
-			if (float.TryParse(obj.ToString() , out res)) {
+			if (float.TryParse(seconds , out res)) {
 				StartCoroutine(corAddEnergy(res));
 			}
 		}
