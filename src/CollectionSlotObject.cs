@@ -79,33 +79,33 @@ public class CollectionSlotObject: MonoBehaviour
     {
         if (collection != null && GS.Player != null)
         {
-            var v = Instantiate(collection.GetPrefab()) as GameObject;
-            v.transform.parent = icon.transform;
+            var instance = Instantiate(collection.GetPrefab()) as GameObject;
+            instance.transform.parent = icon.transform;
 
             if (!DeviceManager.isScreenHD())
             {
-                v.GetComponent<SpriteBase>().SetSize(64, 64);
+                instance.GetComponent<SpriteBase>().SetSize(64, 64);
             }
             else
             {
-                v.GetComponent<SpriteBase>().SetSize(128, 128);
+                instance.GetComponent<SpriteBase>().SetSize(128, 128);
             }
 
             // Moving 0.2 units toward the camera keeps the icon drawn in front of its frame.
-            v.transform.position = icon.transform.position - Vector3.forward * 0.2f;
+            instance.transform.position = icon.transform.position - Vector3.forward * 0.2f;
 
             // An assembled collection is tinted grey at full opacity; one not yet assembled stays
             // white but half transparent.
             if (GS.Player.ContainsCollection(collection.Id))
             {                    
-                v.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f, 1.0f));
+                instance.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f, 1.0f));
             }
             else
             {
-                v.renderer.material.SetColor("_Color", new Color(1.0f, 1.0f, 1.0f, 0.5f));
+                instance.renderer.material.SetColor("_Color", new Color(1.0f, 1.0f, 1.0f, 0.5f));
             }
 
-            return v;
+            return instance;
         }
         return null;
     }

@@ -119,10 +119,10 @@ public class DailyBonusPanel : MonoBehaviour
     /// <summary>
     /// Creates the panel for the screen class and sets it up with the day and the action run once it is accepted.
     /// </summary>
-    public static void Show(int day, Action actionWhenHided)
+    public static void Show(int day, Action actionWhenAccepted)
     {
         Utility.SetActiveDialog();
         GameObject panel = (GameObject)Instantiate(Resources.Load(DeviceManager.isScreenHD() ? "Addons/DailyBonusPanelHD" : "Addons/DailyBonusPanel"), new Vector3(0, 0, -50), Quaternion.identity);
-        panel.GetComponent<DailyBonusPanel>().Setup(day, actionWhenHided);
+        panel.GetComponent<DailyBonusPanel>().Setup(day, actionWhenAccepted);
     }
 }

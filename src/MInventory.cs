@@ -46,7 +46,7 @@ public class MInventory : Singleton<MInventory>
 	/// <summary>
 	/// The tutorial hides every tab except bonuses; otherwise all of them are shown again.
 	/// </summary>
-	public	void	DesabledTab()
+	public	void	UpdateTabVisibility()
 				{
 					if( TutorialController.TutorialEnabled() )
 					{
@@ -71,7 +71,7 @@ public class MInventory : Singleton<MInventory>
 	/// </summary>
 	public void ActivateTab(InventoryTabType pTabType)
 	{
-		DesabledTab();
+		UpdateTabVisibility();
 		switch (pTabType)
 		{
 			

@@ -61,7 +61,7 @@ public class MStore : Singleton<MStore>
 	/// <summary>
 	/// Same tutorial rule as the inventory: only the bonuses tab stays visible.
 	/// </summary>
-	public	void	DesabledTab()
+	public	void	UpdateTabVisibility()
 				{
 					if( TutorialController.TutorialEnabled() )
 					{
@@ -83,7 +83,7 @@ public class MStore : Singleton<MStore>
 	
 	public void ActivateTab(StoreTabType pStoreTabType)
 	{		
-		DesabledTab();
+		UpdateTabVisibility();
 		switch (pStoreTabType)
 		{
 			

@@ -11,12 +11,12 @@ public class NotEnoughMoneyDialog : MonoBehaviour {
 	/// </summary>
 	private void OnEnable(){
 		Utility.SetModalDialog();
-		bankButton.SetValueChangedDelegate(delegate(IUIObject obj1){
+		bankButton.SetValueChangedDelegate(delegate(IUIObject btn){
 			Utility.DisableModalDialog();
 			Singleton<BankController>.GetSingleton(false).ShowBank();
 			Destroy(gameObject);
 		});
-		cancelButton.SetValueChangedDelegate(delegate(IUIObject obj2){
+		cancelButton.SetValueChangedDelegate(delegate(IUIObject btn){
 			Utility.DisableModalDialog();
 			print("cancel not enough money dialog");
 			Destroy(gameObject);
