@@ -27,7 +27,7 @@ public class BankPanelNew : MonoBehaviour
 		if (Singleton<BankStockController>.GetSingleton(false).IsActionValid())
 		{
 			GameObject prefab = null;
-			Utility.LoadPrefabIdNeeded(ref prefab, "StockBankView");
+			Utility.LoadPrefabIfNeeded(ref prefab, "StockBankView");
 			GameObject stockView = Object.Instantiate(prefab) as GameObject;
 			stockView.GetComponent<StockBankView>().SetupView();
 			stockView.transform.parent = base.transform;

@@ -138,10 +138,10 @@ public class BankView : MonoBehaviour
 		switch (mMoneyType)
 		{
 		case InventoryObjectInfo.ConsumableMoneyType.Money1:
-			Utility.LoadPrefabIdNeeded(ref result, "Items/SilverCoins");
+			Utility.LoadPrefabIfNeeded(ref result, "Items/SilverCoins");
 			break;
 		case InventoryObjectInfo.ConsumableMoneyType.Money2:
-			Utility.LoadPrefabIdNeeded(ref result, "Items/GoldCoins");
+			Utility.LoadPrefabIfNeeded(ref result, "Items/GoldCoins");
 			break;
 		}
 		if (result)

@@ -152,7 +152,7 @@ public static class PrefabsHolder
     private static GameObject getPrefab(string path)
     {
         GameObject newPrefab = null;
-        Utility.LoadPrefabIdNeeded(ref newPrefab, path);
+        Utility.LoadPrefabIfNeeded(ref newPrefab, path);
         
         if (newPrefab == null)
         {
@@ -371,11 +371,11 @@ public static class PrefabsHolder
     {
         if(!DeviceManager.isScreenHD())
         {
-            Utility.LoadPrefabIdNeeded(ref mTutorialWindowPrefab, "Tutorial/TutorialWindow");
+            Utility.LoadPrefabIfNeeded(ref mTutorialWindowPrefab, "Tutorial/TutorialWindow");
         }
         else
         {
-            Utility.LoadPrefabIdNeeded(ref mTutorialWindowPrefab, "Tutorial/TutorialWindowHD");
+            Utility.LoadPrefabIfNeeded(ref mTutorialWindowPrefab, "Tutorial/TutorialWindowHD");
         }
         return mTutorialWindowPrefab;
     }
@@ -416,13 +416,13 @@ public static class PrefabsHolder
     
     public static GameObject GetWaitTexturePrefab()
     {
-        Utility.LoadPrefabIdNeeded(ref mWaitTexturePrefab, "WaitTexture");
+        Utility.LoadPrefabIfNeeded(ref mWaitTexturePrefab, "WaitTexture");
         return mWaitTexturePrefab;
     }
     
     public static GameObject GetTextInfoWindowPrefab()
     {
-        Utility.LoadPrefabIdNeeded(ref textInfoWindowPrefab, "Dialogs/TextInfoWindow");
+        Utility.LoadPrefabIfNeeded(ref textInfoWindowPrefab, "Dialogs/TextInfoWindow");
         return textInfoWindowPrefab;
     }
     
@@ -430,18 +430,18 @@ public static class PrefabsHolder
     {
         if(!DeviceManager.isScreenHD())
         {
-            Utility.LoadPrefabIdNeeded(ref mSearchSpriteTextPrefab, "SearchSpriteText");
+            Utility.LoadPrefabIfNeeded(ref mSearchSpriteTextPrefab, "SearchSpriteText");
         }
         else
         {
-            Utility.LoadPrefabIdNeeded(ref mSearchSpriteTextPrefab, "SearchSpriteTextHD");
+            Utility.LoadPrefabIfNeeded(ref mSearchSpriteTextPrefab, "SearchSpriteTextHD");
         }
         return mSearchSpriteTextPrefab;
     }
     
     public static GameObject GetMovingFirePrefab()
     {
-        Utility.LoadPrefabIdNeeded(ref mMovingFirePrefab, "Effects/MovingFire");
+        Utility.LoadPrefabIfNeeded(ref mMovingFirePrefab, "Effects/MovingFire");
         return mMovingFirePrefab;
     }
     

@@ -116,7 +116,7 @@ public class SocialController : Singleton<SocialController>
 
     void CreateDarkTexture()
     {
-        Utility.LoadPrefabIdNeeded(ref mDarkTexturePrefab, "DarkTexture");
+        Utility.LoadPrefabIfNeeded(ref mDarkTexturePrefab, "DarkTexture");
 
         mDarkTextureInstance = Instantiate(mDarkTexturePrefab, mDarkTexturePosition, Quaternion.identity) as GameObject;
     }

@@ -585,7 +585,7 @@ public static class Utility
 		return res;
 	} 
 	
-	public static void LoadPrefabIdNeeded(ref GameObject prefab, string prefabPath) {
+	public static void LoadPrefabIfNeeded(ref GameObject prefab, string prefabPath) {
 		if (!prefab) {
 			prefab = Resources.Load(prefabPath, typeof(GameObject)) as GameObject;
 		}
