@@ -107,7 +107,7 @@ public class BankPanel : MonoBehaviour
 			});
 			if (TutorialController.TutorialEnabled())
 			{
-				Singleton<GS>.GetSingleton().SendStatisticTuturial("21");
+				Singleton<GS>.GetSingleton().SendStatisticTutorial("21");
 				Singleton<TutorialController>.GetSingleton().SetStage(TutorialStages.SHOW_TUTORIAL13_WINDOW);
 			}
 		}

@@ -107,7 +107,7 @@ public class GS : Singleton<GS>
 		Debug.Log("statistic: " + info);
 	}
 
-	public void SendStatisticTuturial(string stepNo)
+	public void SendStatisticTutorial(string stepNo)
 	{
 		SendStatisticInfo("tutorial_" + stepNo);
 	}
@@ -135,7 +135,7 @@ public class GS : Singleton<GS>
 		return Player != null && Player.FirstTime == 0;
 	}
 
-	public int CurentKillMob()
+	public int CurrentKillMob()
 	{
 		return PlayerPrefs.GetInt("KILL_MOB");
 	}

@@ -105,7 +105,7 @@ public class ProgresChestWindow : MonoBehaviour {
 			// Rewards are granted as soon as this window opens, not when OK is pressed. The first
 			// letter picks the store: W goes to weapons; T, B and C to inventory one at a time; S,
 			// CR and CH to stuff; ch to chests.
-			if (Singleton<GS>.GetSingleton().CurentKillMob() >= ChestController.GetComponent<ChestController>().inAmountKillMob)
+			if (Singleton<GS>.GetSingleton().CurrentKillMob() >= ChestController.GetComponent<ChestController>().inAmountKillMob)
 			{ 
 				if (s.Substring(0,1)!="W"){
 					if (s.Substring(0,1)=="T" ||	s.Substring(0,1)=="B" || s.Substring(0,1)=="C" && !"RH".Contains(s[1]))
@@ -129,7 +129,7 @@ public class ProgresChestWindow : MonoBehaviour {
 			}
 			
 		}
-		if (Singleton<GS>.GetSingleton().CurentKillMob() >= ChestController.GetComponent<ChestController>().inAmountKillMob)
+		if (Singleton<GS>.GetSingleton().CurrentKillMob() >= ChestController.GetComponent<ChestController>().inAmountKillMob)
 		{
 			// Opening moves to the next chest and resets the kill count; past 30 the level wraps
 			// to 1.
@@ -148,7 +148,7 @@ public class ProgresChestWindow : MonoBehaviour {
 		else
 		{
 			// Progress is a 0-1 fraction, e.g. 12 of 40 kills gives 0.3.
-			float val = Singleton<GS>.GetSingleton().CurentKillMob();
+			float val = Singleton<GS>.GetSingleton().CurrentKillMob();
 			val/=ChestController.GetComponent<ChestController>().inAmountKillMob;
 			statusbar.Value = val;
 			
@@ -158,14 +158,14 @@ public class ProgresChestWindow : MonoBehaviour {
 			if (lang=="en")
 			{
 				curentAmountMob.text = "You have killed  "  + 
-								Singleton<GS>.GetSingleton().CurentKillMob() + "/"+ 
+								Singleton<GS>.GetSingleton().CurrentKillMob() + "/"+ 
 								ChestController.GetComponent<ChestController>().inAmountKillMob.ToString() + 
 								" of Monsters"; 
 			}
 			else if (lang=="ru")
 			{
 				curentAmountMob.text = "Вы убили "  + 
-								Singleton<GS>.GetSingleton().CurentKillMob() + "/"+ 
+								Singleton<GS>.GetSingleton().CurrentKillMob() + "/"+ 
 								ChestController.GetComponent<ChestController>().inAmountKillMob.ToString() + 
 								" монстров"; 
 			}

@@ -888,7 +888,7 @@ public class TutorialController : Singleton<TutorialController>
             if (currentTutorialWindow)
                 Destroy(currentTutorialWindow);
 
-						Singleton<GS>.GetSingleton().SendStatisticTuturial("6");
+						Singleton<GS>.GetSingleton().SendStatisticTutorial("6");
 
             if (PinchController.Instance)
                 PinchController.Instance.ResetPinchCamera();
@@ -945,7 +945,7 @@ public class TutorialController : Singleton<TutorialController>
 
     private IEnumerator cor_CLOSE_INVENTORY()
     {
-			Singleton<GS>.GetSingleton().SendStatisticTuturial("11");
+			Singleton<GS>.GetSingleton().SendStatisticTutorial("11");
         yield return new WaitForSeconds(TIME_DELAY);
         DestroyAllArrows();
         CreateArrow(TutorialArrowType.VerticalTapHere, vCloseInventoryArrowPosition, ObjectCameraType.Default);
@@ -1022,7 +1022,7 @@ public class TutorialController : Singleton<TutorialController>
                                                                     {
                                                                         if (currentTutorialWindow)
                                                                             Destroy(currentTutorialWindow);
-																																				Singleton<GS>.GetSingleton().SendStatisticTuturial("17");
+																																				Singleton<GS>.GetSingleton().SendStatisticTutorial("17");
                                                                         // Leaves only quest G00-4 and selects its icon, so
                                                                         // the quest-icon arrow points at that quest.
                                                                         PlayerQuestAPI.resetQuests();
@@ -1042,7 +1042,7 @@ public class TutorialController : Singleton<TutorialController>
 
     private IEnumerator cor_CLICK_ON_CASTLE_2()
     {
-			Singleton<GS>.GetSingleton().SendStatisticTuturial("18");
+			Singleton<GS>.GetSingleton().SendStatisticTutorial("18");
         yield return new WaitForSeconds(0.3f);
         DestroyAllArrows();
 
@@ -1071,7 +1071,7 @@ public class TutorialController : Singleton<TutorialController>
         {
             if (currentTutorialWindow)
                 Destroy(currentTutorialWindow);
-						Singleton<GS>.GetSingleton().SendStatisticTuturial("19");
+						Singleton<GS>.GetSingleton().SendStatisticTutorial("19");
             CreateArrow(TutorialArrowType.VerticalTapHere1, vClickOnBankArrowPosition, ObjectCameraType.Default);
                         
         } 

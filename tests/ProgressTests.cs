@@ -92,7 +92,7 @@ public class ProgressTests
 		Assert.True(monster == null);
 		Assert.Equal(0, GS.Player.GetItemsCount("W0001"));
 		Assert.Equal(PlayerQuestState.Completed, PlayerQuestAPI.getQuestState("G00-4"));
-		Assert.Equal(1, Singleton<GS>.GetSingleton().CurentKillMob());
+		Assert.Equal(1, Singleton<GS>.GetSingleton().CurrentKillMob());
 		Assert.Equal(silver + 100, Game.getMonetaryManager().TotalSilver);
 		Assert.Equal(10, GS.Player.GetExp());
 	}
